@@ -1,0 +1,44 @@
+namespace GarriRo.Infrastructure.Network;
+
+/// <summary>
+/// Forwards broadcast calls to the EmbeddedWebServer's broadcasters
+/// (which hold the SignalR hubs).
+/// </summary>
+public class PwaBroadcasters
+{
+    private readonly EmbeddedWebServer _server;
+    public PwaBroadcasters(EmbeddedWebServer server) { _server = server; }
+
+    /// <summary>
+    /// When the server has no Tournament broadcaster, the call is skipped and a completed task is
+    /// returned, so callers can always await without a null check.
+    /// </summary>
+    public Task BroadcastTimerAsync(int tournamentId, string timeText, int progress)
+        => _server.Tournament?.BroadcastTimer(tournamentId, timeText, progress) ?? Task.CompletedTask;
+    public Task BroadcastBlindsAsync(int tournamentId, string blindsText, string nextBlindsText, int level)
+        => _server.Tournament?.BroadcastBlinds(tournamentId, blindsText, nextBlindsText, level) ?? Task.CompletedTask;
+    public Task BroadcastPlayersLeftAsync(int tournamentId, int playersLeft, int totalPlayers)
+        => _server.Tournament?.BroadcastPlayersLeft(tournamentId, playersLeft, totalPlayers) ?? Task.CompletedTask;
+    public Task BroadcastEliminationAsync(int tournamentId, int playerId, int finalRank)
+        => _server.Tournament?.BroadcastElimination(tournamentId, playerId, finalRank) ?? Task.CompletedTask;
+    public Task BroadcastPrizePoolAsync(int tournamentId, decimal prizePool)
+        => _server.Tournament?.BroadcastPrizePool(tournamentId, prizePool) ?? Task.CompletedTask;
+    public Task BroadcastNotificationAsync(int tournamentId, string title, string body, string category)
+        => _server.Tournament?.BroadcastNotification(tournamentId, title, body, category) ?? Task.CompletedTask;
+
+    /// <summary>
+    /// Table and dealer events go through the Dealer broadcaster, with the same skip-when-null
+    /// rule.
+    /// </summary>
+    public Task BroadcastShotClockAsync(int tableId, int playerId, int actionSeconds, int bankSeconds, bool usingBank)
+        => _server.Dealer?.BroadcastShotClock(tableId, playerId, actionSeconds, bankSeconds, usingBank) ?? Task.CompletedTask;
+    public Task BroadcastHandForHandStartAsync(int tableId)
+        => _server.Dealer?.BroadcastHandForHandStart(tableId) ?? Task.CompletedTask;
+    /// <summary>
+    /// Takes no table or tournament id, so the Dealer broadcaster decides who receives it.
+    /// </summary>
+    public Task BroadcastNextHandAsync()
+        => _server.Dealer?.BroadcastNextHand() ?? Task.CompletedTask;
+    public Task BroadcastPlayersChangedAsync(int tournamentId, string kind)
+        => _server.Dealer?.BroadcastPlayersChanged(tournamentId, kind) ?? Task.CompletedTask;
+}

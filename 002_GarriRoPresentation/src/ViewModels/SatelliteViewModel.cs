@@ -1,0 +1,107 @@
+using System.Collections.ObjectModel;
+using System.Threading.Tasks;
+using GarriRo.Application.Interfaces;
+using GarriRo.Domain.Entities;
+using GarriRo.Domain.Enums;
+
+namespace GarriRo.Presentation.ViewModels;
+
+public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
+{
+    private readonly ISatelliteService _service;
+    private SatelliteSettings? _selected;
+    private string _message = string.Empty;
+
+    public SatelliteViewModel(ISatelliteService service)
+    {
+        _service = service;
+        Satellites = new ObservableCollection<SatelliteSettings>();
+        Tickets = new ObservableCollection<SatelliteTicket>();
+    }
+
+    public ObservableCollection<SatelliteSettings> Satellites { get; }
+    public ObservableCollection<SatelliteTicket> Tickets { get; }
+
+    public SatelliteSettings? Selected
+    {
+        get => _selected;
+        set
+        {
+            // Every assignment reloads the tickets, including setting the same value again or
+            // null, which only empties the list.
+            _selected = value;
+            OnChanged();
+            // The reload is started without being awaited, so its exceptions are not observed here
+            // and a quick second selection can interleave two reloads into Tickets.
+            _ = LoadTicketsAsync();
+        }
+    }
+    public string Message
+    {
+        get => _message;
+        set
+        {
+            _message = value;
+            OnChanged();
+        }
+    }
+
+    public async Task LoadAsync()
+    {
+        var list = await _service.GetAllAsync();
+        Satellites.Clear();
+        foreach (var s in list) Satellites.Add(s);
+    }
+
+    public async Task LoadTicketsAsync()
+    {
+        // Clearing happens before the null check so that deselecting leaves no tickets from the
+        // previous satellite.
+        Tickets.Clear();
+        if (Selected == null) return;
+        var tickets = await _service.GetTicketsBySatelliteAsync(Selected.Id);
+        foreach (var t in tickets) Tickets.Add(t);
+    }
+
+    public async Task CreateDemoSatelliteAsync()
+    {
+        try
+        {
+            // The demo satellite is always attached to tournament 1 and offers 5 tickets worth
+            // 10000 each.
+            var sat = await _service.CreateSatelliteAsync(new SatelliteSettings
+                                                          {
+                                                              SatelliteTournamentId = 1,
+                                                              Type = SatelliteType.InterneQualif,
+                                                              ExternalParentName = "WSOP Main Event",
+                                                              TicketValue = 10000m,
+                                                              TicketCount = 5,
+                                                              AllowMultipleTicketsPerPlayer = false,
+                                                              AutoTransferQualifiers = false
+                                                          });
+            // The created satellite is appended locally instead of reloading the whole list from
+            // the service.
+            Satellites.Add(sat);
+            Message = $"Satellite démo créé : {sat.ExternalParentName}";
+        }
+        catch(System.Exception ex) { Message = $"Erreur : {ex.Message}"; }
+    }
+
+    public async Task AssignDemoTicketsAsync()
+    {
+        if (Selected == null) { Message = "Sélectionnez un satellite."; return; }
+        try
+        {
+            // Players 1, 2 and 3 receive tickets. The returned tickets are appended to the current
+            // list without a reload, so assigning twice can show duplicates.
+            var tickets = await _service.AssignTicketsAsync(Selected.Id, new[] { 1, 2, 3 });
+            foreach (var t in tickets) Tickets.Add(t);
+            Message = $"{tickets.Count} ticket(s) attribué(s).";
+        }
+        catch(System.Exception ex) { Message = $"Erreur : {ex.Message}"; }
+    }
+
+    public event System.ComponentModel.PropertyChangedEventHandler? PropertyChanged;
+    private void OnChanged([System.Runtime.CompilerServices.CallerMemberName] string? n = null) =>
+        PropertyChanged?.Invoke(this, new(n));
+}

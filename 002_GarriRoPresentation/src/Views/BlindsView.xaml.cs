@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace GarriRo.Presentation.Views
+{
+    public partial class BlindsView : UserControl
+    {
+        public BlindsView()
+        {
+            InitializeComponent();
+        }
+    }
+}

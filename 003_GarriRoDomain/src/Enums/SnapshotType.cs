@@ -1,0 +1,5 @@
+namespace GarriRo.Domain.Enums;
+/// <summary>
+/// Values are implicit from zero, so new types belong at the end.
+/// </summary>
+public enum SnapshotType { RoundStart, RoundEnd, AutoSave, Critical, AppClose, Manual }

@@ -1,0 +1,71 @@
+using GarriRo.Domain.Entities;
+
+namespace GarriRo.Application.Interfaces;
+
+public sealed record BlindStructureProfile(
+    BlindStructureKind Kind,
+    double AverageDurationMinutes,
+    double AverageGrowthRatio,
+    int TotalLevels,
+    int BreakCount,
+    IReadOnlyList<BlindLevelHeat> LevelHeats
+);
+
+public sealed record BlindLevelHeat(
+    int LevelNumber,
+    double GrowthRatio,
+    HeatIntensity Intensity
+);
+
+public sealed record ChipRaceEntry(
+    int PlayerId,
+    string PlayerName,
+    int RemovedChipCount
+);
+
+public sealed record ChipRaceResult(
+    int RemovedDenomValue,
+    int NewLowestDenomValue,
+    IReadOnlyList<ChipRacePlayerResult> Players,
+    int TotalRaceChips,
+    int TotalValueBefore,
+    int TotalValueAfter
+);
+
+/// <summary>
+/// RemovedChipCount is the player's count of the removed value; RaceEntries and RaceChipsWon cover
+/// only the remainder that could not be exchanged directly.
+/// </summary>
+public sealed record ChipRacePlayerResult(
+    int PlayerId,
+    string PlayerName,
+    int RemovedChipCount,
+    int DirectExchangeChips,
+    int RaceEntries,
+    int RaceChipsWon)
+{
+    /// <summary>
+    /// Chips a player holds after the race: those exchanged directly for the higher value plus
+    /// those won in the race.
+    /// </summary>
+    public int TotalNewChips => DirectExchangeChips + RaceChipsWon;
+}
+
+public interface IClockSnapshot
+{
+    int TournamentId { get; }
+    IReadOnlyList<BlindLevel> Levels { get; }
+    int CurrentLevelIndex { get; }
+    BlindLevel CurrentLevel { get; }
+    BlindLevel NextLevel { get; }
+    TimeSpan Remaining { get; }
+    bool IsRunning { get; }
+    bool IsPaused { get; }
+    /// <summary>
+    /// Default member: started is read as running, so a paused clock whose IsRunning is false
+    /// reports not started.
+    /// </summary>
+    bool HasStarted => IsRunning;
+}
+
+public record ChopPlayerInput(int PlayerId, long Stack);

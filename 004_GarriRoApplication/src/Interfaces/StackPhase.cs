@@ -1,0 +1,12 @@
+namespace GarriRo.Application.Interfaces;
+
+/// <summary>
+/// Stack depth phases, running from Early through Critical.
+/// </summary>
+public enum StackPhase
+{
+    Early,
+    Middle,
+    PushFold,
+    Critical,
+}

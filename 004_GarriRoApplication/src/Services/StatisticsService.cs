@@ -1,0 +1,124 @@
+using GarriRo.Application.Interfaces;
+using GarriRo.Domain.Entities;
+using GarriRo.Domain.Enums;
+
+namespace GarriRo.Application.Services;
+
+/// <summary>
+/// Aggregates historical player and tournament statistics.
+/// </summary>
+public class StatisticsService : IStatisticsService
+{
+    /// <summary>
+    /// Tournament outcomes that are definitively in the past and
+    /// eligible for historical reporting.
+    /// </summary>
+    private static readonly TournamentStatus[] CompletedStatuses =
+    {
+        TournamentStatus.Finished,
+        TournamentStatus.Autofilled,
+        TournamentStatus.Stopped,
+    };
+
+    private readonly IPlayerRepository _players;
+    private readonly ITournamentRepository _tournaments;
+
+    public StatisticsService(IPlayerRepository players, ITournamentRepository tournaments)
+    {
+        _players = players;
+        _tournaments = tournaments;
+    }
+
+    public async Task<PlayerStats> GetPlayerStatsAsync(int playerId, CancellationToken ct = default)
+    {
+        var player = await _players.GetByIdAsync(playerId, ct);
+        // An unknown id yields an all-zero summary rather than null, so callers never need a null
+        // check.
+        if (player is null)
+            return new PlayerStats(playerId, 0, 0, 0, 0, 0);
+
+        return ToStats(player);
+    }
+
+    public async Task<List<PlayerStats>> GetAllPlayerStatsAsync(CancellationToken ct = default)
+    {
+        var players = await _players.GetAllAsync(ct);
+        return players.Select(ToStats).ToList();
+    }
+
+    public async Task<TournamentStats> GetTournamentStatsAsync(CancellationToken ct = default)
+    {
+        var all = await _tournaments.GetAllAsync(ct);
+
+        // Only count tournaments that have definitively finished.
+        // Tournaments still in progress will change over time, so
+        // including them would skew totals.
+        // Multi-flight parents are also excluded.
+        var finished = all
+            .Where(d => CompletedStatuses.Contains(d.Status))
+            .Where(d => !d.IsMultiFlightParent)
+            .ToList();
+
+        // Groups by calendar year and month of the start time and orders them chronologically;
+        // months with no finished tournament get no entry at all.
+        var monthlyClasses = finished
+            .GroupBy(d => new { d.StartDateTime.Year, d.StartDateTime.Month })
+            .Select(d => new MonthlyStat(
+                d.Key.Year,
+                d.Key.Month,
+                d.Count(),
+                d.Sum(t => t.TournamentPlayers?.Count(p => p.RegistrationStatus == RegistrationStatus.Registered) ?? 0),
+                d.Sum(HousePot)))
+            .OrderBy(d => d.Year)
+            .ThenBy(d => d.Month)
+            .ToList();
+
+        // Keyed by the enum name, so renaming a Format member changes the dictionary keys that
+        // callers see.
+        var formatMix = finished
+            .GroupBy(d => d.Format.ToString())
+            .ToDictionary(d => d.Key, d => d.Count());
+
+        // Non-cash and day-2 tournaments add zero here, so they still count toward tournamentCount
+        // but not the prize total.
+        var houseTotal = finished.Sum(HousePot);
+        var tournamentCount = finished.Count;
+
+        // Distinct players that registered in any tournament.
+        var uniquePlayers = finished
+            .SelectMany(d => d.TournamentPlayers ?? new List<TournamentPlayer>())
+            .Where(d => d.RegistrationStatus == RegistrationStatus.Registered)
+            .Select(d => d.PlayerId)
+            .Distinct()
+            .Count();
+
+        return new TournamentStats(
+            monthlyClasses,
+            formatMix,
+            houseTotal,
+            tournamentCount,
+            uniquePlayers);
+    }
+
+    /// <summary>
+    /// Prize pool of a cash-reward tournament; zero for other reward
+    /// types and for day-2 events.
+    /// </summary>
+    private static decimal HousePot(Tournament tournament)
+    {
+        // Day-2 events are excluded, as the summary says, so the same prize money is not counted a
+        // second time. A missing prize pool is counted as zero.
+        if (tournament.RewardType == RewardType.Cash && !MysteryBountyService.IsDay2(tournament))
+            return TournamentHeadcount.Of(tournament.TournamentPlayers, 0).PrizePool(tournament).GetValueOrDefault();
+
+        return 0m;
+    }
+
+    /// <summary>
+    /// Projects a player row into the Application-layer summary shape.
+    /// </summary>
+    /// <param name="player">The player record being projected.</param>
+    /// <returns>The summary numbers for the player.</returns>
+    private static PlayerStats ToStats(Player player)
+        => new PlayerStats(player.Id, 0, 0, 0, player.TotalBuyInsPaid, player.TotalWinnings);
+}
