@@ -18,7 +18,7 @@ internal static class DataStoreErrorFactory
         var error = new InvalidOperationException($"{label}{StringTable.bI()}{id}{StringTable.bi()}{entityType}{StringTable.bJ()}");
         // Tagging happens before returning, so the caller throws an exception already marked
         // NotFound.
-        DataStoreError.Tag(ex: error, kind: DataStoreErrorKind.NotFound, entityType: entityType);
+        DataStoreError.Tag(error, DataStoreErrorKind.MissingRecord, entityType);
         return error;
     }
 }

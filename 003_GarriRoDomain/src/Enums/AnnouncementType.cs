@@ -46,5 +46,26 @@ public enum AnnouncementType
     ShuffleUpAndDeal = 12,
     
     /// <summary>Tournament has finished and a winner has been declared.</summary>
-    TournamentWinner = 13
+    TournamentWinner = 13,
+
+    /// <summary>The clock has been stopped.</summary>
+    ClockStopped = 14,
+
+    /// <summary>Time has been added to the level.</summary>
+    TimeAdded = 15,
+
+    /// <summary>Time has been removed from the level.</summary>
+    TimeRemoved = 16,
+
+    /// <summary>The bell that marks a pause.</summary>
+    PauseBell = 17,
+
+    /// <summary>A period of play has ended.</summary>
+    PeriodEnded = 18,
+
+    /// <summary>The buzzer.</summary>
+    Buzzer = 19,
+
+    /// <summary>The transition to the final scores once play is over.</summary>
+    GameOverTransition = 20
 }

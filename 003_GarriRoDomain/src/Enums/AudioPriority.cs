@@ -16,5 +16,8 @@ public enum AudioPriority
     High = 3,
     
     /// <summary>Normal priority.</summary>
-    Normal = 4
+    Normal = 4,
+
+    /// <summary>Low priority.</summary>
+    Low = 5
 }

@@ -23,5 +23,7 @@ public enum TournamentFormat
     DeepStack = 1 << 8,
     Satellite = 1 << 9,
     SitAndGo = 1 << 10,
-    Mystery = 1 << 11
+    Mystery = 1 << 11,
+    Progressive = 1 << 12,
+    RankedWithoutFinalTable = 1 << 13
 }

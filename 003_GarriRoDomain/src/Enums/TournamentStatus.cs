@@ -12,5 +12,7 @@ public enum TournamentStatus
     Running = 1,
     Paused = 2,
     Finished = 3,
-    Cancelled = 4
+    Cancelled = 4,
+    Archived = 5,
+    Autofilled = 6
 }

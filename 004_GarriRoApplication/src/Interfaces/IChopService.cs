@@ -2,11 +2,6 @@ using GarriRo.Domain.ValueObjects;
 
 namespace GarriRo.Application.Interfaces;
 
-/// <summary>
-/// Chip count of one player taking part in a deal.
-/// </summary>
-public sealed record ChopPlayerInput(int TournamentPlayerId, decimal ChipCount);
-
 public interface IChopService
 {
     /// <summary>

@@ -20,19 +20,3 @@ public interface IRegistrationService
     Task RejectAsync(int tournamentPlayerId, CancellationToken ct = default);
     Task<IReadOnlyList<OpenTournament>> GetOpenTournamentsAsync(CancellationToken ct = default);
 }
-
-/// <summary>
-/// Tournament still open for registration.
-/// </summary>
-public sealed record OpenTournament(
-    int Id,
-    string Name,
-    DateTime ScheduledStartTime,
-    bool RequiresManagerApproval)
-{
-    /// <summary>
-    /// Shown in selection lists as day/month time, then name.
-    /// </summary>
-    public override string ToString() =>
-        $"{ScheduledStartTime:dd/MM HH:mm} — {Name}";
-}

@@ -270,9 +270,9 @@ public class AudioService : IAudioService
     {
         return type switch
         {
-            AnnouncementType.GameEnded => AudioPriority.Emergency,
-            AnnouncementType.ClockStopped or AnnouncementType.ClockResumed => AudioPriority.High,
-            AnnouncementType.ClockPaused or AnnouncementType.HalftimeEnded or AnnouncementType.PauseBell => AudioPriority.Normal,
+            AnnouncementType.TournamentWinner => AudioPriority.Urgent,
+            AnnouncementType.ClockStopped or AnnouncementType.Resume => AudioPriority.High,
+            AnnouncementType.Pause or AnnouncementType.BreakEnd or AnnouncementType.PauseBell => AudioPriority.Normal,
             _ => AudioPriority.Low
         };
     }
@@ -281,18 +281,18 @@ public class AudioService : IAudioService
     {
         return type switch
         {
-            AnnouncementType.ClockStarted => "Clock started",
+            AnnouncementType.TournamentStart => "Clock started",
             AnnouncementType.ClockStopped => "Clock stopped",
-            AnnouncementType.ClockPaused => "Clock paused",
-            AnnouncementType.ClockResumed => "Clock resumed",
-            AnnouncementType.RoundEnded => "Round ended",
+            AnnouncementType.Pause => "Clock paused",
+            AnnouncementType.Resume => "Clock resumed",
+            AnnouncementType.LevelChange => "Round ended",
             AnnouncementType.TimeAdded => "Time added",
             AnnouncementType.TimeRemoved => "Time removed",
-            AnnouncementType.HalftimeStarted => "Halftime started",
-            AnnouncementType.HalftimeEnded => "Halftime ended",
+            AnnouncementType.BreakStart => "Halftime started",
+            AnnouncementType.BreakEnd => "Halftime ended",
             AnnouncementType.PauseBell => "Pause bell",
             AnnouncementType.PeriodEnded => "Period ended",
-            AnnouncementType.GameEnded => "Game ended",
+            AnnouncementType.TournamentWinner => "Game ended",
             AnnouncementType.Buzzer => "Buzzer",
             AnnouncementType.GameOverTransition => "Game over! Now show scores.",
             _ => string.Empty

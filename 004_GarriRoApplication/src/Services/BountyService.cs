@@ -68,7 +68,7 @@ public class BountyService : IBountyService
         }
 
         // Tested before the other bounty flags, so Mystery wins when several are set.
-        if (tournament.Format.HasFlag(TournamentFormat.MysteryBounty))
+        if (tournament.Format.HasFlag(TournamentFormat.Mystery))
         {
             // No mystery service wired (unit tests, headless paths) →
             // record the elimination but award nothing. Calling the
@@ -108,7 +108,7 @@ public class BountyService : IBountyService
 
         // The eliminated player's whole bounty is paid out as cash; the
         // eliminator's own bounty stays unchanged.
-        if (tournament.Format.HasFlag(TournamentFormat.ProgressiveKnockout))
+        if (tournament.Format.HasFlag(TournamentFormat.FixedKO))
         {
             var pot = committedBounty;
             await _tournaments.UpdateAsync(tournament, ct);
@@ -128,8 +128,7 @@ public class BountyService : IBountyService
     }
 
     private static bool IsBountyFormat(TournamentFormat format) =>
-        format.HasFlag(TournamentFormat.KnockoutBounty) ||
-        format.HasFlag(TournamentFormat.ProgressiveKnockout) ||
-        format.HasFlag(TournamentFormat.MysteryBounty) ||
-        format.HasFlag(TournamentFormat.PKOBounty);
+        format.HasFlag(TournamentFormat.FixedKO) ||
+        format.HasFlag(TournamentFormat.PKO) ||
+        format.HasFlag(TournamentFormat.Mystery);
 }

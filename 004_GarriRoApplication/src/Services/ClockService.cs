@@ -314,7 +314,7 @@ public class ClockService : IClockService, IDisposable
 
             // Announced only on the first start, not when starting again after StopAsync.
             if (firstStart)
-                _audio?.AnnounceAsync(AnnouncementType.StartNextHand);
+                _audio?.AnnounceAsync(AnnouncementType.ShuffleUpAndDeal);
         }
 
         Started?.Invoke(this, EventArgs.Empty);
@@ -338,7 +338,7 @@ public class ClockService : IClockService, IDisposable
         Notify(state, notification);
         Paused?.Invoke(this, EventArgs.Empty);
         PausedForTournament?.Invoke(this, state.TournamentId);
-        _audio?.AnnounceAsync(AnnouncementType.GameOnHold);
+        _audio?.AnnounceAsync(AnnouncementType.Pause);
         return Task.CompletedTask;
     }
 
@@ -356,7 +356,7 @@ public class ClockService : IClockService, IDisposable
 
         Resumed?.Invoke(this, EventArgs.Empty);
         ResumedForTournament?.Invoke(this, state.TournamentId);
-        _audio?.AnnounceAsync(AnnouncementType.GameResumed);
+        _audio?.AnnounceAsync(AnnouncementType.Resume);
     }
 
     public Task StopAsync()
@@ -471,7 +471,7 @@ public class ClockService : IClockService, IDisposable
         LevelChanged?.Invoke(this, newLevel!);
         LevelChangedForTournament?.Invoke(this, (state.TournamentId, newLevel!));
         // Same announcement as an automatic level change; stepping back gives none.
-        _audio?.AnnounceAsync(AnnouncementType.NewBlindsInOneMinute);
+        _audio?.AnnounceAsync(AnnouncementType.LevelChange);
         return true;
     }
 
@@ -731,11 +731,11 @@ public class ClockService : IClockService, IDisposable
             if (result.Level != null)
             {
                 LevelChanged?.Invoke(this, result.Level);
-                _audio?.AnnounceAsync(AnnouncementType.NewBlindsInOneMinute);
+                _audio?.AnnounceAsync(AnnouncementType.LevelChange);
             }
             else if (result.Warn)
             {
-                _audio?.AnnounceAsync(AnnouncementType.OneMinuteLeft);
+                _audio?.AnnounceAsync(AnnouncementType.LevelChangeSoon);
             }
             Tick?.Invoke(this, EventArgs.Empty);
         }

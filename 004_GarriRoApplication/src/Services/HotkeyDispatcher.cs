@@ -37,7 +37,7 @@ public class HotkeyDispatcher
     {
         switch (action)
         {
-            case HotkeyAction.PlayPause:
+            case HotkeyAction.StartStop:
                 // IsRunning is checked first: a clock that is not running starts, and a running
                 // one resumes when paused or pauses otherwise.
                 if (_clock.IsRunning)
@@ -68,7 +68,7 @@ public class HotkeyDispatcher
                 _display.OpenDisplay();
                 return true;
 
-            case HotkeyAction.StopDisplay:
+            case HotkeyAction.ToggleFullScreen:
                 // With no display open this action does nothing, instead of opening a window or
                 // touching the timer.
                 if (_display.IsDisplayOpen)

@@ -45,7 +45,7 @@ public class ICMChopCalculator : IChopService
         // players the lower places get nothing. Example: 3 players and 5 payouts use only the
         // first 3.
         int numPlaces = Math.Min(n, payouts.Count);
-        double[] stack = players.Select(p => p.Stack).ToArray();
+        double[] stack = players.Select(p => (double)p.Stack).ToArray();
         double total = stack.Sum();
 
         // An all-zero stack total would divide by zero in the place probabilities.

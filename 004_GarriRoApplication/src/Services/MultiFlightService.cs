@@ -31,7 +31,7 @@ public sealed class MultiFlightService(
             Season = request.Season ?? DateTime.UtcNow.Year.ToString(),
             EditionNumber = request.EditionNumber,
             StartDateTime = DateTime.UtcNow,
-            Status = TournamentStatus.Setup,
+            Status = TournamentStatus.Created,
             Format = request.Format,
             MaxPlayers = 0, // filled at Day 2 creation
             PlayersPerTable = request.PlayersPerTable,
@@ -68,7 +68,7 @@ public sealed class MultiFlightService(
             Season = parent.Season,
             EditionNumber = parent.EditionNumber,
             StartDateTime = DateTime.UtcNow,
-            Status = TournamentStatus.Setup,
+            Status = TournamentStatus.Created,
             Format = parent.Format,
             MaxPlayers = 0,
             PlayersPerTable = parent.PlayersPerTable,
@@ -166,7 +166,7 @@ public sealed class MultiFlightService(
             Season = parent.Season,
             EditionNumber = parent.EditionNumber,
             StartDateTime = DateTime.UtcNow,
-            Status = TournamentStatus.Setup,
+            Status = TournamentStatus.Created,
             Format = parent.Format,
             MaxPlayers = allSurvivors.Count,
             PlayersPerTable = request.PlayersPerTable,
@@ -226,8 +226,8 @@ public sealed class MultiFlightService(
             var seatNumber = i / tablesNeeded + 1;
             var seat = table.Seats.FirstOrDefault(s => s.SeatNumber == seatNumber);
             // A player whose seat number has no matching seat on the created table is skipped and
-            // left out of the seat map, so SeatPlacements can hold fewer entries than
-            // TotalPlayers.
+            // left out of the seat map, so Seating can hold fewer entries than
+            // TotalSurvivors.
             if (seat is null)
             {
                 continue;
@@ -252,9 +252,8 @@ public sealed class MultiFlightService(
         }
 
         return new Day2CreationResult(
-            Day2Tournament: day2,
-            TotalPlayers: shuffled.Count,
-            TablesCreated: tablesNeeded,
-            SeatPlacements: seatMap);
+            TotalSurvivors: shuffled.Count,
+            NumberOfTables: tablesNeeded,
+            Seating: seatMap);
     }
 }

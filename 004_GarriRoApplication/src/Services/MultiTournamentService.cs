@@ -141,7 +141,7 @@ public class MultiTournamentService
         // Completed/Cancelled tournaments are not rotation candidates (M4); if no other
         // tournament exists, fall back to the full registered set so the operator can still
         // move between whatever runs are registered.
-        var live = ids.Where(id => _tournaments[id].Status != TournamentStatus.Completed
+        var live = ids.Where(id => _tournaments[id].Status != TournamentStatus.Finished
                                    && _tournaments[id].Status != TournamentStatus.Cancelled)
                       .ToList();
         // With ids {1,2,3} and 3 completed, candidates are {1,2}; if every tournament is completed

@@ -200,7 +200,7 @@ public class MysteryBountyService : IMysteryBountyService
         // Only registered players who are still in count as live. With 3 of them left, the player
         // going out finishes 4th.
         var live = t.TournamentPlayers.Where(p =>
-            p.RegistrationStatus == RegistrationStatus.Registered && !p.IsEliminated).ToList();
+            p.RegistrationStatus == RegistrationStatus.Confirmed && !p.IsEliminated).ToList();
         var finishingPlace = live.Count + 1;
         var mysteryPhase = IsMysteryPhase(t, finishingPlace);
         // Down to the last player outside a Day-1 flight: that player takes

@@ -14,8 +14,8 @@ public class PayoutCalculator
         return mode switch
         {
             PayoutMode.Percentage => PercentToAmounts(prizePool, values),
-            PayoutMode.Value => ValueAmounts(values),
-            PayoutMode.UseAbsolute => UseAbsAmounts(values),
+            PayoutMode.Fixed => ValueAmounts(values),
+            PayoutMode.Custom => UseAbsAmounts(values),
             _ => throw new ArgumentOutOfRangeException(nameof(mode), mode, null)
         };
     }

@@ -47,7 +47,7 @@ public static class PointsAwardService
     /// </summary>
     public static Dictionary<int, int> ComputeFinalPositions(IEnumerable<TournamentPlayer> players, IReadOnlyList<Elimination> eliminations)
     {
-        List<TournamentPlayer> entrants = players.Where(player => player.RegistrationStatus == RegistrationStatus.Registered).ToList();
+        List<TournamentPlayer> entrants = players.Where(player => player.RegistrationStatus == RegistrationStatus.Confirmed).ToList();
         Dictionary<int, int> positions = new();
         int count = entrants.Count;
 

@@ -8,4 +8,11 @@ public sealed class PointsFinalizationException : InvalidOperationException
 {
     public string LocalizationKey { get; }
     public object[] Arguments { get; }
+
+    public PointsFinalizationException(string localizationKey, params object[] arguments)
+        : base(localizationKey)
+    {
+        LocalizationKey = localizationKey;
+        Arguments = arguments ?? [];
+    }
 }

@@ -28,11 +28,11 @@ public class RebuyService : IRebuyService
                 "Tournament not found.");
         }
 
-        // Rebuys are allowed only when the format has the Elimination or Bounty flag.
-        var isElim = t.Format.HasFlag(TournamentFormat.Elimination) ||
-                     t.Format.HasFlag(TournamentFormat.Bounty);
+        // Rebuys are allowed only when the format has the Rebuy or ReEntry flag.
+        var isElim = t.Format.HasFlag(TournamentFormat.Rebuy) ||
+                     t.Format.HasFlag(TournamentFormat.ReEntry);
         // A paused tournament still counts as in progress.
-        var inProgress = t.Status is TournamentStatus.InProgress or TournamentStatus.Paused;
+        var inProgress = t.Status is TournamentStatus.Running or TournamentStatus.Paused;
         var player = t.TournamentPlayers.FirstOrDefault(p => p.PlayerId == playerId);
         if (player is null)
         {

@@ -1,7 +1,6 @@
 using System.Net;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.Enums;
-using GarriRo.Domain.Finance;
 using GarriRo.Application.Interfaces;
 
 namespace GarriRo.Application.Services;
@@ -69,7 +68,7 @@ public sealed class RegistrationService : IRegistrationService
         // Only Scheduled is accepted. The start time is not checked here, so a Scheduled
         // tournament that is past its start can still take sign-ups even after
         // GetOpenTournamentsAsync stops listing it.
-        if (tournament.Status != TournamentStatus.Scheduled)
+        if (tournament.Status != TournamentStatus.Created)
         {
             throw new InvalidOperationException(
                 "Self-registration is only open for tournaments that have not started yet.");
@@ -105,7 +104,7 @@ public sealed class RegistrationService : IRegistrationService
         // Reject a duplicate: this player already holds an entry (pending,
         // active or eliminated) in the tournament.
         if (tournament.TournamentPlayers.Any(tp => tp.PlayerId == player.Id &&
-            tp.RegistrationStatus != RegistrationStatus.Rejected))
+            tp.RegistrationStatus != RegistrationStatus.Cancelled))
         {
             throw new InvalidOperationException(
                 $"{player.FullName} is already registered for this tournament.");
@@ -158,12 +157,12 @@ public sealed class RegistrationService : IRegistrationService
             await GetTournamentPlayerOrThrowAsync(tournamentPlayerId, ct);
 
         // Idempotent: approving an already-active entry is a harmless no-op.
-        if (entry.RegistrationStatus == RegistrationStatus.Active)
+        if (entry.RegistrationStatus == RegistrationStatus.Confirmed)
         {
             return;
         }
 
-        entry.RegistrationStatus = RegistrationStatus.Active;
+        entry.RegistrationStatus = RegistrationStatus.Confirmed;
         entry.IsConfirmed = true;
         // The buy-in is copied from the tournament when staff approve, not when the player signs
         // up, so a price change in between applies to the pending entry.
@@ -183,7 +182,7 @@ public sealed class RegistrationService : IRegistrationService
 
         // This runs from any status, so an already active entry can be moved to Rejected. Its
         // BuyInPaid and CurrentBounty are left as they are.
-        entry.RegistrationStatus = RegistrationStatus.Rejected;
+        entry.RegistrationStatus = RegistrationStatus.Cancelled;
         entry.IsConfirmed = false;
         // Keep the Rejected marker but do NOT mark the entry eliminated.
         tournament.UpdatedAt = DateTime.UtcNow;
@@ -207,7 +206,7 @@ public sealed class RegistrationService : IRegistrationService
         return all
             // Scheduled is the only registerable state, so it doubles as "open";
             // keep a one-hour grace after the start time.
-            .Where(t => t.Status == TournamentStatus.Scheduled &&
+            .Where(t => t.Status == TournamentStatus.Created &&
                         !t.IsMultiFlightParent &&
                         t.StartDateTime > DateTime.UtcNow.AddHours(-1))
             .OrderBy(t => t.StartDateTime)
@@ -216,7 +215,7 @@ public sealed class RegistrationService : IRegistrationService
                 // Pending entries count toward the total along with active and eliminated ones, so
                 // waiting-list requests fill seats before staff approve them; only rejected
                 // entries free a seat.
-                int players = t.TournamentPlayers.Count(tp => tp.RegistrationStatus != RegistrationStatus.Rejected);
+                int players = t.TournamentPlayers.Count(tp => tp.RegistrationStatus != RegistrationStatus.Cancelled);
                 // A MaxPlayers of zero or less means no cap, so such a tournament is never
                 // reported full. Example: MaxPlayers 40 with 40 non-rejected entries gives full;
                 // MaxPlayers 0 with 500 entries does not.
@@ -228,8 +227,8 @@ public sealed class RegistrationService : IRegistrationService
                     BuyInAmount: t.BuyInAmount,
                     BuyInFees: t.BuyInFees,
                     MaxPlayers: t.MaxPlayers,
-                    RegisteredPlayers: players,
-                    IsRegistrationFull: capReached);
+                    CurrentRegistrations: players,
+                    IsFull: capReached);
             })
             .ToList();
     }

@@ -32,7 +32,7 @@ public class SatelliteService : ISatelliteService
 
         // Only Qualifier satellites must point to a main event. Other types may leave
         // ParentTournamentId null.
-        if (settings.Type == SatelliteType.Qualifier && settings.ParentTournamentId is null)
+        if (settings.Type == SatelliteType.Internal && settings.ParentTournamentId is null)
             throw new ArgumentException(
                 "Un satélite de tipo Qualifier requiere un torneo principal asociado.",
                 nameof(settings));
@@ -102,7 +102,7 @@ public class SatelliteService : ISatelliteService
             SatelliteId = satelliteId,
             PlayerId    = playerId,
             Value       = satellite.TicketValue,
-            Status      = TicketStatus.Active,
+            Status      = TicketStatus.Pending,
             IssuedAt    = DateTime.UtcNow,
         }).ToList();
 
@@ -112,7 +112,7 @@ public class SatelliteService : ISatelliteService
 
         // Si es satélite PAC y AutoTransfer está activo → mover a inscripciones del principal
         if (satellite.AutoTransferQualifiers &&
-            satellite.Type == SatelliteType.Qualifier &&
+            satellite.Type == SatelliteType.Internal &&
             satellite.ParentTournamentId.HasValue)
         {
             // This runs after the save so that the transfer's fresh read includes the new tickets.
@@ -153,7 +153,7 @@ public class SatelliteService : ISatelliteService
 
         // Only Active tickets can be redeemed, which stops a ticket from being used twice or a
         // cancelled one from being used.
-        if (ticket.Status != TicketStatus.Active)
+        if (ticket.Status != TicketStatus.Pending)
             throw new InvalidOperationException(
                 $"Ticket {ticketId} tiene estado '{ticket.Status}' y no puede ser usado.");
 
@@ -180,7 +180,7 @@ public class SatelliteService : ISatelliteService
         var tickets = await _tickets.GetBySatelliteAsync(satelliteId, ct);
         // Only Active tickets move, so Used or Cancelled ones are left alone and a repeated call
         // does nothing.
-        var toTransfer = tickets.Where(t => t.Status == TicketStatus.Active).ToList();
+        var toTransfer = tickets.Where(t => t.Status == TicketStatus.Pending).ToList();
 
         foreach (var ticket in toTransfer)
         {

@@ -19,7 +19,7 @@ public class SeasonStandingsService : ISeasonStandingsService
 
         // Seasons differing only by case collapse to one entry, and blank seasons are dropped.
         return tournaments
-            .Where(t => t.RewardType == Domain.Enums.RewardType.League
+            .Where(t => t.RewardType == Domain.Enums.RewardType.Points
                         && t.Status == Domain.Enums.TournamentStatus.Finished)
             .Select(t => t.Season)
             .Where(s => !string.IsNullOrWhiteSpace(s))
@@ -34,7 +34,7 @@ public class SeasonStandingsService : ISeasonStandingsService
 
         // Seasoner fra ferdige liga-runder, nyeste først
         var seasons = tournaments
-            .Where(t => t.RewardType == Domain.Enums.RewardType.League
+            .Where(t => t.RewardType == Domain.Enums.RewardType.Points
                         && t.Status == Domain.Enums.TournamentStatus.Finished)
             .Select(t => t.Season)
             .Where(s => !string.IsNullOrWhiteSpace(s))
@@ -73,7 +73,7 @@ public class SeasonStandingsService : ISeasonStandingsService
     {
         // 1) Kun LIGA-runder i valgt sesong
         var roundsInSeason = allTournaments
-            .Where(t => t.RewardType == Domain.Enums.RewardType.League
+            .Where(t => t.RewardType == Domain.Enums.RewardType.Points
                         && t.Status == Domain.Enums.TournamentStatus.Finished
                         && string.Equals(t.Season, season, StringComparison.OrdinalIgnoreCase))
             .ToList();

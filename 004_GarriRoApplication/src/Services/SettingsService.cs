@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using GarriRo.Application.Interfaces;
@@ -42,6 +43,38 @@ public class SettingsService : ISettingsService
             IsEncrypted = encrypted,
             UpdatedAt = DateTime.UtcNow,
         }, ct);
+    }
+
+    /// <summary>
+    /// Reads a value written by <see cref="SetAsync{T}"/>; a missing or unreadable value gives the default.
+    /// </summary>
+    public async Task<T> GetAsync<T>(string key, T defaultValue = default!, CancellationToken ct = default)
+    {
+        var raw = await GetAsync(key, ct);
+        if (string.IsNullOrWhiteSpace(raw)) return defaultValue;
+        var type = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+        try
+        {
+            if (type.IsEnum) return (T)Enum.Parse(type, raw, ignoreCase: true);
+            if (typeof(IConvertible).IsAssignableFrom(type))
+                return (T)Convert.ChangeType(raw, type, CultureInfo.InvariantCulture);
+            return JsonSerializer.Deserialize<T>(raw, _jsonOptions) ?? defaultValue;
+        }
+        catch (Exception ex) when (ex is FormatException or InvalidCastException or OverflowException or ArgumentException or JsonException)
+        {
+            return defaultValue;
+        }
+    }
+
+    /// <summary>
+    /// Simple values (numbers, booleans, enums by name, text) are stored as invariant text, others as JSON.
+    /// </summary>
+    public Task SetAsync<T>(string key, T value, bool encrypted = false, CancellationToken ct = default)
+    {
+        var text = value is IConvertible simple
+            ? simple.ToString(CultureInfo.InvariantCulture)
+            : JsonSerializer.Serialize(value, _jsonOptions);
+        return SetAsync(key, text, encrypted, ct);
     }
 
     public Task DeleteAsync(string key, CancellationToken ct = default)

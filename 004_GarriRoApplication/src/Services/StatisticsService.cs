@@ -17,7 +17,7 @@ public class StatisticsService : IStatisticsService
     {
         TournamentStatus.Finished,
         TournamentStatus.Autofilled,
-        TournamentStatus.Stopped,
+        TournamentStatus.Cancelled,
     };
 
     private readonly IPlayerRepository _players;
@@ -67,7 +67,7 @@ public class StatisticsService : IStatisticsService
                 d.Key.Year,
                 d.Key.Month,
                 d.Count(),
-                d.Sum(t => t.TournamentPlayers?.Count(p => p.RegistrationStatus == RegistrationStatus.Registered) ?? 0),
+                d.Sum(t => t.TournamentPlayers?.Count(p => p.RegistrationStatus == RegistrationStatus.Confirmed) ?? 0),
                 d.Sum(HousePot)))
             .OrderBy(d => d.Year)
             .ThenBy(d => d.Month)
@@ -87,7 +87,7 @@ public class StatisticsService : IStatisticsService
         // Distinct players that registered in any tournament.
         var uniquePlayers = finished
             .SelectMany(d => d.TournamentPlayers ?? new List<TournamentPlayer>())
-            .Where(d => d.RegistrationStatus == RegistrationStatus.Registered)
+            .Where(d => d.RegistrationStatus == RegistrationStatus.Confirmed)
             .Select(d => d.PlayerId)
             .Distinct()
             .Count();
@@ -108,7 +108,7 @@ public class StatisticsService : IStatisticsService
     {
         // Day-2 events are excluded, as the summary says, so the same prize money is not counted a
         // second time. A missing prize pool is counted as zero.
-        if (tournament.RewardType == RewardType.Cash && !MysteryBountyService.IsDay2(tournament))
+        if (tournament.RewardType == RewardType.Money && !MysteryBountyService.IsDay2(tournament))
             return TournamentHeadcount.Of(tournament.TournamentPlayers, 0).PrizePool(tournament).GetValueOrDefault();
 
         return 0m;

@@ -62,7 +62,7 @@ public class TableBalancingService
 
                 // Seats are snapshotted before moving, because MovePlayer clears each source seat
                 // while the loop runs.
-                foreach (var seat in [.. small.Seats.Where(s => s.IsOccupied).OrderBy(s => s.SeatNumber)])
+                foreach (var seat in small.Seats.Where(s => s.IsOccupied).OrderBy(s => s.SeatNumber).ToList())
                 {
                     var candidate = workingCopies.Where(t => t.Id != small.Id && t.FreeSeats > 0).ToList();
                     // Cannot happen after the capacity check passed, but stops the loop instead of

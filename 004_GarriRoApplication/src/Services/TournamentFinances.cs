@@ -39,7 +39,7 @@ public sealed record TournamentFinances(
     {
         // Negative entry counts become 0 here, so callers always see a non-negative Entries even
         // when every amount is zero.
-        if (t is null || entries <= 0 || t.BuyInType == BuyInType.Free || t.BuyInAmount <= 0m)
+        if (t is null || entries <= 0 || t.BuyInType == BuyInType.Freeroll || t.BuyInAmount <= 0m)
             return None with { Entries = Math.Max(0, entries) };
 
         var buyIn = t.BuyInAmount;
@@ -48,7 +48,7 @@ public sealed record TournamentFinances(
         var bounty = Math.Min(buyIn, BountyPerEntryOf(t));
         // Only the Rake buy-in type charges a rake. For buy-in 100, bounty 80 and a fixed rake of
         // 30, the rake is cut to 20.
-        var rake = t.BuyInType == BuyInType.Rake ? Math.Min(buyIn - bounty, RakeOf(t)) : 0m;
+        var rake = t.BuyInType == BuyInType.AllInclusive ? Math.Min(buyIn - bounty, RakeOf(t)) : 0m;
         // Fees sit on top of the buy-in and are not clamped against it, only against going
         // negative.
         var fees = Math.Max(0m, t.BuyInFees);
@@ -60,15 +60,15 @@ public sealed record TournamentFinances(
     /// takes the <c>FixedBountyAmount</c> when it is set, and the bounty share of the buy-in when it is not.</summary>
     public static decimal BountyPerEntryOf(Tournament? t)
     {
-        if (t is null || t.BuyInType == BuyInType.Free || t.BuyInAmount <= 0m) return 0m;
+        if (t is null || t.BuyInType == BuyInType.Freeroll || t.BuyInAmount <= 0m) return 0m;
 
         var f = t.Format;
         // PKO and progressive are checked before the plain Bounty flag, so a format carrying both
         // ignores FixedBountyAmount.
-        if (f.HasFlag(TournamentFormat.BountyPKO) || f.HasFlag(TournamentFormat.Progressive))
+        if (f.HasFlag(TournamentFormat.PKO) || f.HasFlag(TournamentFormat.Progressive))
             return BountyShareOf(t);
 
-        if (f.HasFlag(TournamentFormat.Bounty))
+        if (f.HasFlag(TournamentFormat.FixedKO))
             return t.FixedBountyAmount > 0 ? t.FixedBountyAmount : BountyShareOf(t);
 
         return 0m;
@@ -96,7 +96,7 @@ public sealed record TournamentFinances(
 
         // Any rake type string other than the percent one, including null, is treated as a fixed
         // amount per entry.
-        if (!string.Equals(t.RakeType, "<percent-rake-type>", StringComparison.OrdinalIgnoreCase))
+        if (!string.Equals(t.RakeType, "Percent", StringComparison.OrdinalIgnoreCase))
             return t.RakeValue;
 
         // Rounded to cents, e.g. buy-in 55 at 10 percent gives 5.50.

@@ -27,7 +27,7 @@ public sealed record TournamentHeadcount(
     /// neither in play nor eliminated, so such a player must not count as in play just because
     /// 'IsEliminated' is false.
     /// </summary>
-    public static TournamentHeadcount Of(IEnumerable<TournamentPlayer>? roster, int eliminationEvents)
+    public static TournamentHeadcount Of(IEnumerable<TournamentPlayer>? roster, int eliminationEvents = 0)
     {
         if (roster is null) return Empty with { EliminationEvents = Math.Max(0, eliminationEvents) };
 
@@ -36,7 +36,7 @@ public sealed record TournamentHeadcount(
         foreach (var p in roster)
             switch (p.RegistrationStatus)
             {
-                case RegistrationStatus.Registered:
+                case RegistrationStatus.Confirmed:
                     registered++;
                     // Rebuys are counted only for registered players, which keeps the entry count
                     // tied to paid-up seats.

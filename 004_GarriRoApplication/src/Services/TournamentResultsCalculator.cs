@@ -18,7 +18,7 @@ public static class TournamentResultsCalculator
         Func<int, string> nameOf)
     {
         var roster = t.TournamentPlayers ?? [];
-        var registered = roster.Where(c => c.RegistrationStatus == RegistrationStatus.Registered).ToList();
+        var registered = roster.Where(c => c.RegistrationStatus == RegistrationStatus.Confirmed).ToList();
         var headcount = TournamentHeadcount.Of(roster, eliminations.Count);
         var finances = headcount.Finances(t);
 
@@ -48,8 +48,7 @@ public static class TournamentResultsCalculator
         }
 
         var sharing = PrizeDistributionCalculator.ForTournament(t, headcount.Registered, headcount.PrizePool(t) ?? 0m);
-        var knockout = t.Format.HasFlag(TournamentFormat.Bounty) || t.Format.HasFlag(TournamentFormat.ProgressiveKnockout)
-                       || t.Format.HasFlag(TournamentFormat.Knockout);
+        var knockout = t.Format.HasFlag(TournamentFormat.FixedKO) || t.Format.HasFlag(TournamentFormat.PKO);
         var hasBounties = t.Format.HasFlag(TournamentFormat.Mystery) || knockout;
         // The amounts each heir holds: an envelope's money for the mystery, the head money an eliminator kept for a knockout.
         var heirs = new Dictionary<int, decimal>();
@@ -83,11 +82,11 @@ public static class TournamentResultsCalculator
             var place = placeOf.TryGetValue(c.PlayerId, out var p) ? (int?)p : null;
             // A negative rebuy count is treated as none, so entries is at least 1.
             var entries = 1 + Math.Max(0, c.RebuyCount);
-            var cash = t.RewardType == RewardType.Cash && place is { } shared ? sharing.AmountFor(shared) ?? 0m : 0m;
+            var cash = t.RewardType == RewardType.Money && place is { } shared ? sharing.AmountFor(shared) ?? 0m : 0m;
             // Once the tournament is completed, a finished player's stored points take precedence
             // over points derived from the prize sharing, which are truncated to whole points.
             var tickets = RewardType.Tickets == t.RewardType
-                          ? t.Status == TournamentStatus.Completed && c.FinishPosition is not null
+                          ? t.Status == TournamentStatus.Finished && c.FinishPosition is not null
                             ? c.PointsEarned
                             : place is { } shared2 ? (int)(sharing.AmountFor(shared2) ?? 0m) : 0
                           : 0;

@@ -1,4 +1,3 @@
-using GarriRo.Application.Batch;
 using GarriRo.Application.Interfaces;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.Enums;
@@ -41,7 +40,7 @@ public sealed class TournamentResultsService : ITournamentResultsService
         var eliminations = await _eliminations.GetByTournamentAsync(tournamentId, ct);
         // Envelopes are loaded only when a bounty repository was injected and the format has the
         // MysteryBounty flag. Otherwise the calculator gets an empty list, never null.
-        IReadOnlyList<MysteryBounty> envelopes = _envelopes is not null && tournament.Format.HasFlag(TournamentFormat.MysteryBounty)
+        IReadOnlyList<MysteryBounty> envelopes = _envelopes is not null && tournament.Format.HasFlag(TournamentFormat.Mystery)
             ? await _envelopes.GetByTournamentAsync(tournamentId, ct)
             : Array.Empty<MysteryBounty>();
 

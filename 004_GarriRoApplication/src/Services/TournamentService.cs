@@ -79,7 +79,7 @@ public class TournamentService : ITournamentService
             throw new InvalidOperationException(string.Join(Environment.NewLine, validationResult.Errors));
         }
 
-        tournament.Status = TournamentStatus.NotStarted;
+        tournament.Status = TournamentStatus.Created;
         tournament.CreatedAt = DateTime.UtcNow;
         tournament.UpdatedAt = DateTime.UtcNow;
 
@@ -107,7 +107,7 @@ public class TournamentService : ITournamentService
             foreach (TournamentPlayer tp in tournament.TournamentPlayers)
             {
                 // Eliminated or non-Registered entries keep their current bounty.
-                if (tp.RegistrationStatus == RegistrationStatus.Registered && !tp.IsEliminated)
+                if (tp.RegistrationStatus == RegistrationStatus.Confirmed && !tp.IsEliminated)
                 {
                     tp.CurrentBounty = initialBounty;
                 }
@@ -142,7 +142,7 @@ public class TournamentService : ITournamentService
 
         // Webhook de "torneio iniciado": só na transição real NotStarted → Running
         // (retorno de Paused preserva a identidade do torneio e não gera anúncio).
-        if (_webhook is not null && previousStatus == TournamentStatus.NotStarted)
+        if (_webhook is not null && previousStatus == TournamentStatus.Created)
         {
             // A webhook failure is swallowed because the status change is already saved, and a
             // failed announcement must not fail the start.
@@ -229,7 +229,7 @@ public class TournamentService : ITournamentService
         // Mystery bounty draws are loaded only when the repository was supplied and the format
         // flag is set. Otherwise an empty list goes to the calculator.
         bool hasMystery = _mysteryBounties is not null
-            && ((TournamentFormat)tournament.Format).HasFlag(TournamentFormat.MysteryBounty);
+            && ((TournamentFormat)tournament.Format).HasFlag(TournamentFormat.Mystery);
         IReadOnlyList<MysteryBounty> draws = hasMystery
             ? await _mysteryBounties!.GetByTournamentAsync(tournament.Id, ct)
             : Array.Empty<MysteryBounty>();
@@ -240,7 +240,7 @@ public class TournamentService : ITournamentService
             // Results are applied only to Registered entries. Results for other entries, or for
             // players that no longer exist, are skipped with no credit.
             TournamentPlayer? tp = tournament.TournamentPlayers
-                .FirstOrDefault(x => x.PlayerId == pr.PlayerId && x.RegistrationStatus == RegistrationStatus.Registered);
+                .FirstOrDefault(x => x.PlayerId == pr.PlayerId && x.RegistrationStatus == RegistrationStatus.Confirmed);
             Player? player = tp is null ? null : await _players.GetByIdAsync(pr.PlayerId, ct);
             if (tp is null || player is null)
             {
@@ -259,7 +259,7 @@ public class TournamentService : ITournamentService
 
             // In Points mode FinishPosition is left as PointsAwardService set it. Only Balance
             // mode takes the place from the calculator.
-            if (tournament.RewardType == RewardType.Balance)
+            if (tournament.RewardType == RewardType.Money)
             {
                 tp.FinishPosition = pr.Place;
             }
@@ -317,7 +317,7 @@ public class TournamentService : ITournamentService
 
         // The status goes back to NotStarted, so the next StartAsync is a NotStarted → Running
         // transition and fires the start webhook again.
-        tournament.Status = TournamentStatus.NotStarted;
+        tournament.Status = TournamentStatus.Created;
         tournament.UpdatedAt = DateTime.UtcNow;
         await _repository.UpdateAsync(tournament, cancellationToken);
 

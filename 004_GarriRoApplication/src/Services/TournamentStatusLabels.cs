@@ -13,8 +13,8 @@ public static class TournamentStatusLabels
     {
         TournamentStatus.Running => "TournamentStatus.Running",
         TournamentStatus.Paused => "TournamentStatus.Paused",
-        TournamentStatus.Completed => "TournamentStatus.Completed",
-        TournamentStatus.Closed => "TournamentStatus.Closed",
+        TournamentStatus.Finished => "TournamentStatus.Completed",
+        TournamentStatus.Cancelled => "TournamentStatus.Closed",
         _ => "TournamentStatus.Registration",
     };
 

@@ -85,7 +85,7 @@ public class TournamentValidation
         {
             errors.Add("PaidPlacesValue ne peut pas etre negatif.");
         }
-        else if (!string.Equals(tournament.PaidPlacesType, "Count", StringComparison.OrdinalIgnoreCase)
+        else if (!string.Equals(tournament.PaidPlacesType, PaidPlaceTypes.Absolute, StringComparison.OrdinalIgnoreCase)
                  && tournament.PaidPlacesValue > 100m)
         {
             errors.Add("PaidPlacesValue en pourcentage doit etre compris entre 0 et 100.");
@@ -195,7 +195,7 @@ public class TournamentValidation
         {
             case TournamentStatus.Running:
                 // Running is allowed from Draft at start and from Paused on resume.
-                if (tournament.Status != TournamentStatus.Draft && tournament.Status != TournamentStatus.Paused)
+                if (tournament.Status != TournamentStatus.Created && tournament.Status != TournamentStatus.Paused)
                 {
                     errors.Add($"Impossible de passer en Running depuis le statut {tournament.Status}.");
                 }
@@ -225,7 +225,7 @@ public class TournamentValidation
                 }
                 break;
 
-            case TournamentStatus.Draft:
+            case TournamentStatus.Created:
                 errors.Add("Impossible de repasser un tournoi en Draft.");
                 break;
 
