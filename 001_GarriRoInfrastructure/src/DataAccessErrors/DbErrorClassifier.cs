@@ -74,7 +74,7 @@ internal static partial class DbErrorClassifier
 
         if (ex is DbUpdateConcurrencyException)
         {
-            DataStoreError.Tag(ex, DataStoreErrorKind.Conflict);
+            DataStoreError.Tag(ex, DataStoreErrorKind.MissingRecord);
             return;
         }
 
@@ -86,11 +86,11 @@ internal static partial class DbErrorClassifier
             // something is treated as the row still being in use.
             if (ex is InvalidOperationException && hasDeletion)
             {
-                DataStoreError.Tag(ex, DataStoreErrorKind.InUse);
+                DataStoreError.Tag(ex, DataStoreErrorKind.ReferencedByOtherData);
             }
             else if (ex is not OperationCanceledException)
             {
-                DataStoreError.Tag(ex, DataStoreErrorKind.None);
+                DataStoreError.Tag(ex, DataStoreErrorKind.Unknown);
             }
             return;
         }
@@ -103,12 +103,12 @@ internal static partial class DbErrorClassifier
             SqliteBusy or SqliteLocked
                 => (DataStoreErrorKind.Busy, null),
             SqliteFull
-                => (DataStoreErrorKind.DiskFull, null),
+                => (DataStoreErrorKind.StorageFull, null),
             SqlitePermission or SqliteReadOnly or SqliteCantOpen
-                => (DataStoreErrorKind.AccessDenied, null),
+                => (DataStoreErrorKind.ReadOnly, null),
             SqliteCorrupt or SqliteNotADatabase
-                => (DataStoreErrorKind.Corrupt, null),
-            _ => (DataStoreErrorKind.None, null),
+                => (DataStoreErrorKind.Corrupted, null),
+            _ => (DataStoreErrorKind.Unknown, null),
         };
         DataStoreError.Tag(ex, kind, target);
     }
@@ -124,7 +124,7 @@ internal static partial class DbErrorClassifier
 
         if (ex.SqliteExtendedErrorCode is SqliteConstraintPrimaryKey or SqliteConstraintUnique)
         {
-            return (DataStoreErrorKind.Duplicate, target);
+            return (DataStoreErrorKind.UniqueConflict, target);
         }
 
         // The message text is checked too, for constraint failures that do not carry the
@@ -133,13 +133,13 @@ internal static partial class DbErrorClassifier
             || ex.Message.Contains(StringTable.bu(), StringComparison.OrdinalIgnoreCase);
         if (!isForeignKey)
         {
-            return (DataStoreErrorKind.Constraint, target);
+            return (DataStoreErrorKind.InvalidData, target);
         }
 
         // A foreign-key failure carries no target, because the regex target is not passed on here.
         return hasDeletion
-            ? (DataStoreErrorKind.InUse, null)
-            : (DataStoreErrorKind.ForeignKey, null);
+            ? (DataStoreErrorKind.ReferencedByOtherData, null)
+            : (DataStoreErrorKind.RelatedRecordMissing, null);
     }
 
     private static SqliteException? FindSqliteException(Exception? ex)

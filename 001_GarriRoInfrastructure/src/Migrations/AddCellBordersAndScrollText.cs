@@ -203,9 +203,9 @@ namespace GarriRo.Infrastructure.Migrations
                     // last field of the rows seeded at line 131.
                     b.HasData(new object[]
                         {
-                            new TournamentSeries<global::System.DateTime, string, string, global::System.DateTime>(1, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CD(), StringTable.Cc(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified)),
-                            new TournamentSeries<global::System.DateTime, string, string, global::System.DateTime>(2, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CE(), StringTable.Cd(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified)),
-                            new TournamentSeries<global::System.DateTime, string, string, global::System.DateTime>(3, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CF(), StringTable.Ce(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified))
+                            new TournamentSeries<int, global::System.DateTime, string, string, global::System.DateTime>(1, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CD(), StringTable.Cc(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified)),
+                            new TournamentSeries<int, global::System.DateTime, string, string, global::System.DateTime>(2, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CE(), StringTable.Cd(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified)),
+                            new TournamentSeries<int, global::System.DateTime, string, string, global::System.DateTime>(3, new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified), StringTable.CF(), StringTable.Ce(), new global::System.DateTime(2026, 4, 7, 0, 0, 0, 0, global::System.DateTimeKind.Unspecified))
                         });
                 });
             modelBuilder.Entity(StringTable.eT(), b =>

@@ -29,12 +29,8 @@ public static class CroupierPlayerQuery
     /// <summary>Formatos que permiten rebuy / add-on.</summary>
     private static readonly HashSet<TournamentFormat> FormatosConRebuy = new()
     {
-        TournamentFormat.Normal,
-        TournamentFormat.PAHU,
-        TournamentFormat.PACHO,
-        TournamentFormat.Saiyan,
-        TournamentFormat.TurtleGang,
-        TournamentFormat.Pyros99,
+        TournamentFormat.Rebuy,
+        TournamentFormat.ReEntry,
     };
 
     public static async Task<CroupierPlayersResponse> BuildAsync(GarriRoDbContext db, Tournament tournament, CancellationToken ct = default)
@@ -50,7 +46,7 @@ public static class CroupierPlayerQuery
         // Mesas activas del torneo, con sus asientos para localizar cada jugador.
         var tables = await db.TournamentTables
             .AsNoTracking()
-            .Where(t => t.TournamentId == tournament.Id && t.Status == TableStatus.Active)
+            .Where(t => t.TournamentId == tournament.Id && t.Status == TableStatus.Open)
             .Include(t => t.Seats)
             .ToListAsync(ct);
 
@@ -60,7 +56,7 @@ public static class CroupierPlayerQuery
                 .Select(s => new { PlayerId = s.PlayerId, TableId = t.Id, TableName = t.Name, SeatNumber = s.SeatNumber, Stack = s.Stack }))
             .ToDictionary(x => x.PlayerId!.Value);
 
-        var allowsRebuy = FormatosConRebuy.Contains(tournament.Format);
+        var allowsRebuy = FormatosConRebuy.Any(f => tournament.Format.HasFlag(f));
 
         // Un jugador puede rebuy si: el torneo lo permite por formato, no está eliminado (ya filtrado arriba)
         // y, o no hay tope, o no ha llegado al máximo de rebuys.

@@ -27,7 +27,7 @@ public class DealerHub : Hub
             EliminatorPlayerId = eliminatorPlayerId,
         };
         var outcome = await _actions.ExecuteEliminateAsync(request);
-        if (outcome.Code == EliminateOutcomeCode.Ok)
+        if (outcome.Code == CroupierActionCode.Success)
         {
             await Clients.All.SendAsync("eliminationAnnounced", tableId, eliminatedPlayerId, eliminatorPlayerId, outcome.Result);
         }

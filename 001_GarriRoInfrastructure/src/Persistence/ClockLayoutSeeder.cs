@@ -195,7 +195,7 @@ public static class ClockLayoutSeeder
         {
             Cell(1, 2, 1, 1, ClockDataType.KickOff, 100, "#F5F5F5"),
             Cell(1, 2, 2, 2, ClockDataType.KickOffDelayed, 100, "#F5F5F5"),
-            Cell(1, 2, 3, 3, ClockDataType.Countdown, 100, Gold),
+            Cell(1, 2, 3, 3, ClockDataType.Timer, 100, Gold),
             Cell(1, 2, 4, 4, ClockDataType.CountdownDelayed, 100, Gold),
             Cell(3, 4, 1, 1, ClockDataType.HomeTeam, 100, Gold),
             Cell(3, 4, 2, 3, ClockDataType.Score, 180, "#F5F5F5"),

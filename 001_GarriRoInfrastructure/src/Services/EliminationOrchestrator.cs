@@ -83,7 +83,7 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
                 $"Player {eliminatedPlayerId} is not in tournament {tournamentId}.");
         // Only players with Alive registration status can be eliminated, whatever their
         // IsEliminated flag says.
-        if (eliminatedPlayer.RegistrationStatus != RegistrationStatus.Alive)
+        if (eliminatedPlayer.RegistrationStatus != RegistrationStatus.Confirmed)
         {
             throw new InvalidOperationException(
                 $"Player {eliminatedPlayerId} is not alive (0) and cannot be eliminated.");
@@ -139,7 +139,7 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
             if (!tournament.TournamentPlayers.Any(p =>
                 p.PlayerId == eliminatorPlayerId.Value
                 && !p.IsEliminated
-                && p.RegistrationStatus == RegistrationStatus.Alive))
+                && p.RegistrationStatus == RegistrationStatus.Confirmed))
             {
                 throw new InvalidOperationException(
                     "Kreuzer ist im Klaren (0).");
@@ -152,7 +152,7 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         // TotalPlayers in the result is this count of players with Alive status, not the full
         // registration list.
         List<TournamentPlayer> registeredPlayers = tournament.TournamentPlayers
-            .Where(p => p.RegistrationStatus == RegistrationStatus.Alive)
+            .Where(p => p.RegistrationStatus == RegistrationStatus.Confirmed)
             .ToList();
         // The rank comes from the players still counted as alive plus one. For example, with 5
         // such players the FinalRank is 6.
@@ -167,8 +167,8 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
             BountyAwarded = award.BountyAbsorbed,
             CashAwarded = award.CashAwarded,
             Reason = eliminatorPlayerId is not null
-                ? EliminationReason.WithKnockOut
-                : EliminationReason.NoKnockOut,
+                ? EliminationReason.Standard
+                : EliminationReason.BlindOut,
             Timestamp = DateTime.UtcNow,
             FinalRank = alivePlayersCount + 1
         };
@@ -194,11 +194,11 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
                 seat.Stack = 0;
                 seatsWritten++;
             }
-            // A table is marked Finished only when it was InProgress and its last occupied seat
+            // A table is marked Closed only when it was Open and its last occupied seat
             // has just been freed.
-            if (table.Status == TableStatus.InProgress && table.OccupiedCount == 0)
+            if (table.Status == TableStatus.Open && table.OccupiedCount == 0)
             {
-                table.Status = TableStatus.Finished;
+                table.Status = TableStatus.Closed;
             }
             // Only tables that held the player are saved. Tables without the player are skipped by
             // the continue above.
@@ -259,7 +259,7 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         {
             // Notifier errors are also only logged, so the caller still gets the committed result.
             notifier.NotifyPlayersChanged(
-                tournamentId, PlayerStateChangeKind.Eliminated);
+                tournamentId, PlayerStateChangeKind.Elimination);
         }
         catch (Exception exception)
         {

@@ -55,7 +55,7 @@ public class BackupService
         }
 
         // Drive is allowed when no entitlement service was supplied.
-        bool driveAllowed = _entitlements?.Has(Feature.GoogleDriveBackup) ?? true;
+        bool driveAllowed = _entitlements?.Has(Feature.CloudBackup) ?? true;
         if (_settings.EnableDriveBackup && driveAllowed)
         {
             try

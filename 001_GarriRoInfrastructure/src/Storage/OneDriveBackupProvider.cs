@@ -2,6 +2,7 @@ using System.Net.Http.Headers;
 using System.Net.Http.Json;
 using System.Text.Json;
 using GarriRo.Application.Interfaces;
+using Resources = App.Text;
 
 namespace GarriRo.Infrastructure.Storage;
 

@@ -1,4 +1,5 @@
 using GarriRo.Application.Interfaces;
+using Resources = App.Text;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.Enums;
 

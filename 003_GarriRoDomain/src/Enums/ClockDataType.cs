@@ -99,5 +99,27 @@ public enum ClockDataType
     TopBounties = 30,
 
     /// <summary>Levels schedule.</summary>
-    LevelsSchedule = 31
+    LevelsSchedule = 31,
+
+    // Matchday cells of the built-in ClockLayoutSeeder templates.
+    AgeCategory = 32,
+    AlnoRiaFamilyText = 33,
+    AwayTeam = 34,
+    CountdownDays = 35,
+    CountdownDelayed = 36,
+    CountdownTitle = 37,
+    GameStarts = 38,
+    GameStartsTitle = 39,
+    Generic = 40,
+    HomeTeam = 41,
+    KickOff = 42,
+    KickOffDate = 43,
+    KickOffDelayed = 44,
+    ManagerAway = 45,
+    ManagerHome = 46,
+    MatchdayKeywords = 47,
+    MatchNameFooter = 48,
+    MatchNameHeader = 49,
+    Score = 50,
+    Sponsor = 51
 }

@@ -620,5 +620,22 @@ internal partial class StringTable
 	public static string TemplateName3() => Missing();
 	public static string TemplateName4() => Missing();
 	public static string TemplateName5() => Missing();
+	public static string aR() => Missing();
+	public static string ar() => Missing();
+	public static string aS() => Missing();
+	public static string @as() => Missing();
+	public static string aT() => Missing();
+	public static string au() => Missing();
+	public static string gD() => Missing();
+	public static string gE() => Missing();
+	public static string ge() => Missing();
+	public static string gF() => Missing();
+	public static string gf() => Missing();
+	public static string gG() => Missing();
+	public static string gg() => Missing();
+	public static string gH() => Missing();
+	public static string gh() => Missing();
+	public static string gI() => Missing();
+	public static string gi() => Missing();
 }
 

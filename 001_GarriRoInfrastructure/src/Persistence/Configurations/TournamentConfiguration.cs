@@ -16,8 +16,8 @@ public class TournamentConfiguration : IEntityTypeConfiguration<Tournament>
         builder.Property(e => e.EditionNumber).IsRequired().HasDefaultValue(1);
         builder.Property(e => e.StartDateTime).IsRequired();
         // Stored as the enum member name rather than its number, so renaming a TournamentStatus
-        // member breaks existing rows; the database default is Scheduled.
-        builder.Property(e => e.Status).HasConversion<string>().IsRequired().HasDefaultValue(TournamentStatus.Scheduled);
+        // member breaks existing rows; the database default is Created.
+        builder.Property(e => e.Status).HasConversion<string>().IsRequired().HasDefaultValue(TournamentStatus.Created);
         builder.Property(e => e.Format).HasConversion<string>().IsRequired();
         builder.Property(e => e.MaxPlayers).IsRequired();
         builder.Property(e => e.PlayersPerTable).IsRequired().HasDefaultValue(6);
@@ -37,7 +37,7 @@ public class TournamentConfiguration : IEntityTypeConfiguration<Tournament>
         builder.Property(e => e.LateRegEnabled).IsRequired().HasDefaultValue(true);
         builder.Property(e => e.LateRegUntilLevel).IsRequired().HasDefaultValue(4);
         builder.Property(e => e.BalancingThreshold).IsRequired().HasDefaultValue(1);
-        builder.Property(e => e.DisplayMode).IsRequired().HasDefaultValue(nameof(DisplayMode.Period));
+        builder.Property(e => e.DisplayMode).IsRequired().HasDefaultValue(nameof(DisplayMode.SingleLaptop));
         builder.Property(e => e.CreatedAt).IsRequired();
         builder.Property(e => e.UpdatedAt).IsRequired();
         // Deleting a tournament also deletes its TournamentPlayers rows.

@@ -1,6 +1,7 @@
 using Microsoft.EntityFrameworkCore;
 using GarriRo.Application.Interfaces;
 using GarriRo.Domain.Entities;
+using GarriRo.Domain.Enums;
 
 namespace GarriRo.Infrastructure.Persistence.Repositories
 {
@@ -25,13 +26,13 @@ namespace GarriRo.Infrastructure.Persistence.Repositories
         }
 
         /// <summary>
-        /// Draft, Active and Running count as active here; results are ordered oldest start first.
+        /// Created, Paused and Running count as active here; results are ordered oldest start first.
         /// </summary>
         public async Task<List<Tournament>> GetActiveAsync(CancellationToken cancellationToken = default)
         {
             return await _context.Tournaments
                 .Include(t => t.TournamentPlayers)
-                .Where(t => t.Status == TournamentStatus.Active || t.Status == TournamentStatus.Draft || t.Status == TournamentStatus.Running)
+                .Where(t => t.Status == TournamentStatus.Paused || t.Status == TournamentStatus.Created || t.Status == TournamentStatus.Running)
                 .OrderBy(t => t.StartDateTime)
                 .ToListAsync(cancellationToken);
         }
