@@ -82,7 +82,7 @@ public static class InfrastructureServiceExtensions
             sp.GetRequiredService<LicenseRegistry>(),
             sp.GetRequiredService<LicenseValidator>(),
             sp.GetRequiredService<TrialManager>(),
-            remoteService: sp.GetService<IRemoteLicenseService>()));
+            remote: sp.GetService<IRemoteLicenseService>()));
         // Resolved lazily, so the loop exists only once something requests it; registration alone
         // starts nothing.
         services.AddSingleton<LicenseRevalidationLoop>();
