@@ -18,4 +18,15 @@ public class HotkeyTests
         var conflict = Assert.Single(HotkeyConflictDetector.Find(map));
         Assert.Equal((HotkeyAction.StartStop, HotkeyAction.OpenDisplay), (conflict.A, conflict.B));
     }
+
+    [Fact]
+    public void A_chord_finds_its_action_only_with_the_same_modifiers()
+    {
+        var map = HotkeyDefaults.Create();
+        map[HotkeyAction.OpenDisplay] = new HotkeyBinding();
+
+        Assert.Equal(HotkeyAction.NextLevel, HotkeyDispatcher.FindAction(map, new HotkeyBinding("Right", true, false, false)));
+        Assert.Null(HotkeyDispatcher.FindAction(map, new HotkeyBinding("Right", false, false, false)));
+        Assert.Null(HotkeyDispatcher.FindAction(map, new HotkeyBinding()));
+    }
 }
