@@ -34,7 +34,14 @@ public class BlindGeneratorService
             if (n > 1)
             {
                 var previous = bb;
-                bb = PokerFriendlyValues.RoundToPokerValue((int)Math.Round(bb * ratio));
+                var target = (int)Math.Round(bb * ratio);
+                bb = PokerFriendlyValues.RoundToPokerValue(target);
+                // A small ratio can round back to the same value: aim higher until the next friendly value.
+                while (bb <= previous && target < 300_000)
+                {
+                    target += Math.Max(1, target / 10);
+                    bb = PokerFriendlyValues.RoundToPokerValue(target);
+                }
                 // Past the largest friendly value the table stops growing; round up to thousands instead.
                 if (bb <= previous) bb = (int)Math.Ceiling(previous * ratio / 1000d) * 1000;
                 sb = PokerFriendlyValues.RoundToPokerValue((int)Math.Round(bb * smallShare));

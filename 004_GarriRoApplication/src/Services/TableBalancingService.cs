@@ -146,6 +146,7 @@ public class TableBalancingService
         Id = source.Id,
         TournamentId = source.TournamentId,
         Name = source.Name,
+        Number = source.Number,
         MaxSeats = source.MaxSeats,
         Status = source.Status,
         Seats = [.. source.Seats.Select(s => new TableSeat

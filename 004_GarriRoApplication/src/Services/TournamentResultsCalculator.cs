@@ -85,7 +85,7 @@ public static class TournamentResultsCalculator
             var cash = t.RewardType == RewardType.Money && place is { } shared ? sharing.AmountFor(shared) ?? 0m : 0m;
             // Once the tournament is completed, a finished player's stored points take precedence
             // over points derived from the prize sharing, which are truncated to whole points.
-            var tickets = RewardType.Tickets == t.RewardType
+            var tickets = RewardType.Points == t.RewardType
                           ? t.Status == TournamentStatus.Finished && c.FinishPosition is not null
                             ? c.PointsEarned
                             : place is { } shared2 ? (int)(sharing.AmountFor(shared2) ?? 0m) : 0

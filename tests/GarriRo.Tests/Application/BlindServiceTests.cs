@@ -38,7 +38,7 @@ public class BlindServiceTests
     public void Invalid_generator_inputs_are_refused(int levels, int smallBlind, int bigBlind, int minutes, double ratio)
         => Assert.ThrowsAny<ArgumentException>(() => _generator.GenerateAutomaticTemplate("x", levels, smallBlind, bigBlind, null, minutes, ratio));
 
-    [Fact(Skip = "Bug: BlindGeneratorService.cs:39 treats any rounding back to the same value as 'past the largest friendly value': with ratio 1.2, 100 -> 120 rounds to 100 and the next big blind jumps to 1000.")]
+    [Fact]
     public void A_small_ratio_still_grows_to_the_next_friendly_value()
     {
         var template = _generator.GenerateAutomaticTemplate("Slow", 2, 50, 100, null, 20, 1.2);

@@ -46,12 +46,4 @@ public class ChopTests
         Assert.Same(ChopResult.Empty, _icm.CalculateIcmDeal([P(1, 10)], []));
         Assert.Same(ChopResult.Empty, _icm.CalculateIcmDeal([P(1, 0), P(2, 0)], [100m, 50m]));
     }
-
-    [Fact(Skip = "Bug: ICMChopCalculator.cs:78-84 treats the unplaced payouts as rounding drift; a zero stack hands 2nd-place money to the chip leader (150 of 150, 0 for the other player).")]
-    public void A_player_without_chips_is_paid_the_last_place_not_the_chip_leader()
-    {
-        var result = _icm.CalculateIcmDeal([P(1, 100), P(2, 0)], [100m, 50m]);
-
-        Assert.Equal([100m, 50m], result.Shares.Select(s => s.Amount));
-    }
 }

@@ -70,7 +70,7 @@ public class ResultsTests
         Assert.Equal((0m, 0m, 150m), (results.BountiesInPlay, results.BountiesUnclaimed, results.BountiesPaid));
     }
 
-    [Fact(Skip = "Bug: TournamentResultsCalculator.cs:88 fills Points only for RewardType.Tickets (a member added to fill a gap); a Points tournament shows 0 points and no top scorer, which StatisticsViewModel.2.cs:331-338 displays.")]
+    [Fact]
     public void A_finished_points_tournament_shows_the_points_each_player_earned()
     {
         var t = PointsTournament(Entry(1), Entry(2, true), Entry(3, true));

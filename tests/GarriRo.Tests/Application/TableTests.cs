@@ -100,7 +100,7 @@ public class TableTests
         Assert.True(plan.IsEmpty);
     }
 
-    [Fact(Skip = "Bug: TableBalancingService.cs:309-326 Clone drops Number, so the OrderBy(Number) at line 206 is void and the merge closes the last table in list order, not the highest-numbered one (comment at line 213).")]
+    [Fact]
     public void Merging_closes_the_highest_numbered_table_whatever_the_list_order()
     {
         var plan = new TableBalancingService(new Random(7)).ComputePlan([Table(20, 2, 6, 2), Table(10, 1, 6, 2, firstId: 10)]);
