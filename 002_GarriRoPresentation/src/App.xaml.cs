@@ -1,12 +1,176 @@
 using System.Windows;
+using GarriRo.Application;
+using GarriRo.Application.Interfaces;
+using GarriRo.Application.Services;
+using GarriRo.Infrastructure;
+using GarriRo.Infrastructure.Network;
+using GarriRo.Infrastructure.Network.Auth;
+using GarriRo.Infrastructure.Network.Companion;
+using GarriRo.Infrastructure.Persistence;
+using GarriRo.Infrastructure.Security;
+using GarriRo.Infrastructure.Storage;
+using GarriRo.Presentation.Services;
+using GarriRo.Presentation.ViewModels;
+using GarriRo.Presentation.Views;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
+using Serilog;
 
 namespace GarriRo.Presentation;
 
 /// <summary>
-/// The program's start: builds the services and opens the main window.
+/// The program's start: builds the services, brings the database up to date, applies language
+/// and theme, holds the licence gate, starts the background loops and opens the main window.
 /// </summary>
-public partial class App : Application
+public partial class App : System.Windows.Application
 {
     /// <summary>The composition root that views resolve their services from.</summary>
     public static IServiceProvider? ServiceProvider { get; private set; }
+
+    protected override async void OnStartup(StartupEventArgs e)
+    {
+        base.OnStartup(e);
+        Log.Logger = new LoggerConfiguration()
+            .WriteTo.File(AppDataPaths.Combine("logs", "garriro-.log"), rollingInterval: RollingInterval.Day, retainedFileCountLimit: 14)
+            .CreateLogger();
+        try
+        {
+            // Before anything opens the SQLite database or the web server.
+            BrandMigration.Run();
+
+            var sp = BuildServices();
+            ServiceProvider = sp;
+
+            PrepareDatabase(sp);
+            await SeedAsync(sp);
+
+            var settings = sp.GetRequiredService<ISettingsService>();
+            LocalizationProxy.Instance.Bind(sp.GetRequiredService<ILocalizationService>());
+            sp.GetRequiredService<ILocalizationService>().SetLanguage(await settings.GetAsync("ui.language") ?? "fr");
+            ThemeManager.Apply(await sp.GetRequiredService<IThemeService>().GetActiveThemeAsync());
+
+            var license = sp.GetRequiredService<ILicenseService>();
+            if (!license.IsLicenseValid() && !license.IsTrialActive() && new LicenseActivationWindow().ShowDialog() != true)
+            {
+                Shutdown();
+                return;
+            }
+
+            sp.GetRequiredService<LicenseRevalidationLoop>().Start();
+            sp.GetRequiredService<ClockStateRecorder>().Start();
+            sp.GetRequiredService<PwaClockBridge>().Start();
+            await sp.GetRequiredService<IAudioService>().LoadSettingsAsync(settings);
+            await sp.GetRequiredService<BackupConfigService>().LoadAsync();
+            await ConfigureWebServerAsync(sp, settings);
+
+            var main = new MainWindow();
+            MainWindow = main;
+            ShutdownMode = ShutdownMode.OnMainWindowClose;
+            main.Show();
+            await OnboardingWindow.ShowIfFirstRunAsync(sp, main);
+        }
+        catch (Exception ex)
+        {
+            Log.Fatal(ex, "Start-up failed");
+            MessageBox.Show(ex.Message, "GarriRo", MessageBoxButton.OK, MessageBoxImage.Error);
+            Shutdown(1);
+        }
+    }
+
+    protected override void OnExit(ExitEventArgs e)
+    {
+        if (ServiceProvider is IDisposable provider)
+        {
+            try
+            {
+                ServiceProvider.GetService<EmbeddedWebServer>()?.StopAsync().GetAwaiter().GetResult();
+                provider.Dispose();
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex, "Shutdown failed");
+            }
+        }
+        Log.CloseAndFlush();
+        base.OnExit(e);
+    }
+
+    private static ServiceProvider BuildServices()
+    {
+        var configuration = new ConfigurationBuilder().Build();
+        var services = new ServiceCollection();
+        services.AddApplication();
+        services.AddInfrastructure(configuration);
+
+        services.AddSingleton<IAudioPlayer, WpfAudioPlayer>();
+        services.AddSingleton<IClockDisplayWindowRegistry, ClockDisplayWindowRegistry>();
+        services.AddSingleton<Func<ClockDisplayWindow>>(_ => () => new ClockDisplayWindow());
+        services.AddSingleton<IHotkeyService>(sp => new HotkeyService(
+            sp.GetRequiredService<ISettingsService>(),
+            sp.GetRequiredService<IClockService>(),
+            sp.GetRequiredService<IClockDisplayWindowRegistry>(),
+            sp.GetRequiredService<Func<ClockDisplayWindow>>()));
+        services.AddSingleton<IDialogService, DialogService>();
+        services.AddSingleton<PlayerNameCache>();
+        services.AddSingleton<SpaceKoVideoWarmUpService>();
+        services.AddSingleton<Mp4FaststartCacheService>();
+        services.AddSingleton<VideoPreloader>();
+        services.AddTransient<BlindStructureViewModel>();
+        services.AddTransient<TournamentListViewModel>();
+        services.AddTransient<TournamentCreateViewModel>();
+        services.AddTransient<LicenseActivationViewModel>();
+
+        // Views resolve scoped services straight from the root, so scopes are not validated.
+        return services.BuildServiceProvider();
+    }
+
+    /// <summary>
+    /// The trial data guard runs before the database is opened, since it may move the files aside;
+    /// then a backup is taken when migrations are pending, and the migrations are applied.
+    /// </summary>
+    private static void PrepareDatabase(IServiceProvider sp)
+    {
+        var license = sp.GetRequiredService<ILicenseService>();
+        var dbPath = AppDataPaths.DatabasePath;
+        switch (TrialDataGuard.Decide(license.IsLicenseValid(), license.IsExpired(), license.IsTampered,
+                     license.IsTrialActive(), TrialDataReset.HasBackup(dbPath)))
+        {
+            case TrialDataAction.RestoreForLicense:
+            case TrialDataAction.RestoreReopenedTrial:
+                TrialDataReset.Restore(dbPath);
+                break;
+            case TrialDataAction.WipeExpiredTrial:
+                TrialDataReset.BackupAndWipe(dbPath);
+                break;
+        }
+
+        using var scope = sp.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<GarriRoDbContext>();
+        DbBackupHelper.BackupIfMigrationsPending(db);
+        db.Database.Migrate();
+    }
+
+    private static async Task SeedAsync(IServiceProvider sp)
+    {
+        using var scope = sp.CreateScope();
+        var db = scope.ServiceProvider.GetRequiredService<GarriRoDbContext>();
+        await DefaultTemplatesSeeder.SeedAsync(db);
+        await DefaultPresetsSeeder.SeedAsync(db);
+        await ClockLayoutSeeder.SeedAsync(db);
+    }
+
+    /// <summary>
+    /// Gives the web server its saved port and PIN throttle, and joins the dealer actions to the
+    /// tournament services. The server itself is started from the network settings.
+    /// </summary>
+    private static async Task ConfigureWebServerAsync(IServiceProvider sp, ISettingsService settings)
+    {
+        var options = sp.GetRequiredService<EmbeddedWebServerOptions>();
+        options.Port = await settings.GetAsync(NetworkSettingKeys.ServerPort, options.Port);
+        var throttled = await settings.GetAsync(NetworkSettingKeys.ThrottleEnabled, true);
+        var perMinute = await settings.GetAsync(NetworkSettingKeys.ThrottlePerMin, NetworkSettingKeys.DefaultThrottlePerMin);
+        sp.GetRequiredService<PinService>().MaxAttemptsPerMinute = throttled ? perMinute : 0;
+        CompanionExecutors.Wire(sp, sp.GetRequiredService<CompanionActionRouter>());
+    }
 }
