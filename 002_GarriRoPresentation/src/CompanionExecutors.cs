@@ -143,7 +143,7 @@ internal static class CompanionExecutors
             var notifier = services.GetRequiredService<IPlayerStateNotifier>();
             // Listeners are told only after RebuyAsync returns, so a rejected or failed rebuy
             // never triggers a notification.
-            notifier.NotifyPlayersChanged(tournamentId, PlayerStateChangeKind.Rebought);
+            notifier.NotifyPlayersChanged(tournamentId, PlayerStateChangeKind.Rebuy);
 
             return new RebuyOutcome(CroupierActionCode.Success, Rebuy: response);
         }

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 using GarriRo.Application.Interfaces;
-using GarriRo.Application.Interfaces.Repositories;
 using GarriRo.Domain.Entities;
 using GarriRo.Infrastructure.Persistence;
 using GarriRo.Infrastructure.Services;

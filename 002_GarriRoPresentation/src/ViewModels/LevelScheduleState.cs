@@ -2,13 +2,11 @@ using Microsoft.Win32;
 using System.Text.Json;
 using System.Windows;
 using GarriRo.Application.Interfaces;
-using GarriRo.Application.Interfaces.Repositories;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.ValueObjects;
 using GarriRo.Presentation.Controls;
 using GarriRo.Presentation.Services;
 using System.Windows.Threading;
-using GarriRo.Presentation.ViewModels.Helpers;
 
 namespace GarriRo.Presentation.ViewModels;
 

@@ -7,6 +7,8 @@ public enum PlayerStateChangeKind
     Elimination = 1,
     Rebuy = 2,
     Registration = 3,
+    SeatsOnly = 4,
+    Structural = 5,
 }
 
 /// <summary>Event bus signalling roster changes of a tournament.</summary>
