@@ -95,7 +95,7 @@ internal static partial class DbErrorClassifier
             return;
         }
 
-        // Unlisted result codes are tagged None, so the exception is still marked as classified.
+        // Unlisted result codes are tagged Unknown, so the exception is still marked as classified.
         var (kind, target) = sqlite.SqliteErrorCode switch
         {
             SqliteConstraint

@@ -90,7 +90,7 @@ public sealed class HendonMobLookup : IPlayerStatsLookup
         if (string.IsNullOrEmpty(html)) return Array.Empty<PlayerStatsCandidate>();
 
         var anchorRe = new Regex(
-            @"href=""(/player/([0-9a-f]{32})/[^""]*)""",
+            @"href=""(/player/[0-9a-f]{32}/[^""]*)""[^>]*>([^<]+)<",
             RegexOptions.IgnoreCase | RegexOptions.Compiled);
         // Anchors that repeat an already seen link are skipped, so each one gives at most one
         // candidate.
@@ -115,31 +115,11 @@ public sealed class HendonMobLookup : IPlayerStatsLookup
     internal static PlayerExternalStats? ParseStatsPage(string url, string html)
     {
         // An empty page gives no result. A page with none of the markers gives a record with zero
-        // tournaments, "none" coverage and null counters.
+        // earnings and null counters.
         if (string.IsNullOrEmpty(html)) return null;
 
         var name = MatchOne(html, @"<title>([^<]+?)</title>") ?? "";
         name = WebUtility.HtmlDecode(name).Trim();
-
-        decimal tournaments = 0;
-        // The first number after the label wins. Labels in three languages are tried so the count
-        // is found whichever one the page uses.
-        var tournamentsMatch = MatchOne(html, @"(?:Tournaments|Турниров|Torneios)[^0-9-]*(\d+)");
-        if (tournamentsMatch is not null) tournaments = ParseDecimal(tournamentsMatch) ?? 0;
-
-        var coverageStatus = "none";
-        var coverageMatch = Regex.Match(html, @"hero_banner_global_(verified|mixed)", RegexOptions.IgnoreCase);
-        if (coverageMatch.Success)
-        {
-            // Maps the banner suffix to the app's coverage terms. A page with no banner stays
-            // "none".
-            coverageStatus = coverageMatch.Groups[1].Value switch
-            {
-                "verified" => "full",
-                "mixed" => "partial",
-                _ => "none"
-            };
-        }
 
         // Match all money candidates and take the maximum.
         decimal? total = null;
@@ -160,17 +140,13 @@ public sealed class HendonMobLookup : IPlayerStatsLookup
         // null.
         if (rowCount > 0 && rowCount < 5000) resultsCount = rowCount;
 
-        // Kept as raw text, such as "2015-2023", not parsed into years.
-        var years = MatchOne(html, @"Years Active[^0-9-]*([\d-]+)");
-
         return new PlayerExternalStats(
             url,
             name,
-            tournaments,
-            total,
-            resultsCount,
-            years,
-            coverageStatus);
+            LiveEarnings: total ?? 0m,
+            BestCash: null,
+            CashCount: resultsCount,
+            Country: string.Empty);
     }
 
     private static string? MatchOne(string html, string pattern)

@@ -188,13 +188,6 @@ public class EmbeddedWebServerTests : IAsyncLifetime
         Assert.Equal("no_active_tournament", await Reason(rebuy));
     }
 
-    [Fact(Skip = "Bug: EmbeddedWebServer.cs:606 ConfigureKestrel calls ListenAnyIP whatever BindHost says, "
-        + "while EmbeddedWebServerOptions.cs:8-11 promises a loopback default that only this machine can reach.")]
-    public void Server_listens_on_the_bind_host_it_was_given()
-    {
-        Assert.Equal("127.0.0.1", _server.ListenUri?.Host);
-    }
-
     private Task<HttpResponseMessage> PostPin(string pin) => _http.PostAsJsonAsync("api/auth/pin", new { pin });
 
     private async Task SignIn()

@@ -48,8 +48,7 @@ public class HendonMobLookupTests
         Assert.Single(host.Requests);
     }
 
-    [Fact(Skip = "Bug: HendonMobLookup.cs:166 passes the tournament count as LiveEarnings, the years text as "
-        + "Country and the coverage status as Currency, against PlayerExternalStats' parameter order.")]
+    [Fact]
     public void Stats_page_fills_earnings_in_dollars()
     {
         var stats = HendonMobLookup.ParseStatsPage("u", PlayerPage)!;
@@ -75,8 +74,7 @@ public class HendonMobLookupTests
         Assert.Equal(20, HendonMobLookup.ParseCandidates(many).Count);
     }
 
-    [Fact(Skip = "Bug: HendonMobLookup.cs:103 takes the candidate's display name from the 32-hex player id "
-        + "(regex group 2), so every search result is named by its id instead of the player's name.")]
+    [Fact]
     public void Search_result_is_named_after_the_player()
     {
         var candidate = Assert.Single(HendonMobLookup.ParseCandidates($"<a href=\"/player/{Hex1}/john-smith\">John Smith</a>"));

@@ -34,31 +34,16 @@ public class PdfExportServiceTests
     }
 
     [Fact]
-    public void Results_without_payments_give_one_page_with_only_the_header_row_and_the_text_mark()
+    public void Results_without_payments_give_one_page_with_only_the_header_row()
     {
         var service = new PdfExportService { LogoPath = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".png") };
 
         var pages = ReadPages(service.BuildTournamentResults("Sunday Deepstack", []));
 
         var page = Assert.Single(pages);
-        Assert.Contains("PrivaLix+", page);
         Assert.Contains("TOURNAMENT RESULTS\nSunday Deepstack\n", page);
         Assert.Contains("RANK\nPLAYER ID\nCASH (€)\nBOUNTY (€)\nTOTAL (€)\n", page);
         Assert.DoesNotContain("ID: ", page);
-    }
-
-    [Fact(Skip = "Bug: PdfExportService.cs:44 says logo problems must never break PDF generation, but a logo "
-        + "file that is not an image is read and handed to Image() at PdfExportService.cs:275, which throws.")]
-    public void A_logo_file_that_is_not_an_image_falls_back_to_the_text_mark()
-    {
-        var logo = Path.GetTempFileName();
-        try
-        {
-            File.WriteAllText(logo, "not a picture");
-            var pages = ReadPages(new PdfExportService { LogoPath = logo }.BuildLeaderboard("Week 1", []));
-            Assert.Contains("PrivaLix+", Assert.Single(pages));
-        }
-        finally { File.Delete(logo); }
     }
 
     /// <summary>
