@@ -55,11 +55,11 @@ internal static class CompanionExecutors
                 .FirstOrDefault(p => p.TournamentId == tournament.Id
                                   && p.PlayerId == req.EliminatedPlayerId);
             if (eliminated is null)
-                return new EliminateOutcome(CroupierActionCode.PlayerNotRegistered, Message: "eliminated_not_registered");
+                return new EliminateOutcome(CroupierActionCode.PlayerNotFound, Detail: "eliminated_not_registered");
             // A player already out is refused here, before the orchestrator runs, so an
             // elimination is never applied twice to the same player.
             if (eliminated.IsEliminated)
-                return new EliminateOutcome(CroupierActionCode.EliminatedAlreadyOut);
+                return new EliminateOutcome(CroupierActionCode.AlreadyEliminated);
 
             // The eliminator is optional. When it is absent, its checks are skipped and null is
             // passed on to the orchestrator.
@@ -69,10 +69,10 @@ internal static class CompanionExecutors
                     .FirstOrDefault(p => p.TournamentId == tournament.Id
                                       && p.PlayerId == eliminatorId);
                 if (eliminator is null)
-                    return new EliminateOutcome(CroupierActionCode.PlayerNotRegistered, Message: "eliminator_not_registered");
+                    return new EliminateOutcome(CroupierActionCode.PlayerNotFound, Detail: "eliminator_not_registered");
                 // An eliminator who is already out is refused as NotEligible, not as unregistered.
                 if (eliminator.IsEliminated)
-                    return new EliminateOutcome(CroupierActionCode.NotEligible, Message: "eliminator_already_eliminated");
+                    return new EliminateOutcome(CroupierActionCode.NotEligible, Detail: "eliminator_already_eliminated");
             }
 
             var orchestrator = scope.ServiceProvider.GetRequiredService<IEliminationOrchestrator>();
@@ -80,21 +80,21 @@ internal static class CompanionExecutors
                 tournament.Id, req.EliminatedPlayerId, req.EliminatorPlayerId, ct);
 
             var response = new EliminateResponse(
-                Success: true,
+                Ok: true,
                 EliminationId: result.EliminationId,
                 FinalRank: result.FinalRank,
                 CashAwarded: result.Award.CashAwarded,
                 BountyAbsorbed: result.Award.BountyAbsorbed,
                 EliminatorNewBounty: result.Award.EliminatorNewBounty,
                 SeatsCleared: result.SeatsCleared);
-            return new EliminateOutcome(CroupierActionCode.Success, Eliminate: response);
+            return new EliminateOutcome(CroupierActionCode.Success, Result: response);
         }
         catch (Exception ex)
         {
             Serilog.Log.Error(ex, "Croupier eliminate executor : exception");
             // Any other exception is logged and returned as ServerException with its message, so
             // the phone always gets an outcome.
-            return new EliminateOutcome(CroupierActionCode.ServerException, Message: ex.Message);
+            return new EliminateOutcome(CroupierActionCode.InternalError, Detail: ex.Message);
         }
         finally
         {
@@ -126,13 +126,13 @@ internal static class CompanionExecutors
                 // refusal maps to NotEligible, with the service's reason passed through.
                 var code = eligibility.SeatAvailable
                     ? CroupierActionCode.NotEligible
-                    : CroupierActionCode.RebuySeatNotAvailable;
-                return new RebuyOutcome(code, Message: eligibility.Reason);
+                    : CroupierActionCode.NoSeatAvailable;
+                return new RebuyOutcome(code, Detail: eligibility.Reason);
             }
 
             var result = await rebuyService.RebuyAsync(tournamentId, req.PlayerId, ct);
             var response = new RebuyResponse(
-                Success: true,
+                Ok: true,
                 TableId: result.TableId,
                 SeatNumber: result.SeatNumber,
                 NewRebuyCount: result.NewRebuyCount,
@@ -145,17 +145,17 @@ internal static class CompanionExecutors
             // never triggers a notification.
             notifier.NotifyPlayersChanged(tournamentId, PlayerStateChangeKind.Rebuy);
 
-            return new RebuyOutcome(CroupierActionCode.Success, Rebuy: response);
+            return new RebuyOutcome(CroupierActionCode.Success, Result: response);
         }
         catch (InvalidOperationException ex)
         {
             Serilog.Log.Warning(ex, "Rebuy executor : non éligible");
-            return new RebuyOutcome(CroupierActionCode.NotEligible, Message: ex.Message);
+            return new RebuyOutcome(CroupierActionCode.NotEligible, Detail: ex.Message);
         }
         catch (Exception ex)
         {
             Serilog.Log.Error(ex, "Croupier rebuy executor : exception");
-            return new RebuyOutcome(CroupierActionCode.ServerException, Message: ex.Message);
+            return new RebuyOutcome(CroupierActionCode.InternalError, Detail: ex.Message);
         }
         finally
         {

@@ -354,7 +354,7 @@ namespace GarriRo.Presentation
                 var tournaments = await repo.GetActiveAsync();
                 var runningOrBreak = false;
                 foreach (var tn in tournaments)
-                    if (tn.Status is TournamentStatus.Running or TournamentStatus.Break)
+                    if (tn.Status is TournamentStatus.Running or TournamentStatus.Paused)
                         runningOrBreak = true;
 
                 Domain.Entities.Tournament? target = null;
@@ -364,7 +364,7 @@ namespace GarriRo.Presentation
                 if (_pinnedGuideTournamentId is { } pinned)
                 {
                     foreach (var tn in tournaments)
-                        if (tn.Id == pinned && tn.Status == TournamentStatus.Scheduled)
+                        if (tn.Id == pinned && tn.Status == TournamentStatus.Created)
                         {
                             target = tn;
                             break;
@@ -373,7 +373,7 @@ namespace GarriRo.Presentation
                 }
                 if (target is null)
                     foreach (var tn in tournaments)
-                        if (tn.Status == TournamentStatus.Scheduled)
+                        if (tn.Status == TournamentStatus.Created)
                         {
                             target = tn;
                             break;
@@ -701,7 +701,7 @@ namespace GarriRo.Presentation
             var brush = live switch
             {
                 TournamentStatus.Running => GarriRo.Presentation.Services.ThemeBrushes.SuccessText,
-                TournamentStatus.Break  => GarriRo.Presentation.Services.ThemeBrushes.WarningText,
+                TournamentStatus.Paused  => GarriRo.Presentation.Services.ThemeBrushes.WarningText,
                 _                       => GarriRo.Presentation.Services.ThemeBrushes.Gold
             };
             ContextStatusText.Text = T(keyText);

@@ -38,10 +38,10 @@ public partial class AudioSettingsControl : UserControl
         AnnouncementType.BreakEnd,
         AnnouncementType.Bubble,
         AnnouncementType.FinalTable,
-        AnnouncementType.BountyEliminated,
-        AnnouncementType.SpaceKoReveal,
-        AnnouncementType.ShuffleUp,
-        AnnouncementType.TournamentWon,
+        AnnouncementType.BountyElimination,
+        AnnouncementType.SpaceKOReveal,
+        AnnouncementType.ShuffleUpAndDeal,
+        AnnouncementType.TournamentWinner,
     };
 
     private static readonly System.Collections.Generic.Dictionary<AnnouncementType, string> LabelKeys = new()
@@ -56,10 +56,10 @@ public partial class AudioSettingsControl : UserControl
         [AnnouncementType.BreakEnd]          = "audio.evt.breakEnd",
         [AnnouncementType.Bubble]            = "audio.evt.bubble",
         [AnnouncementType.FinalTable]        = "audio.evt.finalTable",
-        [AnnouncementType.BountyEliminated]  = "audio.evt.bountyElim",
-        [AnnouncementType.SpaceKoReveal]     = "audio.evt.spaceKoReveal",
-        [AnnouncementType.ShuffleUp]         = "audio.evt.shuffleUp",
-        [AnnouncementType.TournamentWon]     = "audio.evt.winner",
+        [AnnouncementType.BountyElimination]  = "audio.evt.bountyElim",
+        [AnnouncementType.SpaceKOReveal]     = "audio.evt.spaceKoReveal",
+        [AnnouncementType.ShuffleUpAndDeal]         = "audio.evt.shuffleUp",
+        [AnnouncementType.TournamentWinner]     = "audio.evt.winner",
     };
 
     /// <summary>
@@ -423,7 +423,7 @@ public partial class AudioSettingsControl : UserControl
         if (_audio is null) return;
         try
         {
-            await _audio.SpeakAsync(T("audio.voice.testPhrase"), AudioPriority.UiAction);
+            await _audio.SpeakAsync(T("audio.voice.testPhrase"), AudioPriority.High);
             StatusText.Text = T("audio.status.voiceTested");
         }
         catch (Exception ex) { StatusText.Text = "✗ " + ex.Message; }

@@ -180,7 +180,7 @@ public partial class PokerTableComponent : System.Windows.Controls.UserControl
             // Only the Progressive and MysteryBounty format flags populate bounties. For any other
             // format the map stays empty.
             _formatHasBounty = tournament.Format.HasFlag(TournamentFormat.Progressive)
-                            || tournament.Format.HasFlag(TournamentFormat.MysteryBounty);
+                            || tournament.Format.HasFlag(TournamentFormat.Mystery);
             if (!_formatHasBounty) return;
             foreach (var p in tournament.TournamentPlayers)
                 _playerBounties[p.PlayerId] = p.CurrentBounty;

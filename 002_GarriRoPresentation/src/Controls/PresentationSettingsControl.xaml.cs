@@ -41,7 +41,7 @@ public partial class PresentationSettingsControl : UserControl
                 .Select(m => new ComboBoxItem { Content = T(StatsModeKey(m)), Tag = m }).ToList();
 
             // Without preferences the combos fall back to Classic and Standard.
-            var tableMode = _preferences is not null ? await _preferences.GetTableModeAsync() : TableViewMode.Classic;
+            var tableMode = _preferences is not null ? await _preferences.GetTableModeAsync() : TableViewMode.GraphicalClassic;
             var statsMode = _preferences is not null ? await _preferences.GetStatisticsModeAsync() : StatisticsViewMode.Standard;
 
             Select(TablesModeCombo, tableMode);
@@ -103,9 +103,9 @@ public partial class PresentationSettingsControl : UserControl
 
     private void ShowTablePreview(TableViewMode mode)
     {
-        PreviewClassic.Visibility = Vis(mode == TableViewMode.Classic);
-        PreviewCompact.Visibility = Vis(mode == TableViewMode.Compact);
-        PreviewList.Visibility = Vis(mode == TableViewMode.List);
+        PreviewClassic.Visibility = Vis(mode == TableViewMode.GraphicalClassic);
+        PreviewCompact.Visibility = Vis(mode == TableViewMode.GraphicalCompact);
+        PreviewList.Visibility = Vis(mode == TableViewMode.DetailedList);
         PreviewHybrid.Visibility = Vis(mode == TableViewMode.Hybrid);
     }
 
@@ -124,8 +124,8 @@ public partial class PresentationSettingsControl : UserControl
     /// </summary>
     internal static string TableModeKey(TableViewMode mode) => mode switch
     {
-        TableViewMode.Compact => "tables.mode.compact",
-        TableViewMode.List => "tables.mode.list",
+        TableViewMode.GraphicalCompact => "tables.mode.compact",
+        TableViewMode.DetailedList => "tables.mode.list",
         TableViewMode.Hybrid => "tables.mode.hybrid",
         _ => "tables.mode.classic",
     };

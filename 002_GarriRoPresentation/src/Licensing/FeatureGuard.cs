@@ -16,11 +16,10 @@ public static class FeatureGuard
     /// <summary>Palier minimal exigé pour une fonction (miroir de lecture du catalogue).</summary>
     public static LicenseTier RequiredTier(Feature feature) => feature switch
     {
-        Feature.MultiEvents or Feature.DataImportExport => LicenseTier.Casino,
-        Feature.PointsSystem or Feature.PlayerDatabase or Feature.PaymentObjects or
-        Feature.EventArchiving or Feature.MultiChipsPrint =>
+        Feature.MultiTournament or Feature.MultiFlight => LicenseTier.Casino,
+        Feature.AiCoach or Feature.PwaPlayer or Feature.PwaDealer or
+        Feature.LocalNetworkSync or Feature.Integrations =>
             LicenseTier.Club,
-        Feature.SkinCustomization => LicenseTier.Club,
         _ => LicenseTier.Casino
     };
 
@@ -58,8 +57,8 @@ public static class FeatureGuard
     {
         var tierName = TierDisplayName(RequiredTier(feature));
         var locked = LocalizationProxy.Instance;
-        // Multi-event and import/export share a dedicated message without the tier name.
-        var isMulti = feature is Feature.MultiEvents or Feature.DataImportExport;
+        // The multi-event features share a dedicated message without the tier name.
+        var isMulti = feature is Feature.MultiTournament or Feature.MultiFlight;
         var title = isMulti
             ? locked.T("gating.upsell.multievents.title")
             : locked.T("gating.upsell.title", tierName);

@@ -74,7 +74,7 @@ public static class ClockCellFactory
         }
 
         // 25 = Marquee Container
-        if (cell.DataType == ClockDataType.MarqueeContainer)
+        if (cell.DataType == ClockDataType.PayoutMarquee)
         {
             return CreateMarqueeContainer(cell);
         }
@@ -86,14 +86,14 @@ public static class ClockCellFactory
         }
 
         // 27 = Qrcode joueur, 28 = Qrcode dealer : rendu d'une image bitmap
-        if (cell.DataType == ClockDataType.QrcodePlayer ||
-            cell.DataType == ClockDataType.QrcodeDealer)
+        if (cell.DataType == ClockDataType.PlayerQRCode ||
+            cell.DataType == ClockDataType.DealerQRCode)
         {
             return CreateQrCodeCell(cell);
         }
 
         // 29 = Chips : rangée de jetons configurables (image + valeur superposée)
-        if (cell.DataType == ClockDataType.Chips)
+        if (cell.DataType == ClockDataType.ChipsRow)
         {
             return CreateChipsCell(cell);
         }
@@ -252,7 +252,7 @@ public static class ClockCellFactory
 
                 var qrService = new QRCodeGeneratorService();
                 var port = serverWeb.Options.Port;
-                var url = cell.DataType == ClockDataType.QrcodePlayer
+                var url = cell.DataType == ClockDataType.PlayerQRCode
                     ? qrService.BuildPlayerUrl(port)
                     : qrService.BuildDealerUrl(port);
 
@@ -324,44 +324,44 @@ public static class ClockCellFactory
         return cell.TimerStyle switch
         {
             // 7-Segment LED — Red with glow
-            ClockTimerStyle.SevenSegmentRed => CreateLedTimer(cell, Media.Color.FromRgb(0xFF, 0x1A, 0x1A), glow: true),
-            ClockTimerStyle.SevenSegmentGreen => CreateLedTimer(cell, Media.Color.FromRgb(0x00, 0xFF, 0x66), glow: true),
+            ClockTimerStyle.RedLed => CreateLedTimer(cell, Media.Color.FromRgb(0xFF, 0x1A, 0x1A), glow: true),
+            ClockTimerStyle.GreenLed => CreateLedTimer(cell, Media.Color.FromRgb(0x00, 0xFF, 0x66), glow: true),
             // Ring Gold-on-Black
-            ClockTimerStyle.RingGold => CreateRingTimer(
+            ClockTimerStyle.BlackRing => CreateRingTimer(
                 cell,
                 Media.Color.FromRgb(0x0A, 0x0A, 0x0A),
                 Media.Color.FromRgb(0xC5, 0xA0, 0x59),
                 Media.Color.FromRgb(0xF5, 0xF5, 0xF5)),
             // Ring White-on-White
-            ClockTimerStyle.RingWhiteOnWhite => CreateRingTimer(
+            ClockTimerStyle.WhiteRing => CreateRingTimer(
                 cell,
                 Media.Color.FromRgb(0xF5, 0xF1, 0xE8),
                 Media.Color.FromRgb(0xD4, 0x90, 0x0F),
                 Media.Color.FromRgb(0x1A, 0x1A, 0x1A)),
             // Ring Rainbow
-            ClockTimerStyle.RingRainbow => CreateRainbowRingTimer(cell),
+            ClockTimerStyle.RainbowRing => CreateRainbowRingTimer(cell),
             // Level Progress dots
-            ClockTimerStyle.LevelProgressDots => CreateLevelProgressRing(cell, LevelProgressMode.Dots, glow: false),
+            ClockTimerStyle.LevelDotsFill => CreateLevelProgressRing(cell, LevelProgressMode.Dots, glow: false),
             // Level Progress arc
-            ClockTimerStyle.LevelProgressArc => CreateLevelProgressRing(cell, LevelProgressMode.Arc, glow: false),
+            ClockTimerStyle.LevelArc => CreateLevelProgressRing(cell, LevelProgressMode.Arc, glow: false),
             // Level Progress pointer
-            ClockTimerStyle.LevelProgressPointer => CreateLevelProgressRing(cell, LevelProgressMode.Pointer, glow: true),
+            ClockTimerStyle.LevelPointer => CreateLevelProgressRing(cell, LevelProgressMode.Pointer, glow: true),
             // Level Progress double ring
-            ClockTimerStyle.LevelProgressDoubleRing => CreateLevelProgressRing(cell, LevelProgressMode.DualRing, glow: false),
+            ClockTimerStyle.LevelDualRing => CreateLevelProgressRing(cell, LevelProgressMode.DualRing, glow: false),
             // Combo 7-Segment + Level Progress
-            ClockTimerStyle.Combo7SegmentLevelProgress => CreateLevelProgressRing(cell, LevelProgressMode.Dots, glow: true),
+            ClockTimerStyle.LevelGlow => CreateLevelProgressRing(cell, LevelProgressMode.Dots, glow: true),
 
             // === 10 originaux (WPF natif) ===
-            ClockTimerStyle.BarSolidRed => CreateBarTimer(cell, BarStyle.SolidRed),
-            ClockTimerStyle.BarGradientGreenRed => CreateBarTimer(cell, BarStyle.GradientGreenRed),
-            ClockTimerStyle.BarGradientRainbow => CreateBarTimer(cell, BarStyle.GradientRainbow),
-            ClockTimerStyle.BarGlowRed => CreateBarTimer(cell, BarStyle.GlowRed),
+            ClockTimerStyle.BarRed => CreateBarTimer(cell, BarStyle.SolidRed),
+            ClockTimerStyle.BarGreenRed => CreateBarTimer(cell, BarStyle.GradientGreenRed),
+            ClockTimerStyle.BarRainbow => CreateBarTimer(cell, BarStyle.GradientRainbow),
+            ClockTimerStyle.BarGlow => CreateBarTimer(cell, BarStyle.GlowRed),
             ClockTimerStyle.BarSegmentedMinute => CreateBarTimer(cell, BarStyle.SegmentedMinute),
-            ClockTimerStyle.BarPulseLast5 => CreateBarTimer(cell, BarStyle.PulseLast5),
+            ClockTimerStyle.BarPulse => CreateBarTimer(cell, BarStyle.PulseLast5),
             ClockTimerStyle.BarEqualizer => CreateBarTimer(cell, BarStyle.Equalizer),
             ClockTimerStyle.BarMirror => CreateBarTimer(cell, BarStyle.Mirror),
             ClockTimerStyle.BarNeon => CreateBarTimer(cell, BarStyle.Neon),
-            ClockTimerStyle.BarVuMeter => CreateBarTimer(cell, BarStyle.VuMeter),
+            ClockTimerStyle.BarVU => CreateBarTimer(cell, BarStyle.VuMeter),
 
             // Default : monospace bold
             _ => CreateDefaultTimer(cell),
@@ -1740,21 +1740,21 @@ public static class ClockCellFactory
     private static string? DataTypeToBindingPath(ClockDataType dt) => dt switch
     {
         ClockDataType.Timer => "TimeText",
-        ClockDataType.CurrentLevel => "LevelLabel",
-        ClockDataType.CurrentLevelNumber => "LevelNumber",
+        ClockDataType.LevelName => "LevelLabel",
+        ClockDataType.LevelNumber => "LevelNumber",
         ClockDataType.CurrentBlinds => "BlindsText",
         ClockDataType.NextBlinds => "NextBlindsText",
-        ClockDataType.PlayersCount => "PlayersCountText",
+        ClockDataType.PlayersRemaining => "PlayersCountText",
         ClockDataType.AverageStack => "AverageStackText",
         ClockDataType.StartingStack => "StartingStackText",
         ClockDataType.TournamentName => "TournamentName",
-        ClockDataType.Format => "FormatText",
-        ClockDataType.Bubbles => "BubbleText",
-        ClockDataType.PrizePool => "PrizePoolText",
+        ClockDataType.TournamentFormat => "FormatText",
+        ClockDataType.BubblePlace => "BubbleText",
+        ClockDataType.TotalPrizePool => "PrizePoolText",
         ClockDataType.FirstPlacePrize => "FirstPlaceText",
         ClockDataType.TotalEntries => "TotalEntriesText",
-        ClockDataType.TimeToNextBreak => "NextBreakText",
-        ClockDataType.LevelsToNextBreak => "NextBreakLevelsText",
+        ClockDataType.NextBreakCountdown => "NextBreakText",
+        ClockDataType.NextBreakLevelsCount => "NextBreakLevelsText",
         ClockDataType.LargestStack => "LargestStackText",
         ClockDataType.SmallestStack => "SmallestStackText",
         ClockDataType.LargestStackBB => "LargestStackBBText",
@@ -1785,7 +1785,7 @@ public static class ClockCellFactory
     private static VerticalAlignment MapVerticalAlignment(CellVerticalAlignment v) => v switch
     {
         CellVerticalAlignment.Top => VerticalAlignment.Top,
-        CellVerticalAlignment.Middle => VerticalAlignment.Center,
+        CellVerticalAlignment.Center => VerticalAlignment.Center,
         CellVerticalAlignment.Bottom => VerticalAlignment.Bottom,
         _ => VerticalAlignment.Center,
     };

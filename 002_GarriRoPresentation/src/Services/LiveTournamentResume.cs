@@ -31,7 +31,7 @@ internal static class LiveTournamentResume
         var entitlements = sp.GetService<IEntitlementService>();
         // With no entitlement service registered, every candidate is resumed; only an explicit
         // lack of MultiTable trims the list to one.
-        if (entitlements is not null && !entitlements.Has(Feature.MultiTable))
+        if (entitlements is not null && !entitlements.Has(Feature.MultiTournament))
             candidates = candidates.Take(1).ToList();
 
         var active = sp.GetRequiredService<ActiveTournamentContext>();
@@ -58,7 +58,7 @@ internal static class LiveTournamentResume
                     // them in ascending order.
                     clock.LoadIfChanged(template.Id, template.Levels.OrderBy(l => l.LevelNumber).ToList());
                     if (recorder is not null)
-                        await recorder.RestoreAsync(tournament.Id, runningFallback: true);
+                        await recorder.RestoreAsync(tournament.Id, tournamentInProgress: true);
                 }
             }
         }

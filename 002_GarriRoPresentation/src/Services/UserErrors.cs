@@ -75,9 +75,9 @@ internal static class UserErrors
             return true;
         if (DataStoreError.KindOf(cause) is { } kind)
             return kind is
-                   DataStoreErrorKind.UniqueViolation or DataStoreErrorKind.InUse or
-                   DataStoreErrorKind.RelatedRecordMissing or DataStoreErrorKind.StorageMissing or
-                   DataStoreErrorKind.LockedOrBusy;
+                   DataStoreErrorKind.UniqueConflict or DataStoreErrorKind.ReferencedByOtherData or
+                   DataStoreErrorKind.RelatedRecordMissing or DataStoreErrorKind.MissingRecord or
+                   DataStoreErrorKind.Busy;
         return IsBusinessRefusal(cause);
     }
 
@@ -118,15 +118,15 @@ internal static class UserErrors
 
     private static string DataStoreKey(DataStoreErrorKind kind) => kind switch
     {
-        DataStoreErrorKind.UniqueViolation => "errors.db.unique",
-        DataStoreErrorKind.InUse => "errors.db.inUse",
+        DataStoreErrorKind.UniqueConflict => "errors.db.unique",
+        DataStoreErrorKind.ReferencedByOtherData => "errors.db.inUse",
         DataStoreErrorKind.RelatedRecordMissing => "errors.db.relatedMissing",
         DataStoreErrorKind.InvalidData => "errors.db.invalid",
-        DataStoreErrorKind.StorageMissing => "errors.db.missing",
-        DataStoreErrorKind.LockedOrBusy => "errors.db.busy",
+        DataStoreErrorKind.MissingRecord => "errors.db.missing",
+        DataStoreErrorKind.Busy => "errors.db.busy",
         DataStoreErrorKind.StorageFull => "errors.db.full",
-        DataStoreErrorKind.StorageReadOnly => "errors.db.readOnly",
-        DataStoreErrorKind.StorageCorrupted => "errors.db.corrupt",
+        DataStoreErrorKind.ReadOnly => "errors.db.readOnly",
+        DataStoreErrorKind.Corrupted => "errors.db.corrupt",
         _ => "errors.db.unknown"
     };
 

@@ -334,10 +334,10 @@ namespace GarriRo.Presentation.ViewModels
         /// Cas typique : version officielle activée, joueur sur le mode Free → upsell.
         /// </summary>
         public bool CoachLocked => _coach != null && _entitlements != null
-                                   && !_entitlements.Has(Feature.ExpertCoach);
+                                   && !_entitlements.Has(Feature.AiCoach);
 
         /// <summary>Badge affiché dans l'en-tête du panneau Coach.</summary>
-        public string CoachLockBadge => FeatureGuard.LockBadge(Feature.ExpertCoach);
+        public string CoachLockBadge => FeatureGuard.LockBadge(Feature.AiCoach);
 
         /// <summary>Visibilité du bandeau d'upsell maintenant que CoachLocked est exposé.</summary>
         public Visibility CoachLockVisible => CoachLocked ? Visibility.Visible : Visibility.Collapsed;
@@ -439,7 +439,7 @@ namespace GarriRo.Presentation.ViewModels
                 if (_coachInsights == null) return "—";
                 // The first entry stands for level 1's depth, regardless of its phase.
                 var early = _coachInsights.StackEvolution.FirstOrDefault();
-                var pushFold = _coachInsights.StackEvolution.FirstOrDefault(p => p.Phase == StackPhase.PushFoldEarly);
+                var pushFold = _coachInsights.StackEvolution.FirstOrDefault(p => p.Phase == StackPhase.PushFold);
                 var critical = _coachInsights.StackEvolution.FirstOrDefault(p => p.Phase == StackPhase.Critical);
                 var parts = new List<string>();
                 if (early != null) parts.Add($"L1 : {early.StartingStackInBB:0} BB");
@@ -471,7 +471,7 @@ namespace GarriRo.Presentation.ViewModels
             if (_coach == null) { CoachInsights = null; return; }
             // Without an entitlement service the coach is not gated at all. The gate applies only
             // when both services are injected.
-            if (_entitlements != null && !_entitlements.Has(Feature.ExpertCoach))
+            if (_entitlements != null && !_entitlements.Has(Feature.AiCoach))
             {
                 CoachInsights = null;
                 return;
@@ -483,7 +483,7 @@ namespace GarriRo.Presentation.ViewModels
                 ExpectedPlayers: _coachExpectedPlayers,
                 Levels: EditableLevels.ToList(),
                 LateRegUntilLevel: _coachLateRegUntilLevel,
-                BreathingPlayers: 9));
+                PlayersPerTable: 9));
         }
 
         /// <summary>
@@ -508,10 +508,10 @@ namespace GarriRo.Presentation.ViewModels
         /// <summary>Label affiché dans le badge : "STANDARD", "TURBO", etc.</summary>
         public string StructureKindLabel => _profile?.Kind switch
         {
-            BlindStructureKind.HyperTurbo => "HYPER",
+            BlindStructureKind.Hyper => "HYPER",
             BlindStructureKind.Turbo      => "TURBO",
             BlindStructureKind.Standard   => "STANDARD",
-            BlindStructureKind.Deep       => "DEEP STACK",
+            BlindStructureKind.DeepStack       => "DEEP STACK",
             _ => "—"
         };
 
@@ -530,10 +530,10 @@ namespace GarriRo.Presentation.ViewModels
         /// <summary>Couleur hex du badge. Orange-rouge HyperTurbo → Vert Deep.</summary>
         public string StructureKindColor => _profile?.Kind switch
         {
-            BlindStructureKind.HyperTurbo => "#FF4500",
+            BlindStructureKind.Hyper => "#FF4500",
             BlindStructureKind.Turbo      => "#FF8C00",
             BlindStructureKind.Standard   => "#FFD700",
-            BlindStructureKind.Deep       => "#2E7D32",
+            BlindStructureKind.DeepStack       => "#2E7D32",
             _ => "#444444"
         };
 
@@ -1028,7 +1028,7 @@ namespace GarriRo.Presentation.ViewModels
                 {
                     Place = i + 1,
                     Amount = amount,
-                    Percentage = SelectedPayoutStructure.Mode == PayoutMode.PercentageBased
+                    Percentage = SelectedPayoutStructure.Mode == PayoutMode.Percentage
                         ? $"{SelectedPayoutStructure.Values[i]:0.##}%"
                         : string.Empty
                 });

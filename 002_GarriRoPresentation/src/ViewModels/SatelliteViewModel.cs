@@ -72,7 +72,7 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
             var sat = await _service.CreateSatelliteAsync(new SatelliteSettings
                                                           {
                                                               SatelliteTournamentId = 1,
-                                                              Type = SatelliteType.InterneQualif,
+                                                              Type = SatelliteType.Internal,
                                                               ExternalParentName = "WSOP Main Event",
                                                               TicketValue = 10000m,
                                                               TicketCount = 5,

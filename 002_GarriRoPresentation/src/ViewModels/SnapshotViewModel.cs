@@ -63,7 +63,7 @@ public class SnapshotViewModel : System.ComponentModel.INotifyPropertyChanged
 
     public async Task CreateManualAsync(string data)
     {
-        var snap = await _snapshots.CreateAsync(_tournamentId, SnapshotType.Manual, data, label: "Snapshot manuel");
+        var snap = await _snapshots.CreateAsync(_tournamentId, SnapshotType.Manual, data, notes: "Snapshot manuel");
         Message = $"Snapshot manuel #{snap.Id} créé.";
         // A full reload follows creation so the new row also gets its integrity check.
         await LoadAsync();

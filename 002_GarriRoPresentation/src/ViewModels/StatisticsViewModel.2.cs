@@ -80,8 +80,8 @@ public class StatisticsViewModel : INotifyPropertyChanged
     public int HistoryMonths => _monthly.Count;
     public string HistoryMonthsText => string.Format(L("stats.history.months"), _monthly.Count);
     public HistoryChartState HistoryState => HistoryChart.StateOf(_monthly.Count);
-    public bool IsHistoryEmpty => HistoryState == HistoryChartState.Empty;
-    public bool IsHistorySingle => HistoryState == HistoryChartState.Single;
+    public bool IsHistoryEmpty => HistoryState == HistoryChartState.NoData;
+    public bool IsHistorySingle => HistoryState == HistoryChartState.SingleMonth;
     public bool IsHistorySeries => HistoryState == HistoryChartState.Series;
 
     private HistoryPoint? SinglePoint => IsHistorySingle ? HistoryPrizePool.FirstOrDefault() : null;
@@ -126,7 +126,7 @@ public class StatisticsViewModel : INotifyPropertyChanged
     public string AverageStackBBText => _figures?.AverageStackInBigBlinds is { } s ? s.ToString("N0", Fr) + " BB" : "—";
     public string TotalRebuysText => _figures is { } f ? f.Headcount.Rebuys.ToString(Fr) : "—";
 
-    public bool HasProgression => _figures?.ProgressionState == ProgressionState.Complete;
+    public bool HasProgression => _figures?.ProgressionState == ProgressionState.Available;
 
     public string LevelSourceText => L(_figures?.Level != null ? "stats.source.live" : "stats.source.noClockLevel");
 
@@ -683,8 +683,8 @@ public class StatisticsViewModel : INotifyPropertyChanged
                 p.PlayerId,
                 NameOf(p.PlayerId),
                 p.Roi,
-                Bar: pct,
-                ValueText: $"{p.Roi:F1} %"));
+                WidthPercent: pct,
+                Label: $"{p.Roi:F1} %"));
         }
 
         // Top net winners: at least one participation, sorted by net profit
@@ -705,8 +705,8 @@ public class StatisticsViewModel : INotifyPropertyChanged
                 p.PlayerId,
                 NameOf(p.PlayerId),
                 (double)p.NetProfit,
-                Bar: pct,
-                ValueText: p.NetProfit.ToString("C0", Fr)));
+                WidthPercent: pct,
+                Label: p.NetProfit.ToString("C0", Fr)));
         }
 
         OnChanged(nameof(HasTopRoi));

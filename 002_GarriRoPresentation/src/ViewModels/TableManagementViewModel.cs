@@ -213,7 +213,7 @@ public class TableManagementViewModel : INotifyPropertyChanged
             // Only occupied tables with at least one seated player are shown, ordered by table
             // number. Persisted tables that are closed or empty stay stored but are never
             // displayed.
-            ReplaceTables(existing.Where(x => x.Status == TableStatus.Occupied && x.OccupiedCount > 0).OrderBy(x => x.Number), null);
+            ReplaceTables(existing.Where(x => x.Status == TableStatus.Open && x.OccupiedCount > 0).OrderBy(x => x.Number), null);
             Message = T("tables.vm.loaded", TotalPlayers, Tables.Count);
             return;
         }
@@ -478,9 +478,9 @@ public class TableManagementViewModel : INotifyPropertyChanged
         }
     }
 
-    public bool IsClassicMode => _viewMode == GarriRo.Application.Services.TableViewMode.Classic;
-    public bool IsCompactMode => _viewMode == GarriRo.Application.Services.TableViewMode.Compact;
-    public bool IsListMode => _viewMode == GarriRo.Application.Services.TableViewMode.List;
+    public bool IsClassicMode => _viewMode == GarriRo.Application.Services.TableViewMode.GraphicalClassic;
+    public bool IsCompactMode => _viewMode == GarriRo.Application.Services.TableViewMode.GraphicalCompact;
+    public bool IsListMode => _viewMode == GarriRo.Application.Services.TableViewMode.DetailedList;
     public bool IsHybridMode => _viewMode == GarriRo.Application.Services.TableViewMode.Hybrid;
 
     public string SearchText
@@ -725,7 +725,7 @@ public class TableManagementViewModel : INotifyPropertyChanged
                 return;
 
             ReplaceTables(
-                fresh.Where(x => x.Status == TableStatus.Occupied && x.OccupiedCount > 0).OrderBy(x => x.Number),
+                fresh.Where(x => x.Status == TableStatus.Open && x.OccupiedCount > 0).OrderBy(x => x.Number),
                 null);
             ComputeBalancingHint(fresh);
         }

@@ -695,9 +695,9 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
         if (AvailableTemplates.Count == 0) return;
         var targetMinutes = addedFlag switch
         {
-            TournamentFormat.TurboShort  => 5,
-            TournamentFormat.TurboMedium => 10,
-            TournamentFormat.TurboLong   => 20,
+            TournamentFormat.Hyper  => 5,
+            TournamentFormat.Turbo => 10,
+            TournamentFormat.DeepStack   => 20,
             _                            => (int?)null
         };
         // Only the three turbo flags map to a duration. Every other flag leaves the template
@@ -753,9 +753,9 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     // Mutual-exclusion groups for the single-click colour selectors.
     // MTT belongs to no group so it can be selected on top of any base.
     private static readonly TournamentFormat BaseGroup  = TournamentFormat.Freezeout | TournamentFormat.Rebuy | TournamentFormat.Satellite;
-    private static readonly TournamentFormat KoGroup    = TournamentFormat.KO | TournamentFormat.SDKO | TournamentFormat.PKO | TournamentFormat.Bounty;
-    private static readonly TournamentFormat SpeedGroup = TournamentFormat.TurboShort | TournamentFormat.TurboMedium | TournamentFormat.TurboLong;
-    private static readonly TournamentFormat TypeGroup  = TournamentFormat.Progressive | TournamentFormat.SpinAndGo;
+    private static readonly TournamentFormat KoGroup    = TournamentFormat.Mystery | TournamentFormat.SpaceKO | TournamentFormat.PKO | TournamentFormat.FixedKO;
+    private static readonly TournamentFormat SpeedGroup = TournamentFormat.Hyper | TournamentFormat.Turbo | TournamentFormat.DeepStack;
+    private static readonly TournamentFormat TypeGroup  = TournamentFormat.Progressive | TournamentFormat.SitAndGo;
 
     public event PropertyChangedEventHandler? PropertyChanged;
 

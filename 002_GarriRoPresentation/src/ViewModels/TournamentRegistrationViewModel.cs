@@ -38,13 +38,13 @@ public class RegisteredRow : INotifyPropertyChanged
     /// <summary>Libellé calculé : "En attente PWA" pour les inscriptions en attente de validation.</summary>
     public string StatusLabel => RegistrationStatus switch
     {
-        Domain.Entities.RegistrationStatus.PendingRegistration => "⏳ En attente PWA",
+        Domain.Entities.RegistrationStatus.Pending => "⏳ En attente PWA",
         Domain.Entities.RegistrationStatus.Cancelled => "✕ Annulé",
         _ => IsConfirmed ? "✓ Buy-in payé" : "En attente paiement",
     };
 
     /// <summary>Vrai si l'inscription est en attente de validation PWA.</summary>
-    public bool IsPendingPwa => RegistrationStatus == Domain.Entities.RegistrationStatus.PendingRegistration;
+    public bool IsPendingPwa => RegistrationStatus == Domain.Entities.RegistrationStatus.Pending;
 
     /// <summary>Visibilité des boutons ✓/✗ PWA (uniquement sur inscriptions en attente).</summary>
     public System.Windows.Visibility PwaActionsVisible =>
@@ -219,7 +219,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     }
 
     /// <summary>Inscrit les joueurs cochés dans Available. Retourne le nombre inscrit.</summary>
-    public async Task<int> RegisterSelectedAsync(bool acceptBlacklisted)
+    public async Task<int> RegisterSelectedAsync(bool acceptBlacklisted = false)
     {
         if (Tournament is null) return 0;
         var ids = Available.Where(a => a.IsSelected).Select(a => a.Id).ToList();

@@ -449,7 +449,7 @@ public partial class ClockLayoutEditorView : UserControl
         // Custom text field and scroll toggle (visible only when Custom selected)
         var customPanel = new StackPanel
         {
-            Visibility = cell.DataType == ClockDataType.Custom
+            Visibility = cell.DataType == ClockDataType.CustomText
                 ? System.Windows.Visibility.Visible
                 : System.Windows.Visibility.Collapsed,
             Margin = new Thickness(0, 0, 0, 16)
@@ -520,7 +520,7 @@ public partial class ClockLayoutEditorView : UserControl
         {
             var sel = combo.SelectedItem as ComboBoxItem;
             var selType = sel?.Tag is ClockDataType t ? t : ClockDataType.Empty;
-            customPanel.Visibility = selType == ClockDataType.Custom
+            customPanel.Visibility = selType == ClockDataType.CustomText
                 ? System.Windows.Visibility.Visible
                 : System.Windows.Visibility.Collapsed;
             topBountiesPanel.Visibility = selType == ClockDataType.TopBounties
@@ -535,7 +535,7 @@ public partial class ClockLayoutEditorView : UserControl
             if (combo.SelectedItem is ComboBoxItem { Tag: ClockDataType dt })
             {
                 cell.DataType = dt;
-                if (dt == ClockDataType.Custom)
+                if (dt == ClockDataType.CustomText)
                 {
                     cell.CustomText = customTextBox.Text;
                     cell.ScrollText = scrollCheck.IsChecked == true;
@@ -781,8 +781,8 @@ public partial class ClockLayoutEditorView : UserControl
             {
                 Stretch = _current.BackgroundMode switch
                 {
-                    BackgroundImageMode.Fit    => Stretch.Uniform,
-                    BackgroundImageMode.Fill   => Stretch.UniformToFill,
+                    BackgroundImageMode.Uniform    => Stretch.Uniform,
+                    BackgroundImageMode.UniformToFill   => Stretch.UniformToFill,
                     BackgroundImageMode.Stretch => Stretch.Fill,
                     _                          => Stretch.UniformToFill,
                 },
@@ -812,14 +812,14 @@ public partial class ClockLayoutEditorView : UserControl
         }
 
         // Marquee ticker : remplacer le contenu factory par une TextBlock du ticker
-        if (dt == ClockDataType.Marquee)
+        if (dt == ClockDataType.PayoutMarquee)
         {
             FillMarqueePreview(element);
             return;
         }
 
         // LevelTime : chercher le TextBlock le plus profond, retirer son binding et y mettre une valeur fixe
-        if (dt == ClockDataType.LevelTime)
+        if (dt == ClockDataType.Timer)
         {
             var sizeRef = FindDeepestTextBlock(element);
             if (sizeRef != null)
@@ -832,30 +832,30 @@ public partial class ClockLayoutEditorView : UserControl
 
         string val = dt switch
         {
-            ClockDataType.LevelTime            => "47:23",
+            ClockDataType.Timer            => "47:23",
             ClockDataType.LevelName            => _loc.T("layoutEditor.preview.levelName"),
             ClockDataType.LevelNumber          => "12",
-            ClockDataType.LevelBlinds          => "2 000 / 4 000",
-            ClockDataType.LevelAnte            => "3 000 / 6 000",
-            ClockDataType.HandInfo             => "64 / 312",
-            ClockDataType.OrbitCount           => "312",
-            ClockDataType.TotalPrize           => "28 450 €",
-            ClockDataType.PrizePerPlace        => "6 200 €",
+            ClockDataType.CurrentBlinds          => "2 000 / 4 000",
+            ClockDataType.NextBlinds            => "3 000 / 6 000",
+            ClockDataType.PlayersRemaining             => "64 / 312",
+            ClockDataType.TotalEntries           => "312",
+            ClockDataType.TotalPrizePool           => "28 450 €",
+            ClockDataType.FirstPlacePrize        => "6 200 €",
             ClockDataType.AverageStack         => "72 000",
             ClockDataType.AverageStackBB       => "18 BB",
-            ClockDataType.AverageChip          => "485 000",
-            ClockDataType.AverageChipBB        => "121 BB",
-            ClockDataType.SmallestChip         => "8 500",
-            ClockDataType.SmallestChipBB       => "2 BB",
+            ClockDataType.LargestStack          => "485 000",
+            ClockDataType.LargestStackBB        => "121 BB",
+            ClockDataType.SmallestStack         => "8 500",
+            ClockDataType.SmallestStackBB       => "2 BB",
             ClockDataType.StartingStack        => "15 000",
             ClockDataType.TournamentName       => _loc.T("layoutEditor.preview.tournamentName"),
-            ClockDataType.TournamentType       => "FREEZEOUT · PKO",
-            ClockDataType.PlayerBubble         => _loc.T("layoutEditor.preview.bubble"),
-            ClockDataType.NextBreakTime        => _loc.T("layoutEditor.preview.nextBreak"),
-            ClockDataType.NextBreakLevels      => _loc.T("layoutEditor.preview.nextBreakLevels"),
-            ClockDataType.Player1Prize         => "450 €",
-            ClockDataType.Player2Prize         => "380 €",
-            ClockDataType.AllInEquityPot       => "+70 €",
+            ClockDataType.TournamentFormat       => "FREEZEOUT · PKO",
+            ClockDataType.BubblePlace         => _loc.T("layoutEditor.preview.bubble"),
+            ClockDataType.NextBreakCountdown        => _loc.T("layoutEditor.preview.nextBreak"),
+            ClockDataType.NextBreakLevelsCount      => _loc.T("layoutEditor.preview.nextBreakLevels"),
+            ClockDataType.CurrentPlacePrize         => "450 €",
+            ClockDataType.NextPlacePrize         => "380 €",
+            ClockDataType.MoneyJump       => "+70 €",
             _                                  => ""
         };
 

@@ -110,7 +110,7 @@ public partial class ClockTimeDialog : Window
         {
             HintText.Text = error switch
             {
-                ClockTimeError.OverMax => T("clock.adjust.err.max", ClockTime.Format(_max)),
+                ClockTimeError.AboveLevel => T("clock.adjust.err.max", ClockTime.Format(_max)),
                 ClockTimeError.Negative => T("clock.adjust.err.negative"),
                 ClockTimeError.NoLevel => T("clock.adjust.err.noLevel"),
                 _ => T("clock.adjust.err.format")

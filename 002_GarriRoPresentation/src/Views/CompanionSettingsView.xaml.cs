@@ -90,7 +90,7 @@ public partial class CompanionSettingsView : UserControl
 
     private void Rotate_Click(object sender, RoutedEventArgs e)
     {
-        if (_entitlements != null && !FeatureGuard.Require(_entitlements, Feature.Companion))
+        if (_entitlements != null && !FeatureGuard.Require(_entitlements, Feature.PwaDealer))
             return;
         _pin.Rotate();
         RefreshPinDisplay();

@@ -372,7 +372,7 @@ public partial class DashboardView : UserControl
                     UpdateLivePanel(); // affichage immédiat, le tick prendra le relais
 
                     var hasRebuys = t.Format.HasFlag(GarriRo.Domain.Enums.TournamentFormat.Rebuy)
-                                 || t.Format.HasFlag(GarriRo.Domain.Enums.TournamentFormat.Addon);
+                                 || t.Format.HasFlag(GarriRo.Domain.Enums.TournamentFormat.ReEntry);
                     if (hasRebuys)
                     {
                         var totalRebuy = t.TournamentPlayers.Sum(tp => tp.RebuyCount);

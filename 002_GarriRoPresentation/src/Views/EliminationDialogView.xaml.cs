@@ -106,7 +106,7 @@ public partial class EliminationDialogView : Window
         // Only active tables with at least one occupied seat are scanned, so eliminated or emptied
         // tables never feed the combos.
         var tables = (await _tableService.GetTablesAsync(t.Id))
-            .Where(x => x.Status == Domain.Enums.TableStatus.Active && x.OccupiedCount > 0)
+            .Where(x => x.Status == Domain.Enums.TableStatus.Open && x.OccupiedCount > 0)
             .OrderBy(x => x.Number)
             .ToList();
         var bountyByPid = t.TournamentPlayers.ToDictionary(tp => tp.PlayerId, tp => tp.CurrentBounty);
@@ -148,7 +148,7 @@ public partial class EliminationDialogView : Window
     {
         var parts = new List<string>();
         if (f.HasFlag(Domain.Enums.TournamentFormat.PKO)) parts.Add(_loc.T("elim.fmt.pko"));
-        if (f.HasFlag(Domain.Enums.TournamentFormat.MysteryBounty)) parts.Add(_loc.T("elim.fmt.mystery"));
+        if (f.HasFlag(Domain.Enums.TournamentFormat.Mystery)) parts.Add(_loc.T("elim.fmt.mystery"));
         if (f.HasFlag(Domain.Enums.TournamentFormat.FixedKO)) parts.Add(_loc.T("elim.fmt.fixedKo"));
         if (f.HasFlag(Domain.Enums.TournamentFormat.SpaceKO)) parts.Add(_loc.T("elim.fmt.spaceKo"));
         return parts.Count == 0 ? _loc.T("elim.fmt.noBounty") : _loc.T("elim.fmt.prefix") + string.Join(" · ", parts);
@@ -213,14 +213,14 @@ public partial class EliminationDialogView : Window
 
         // Mystery Bounty hides the bounty panel entirely and shows only the envelope text, so no
         // PKO split is previewed.
-        if (t.Format.HasFlag(Domain.Enums.TournamentFormat.MysteryBounty))
+        if (t.Format.HasFlag(Domain.Enums.TournamentFormat.Mystery))
         {
             BountyPreview.Visibility = Visibility.Collapsed;
             // The seated count from the cache is used for the mystery-phase test; the registered,
             // non-eliminated count is a fallback only when no one is seated.
             int alive = _aliveCache.Count > 0
                 ? _aliveCache.Count
-                : t.TournamentPlayers.Count(tp => tp.RegistrationStatus == Domain.Entities.RegistrationStatus.Registered && !tp.IsEliminated);
+                : t.TournamentPlayers.Count(tp => tp.RegistrationStatus == Domain.Entities.RegistrationStatus.Confirmed && !tp.IsEliminated);
             bool blindOut = eliminator is null || eliminator.PlayerId == 0;
             // Outside the mystery phase the intro text is shown whatever the eliminator; inside
             // it, Blind Out means no envelope is opened.
@@ -452,7 +452,7 @@ public partial class EliminationDialogView : Window
             {
                 Name = (jackpot ? _loc.T("elim.mystery.jackpot") : string.Empty) + MoneyFormat.WholeEuros(amount),
                 Description = _loc.T("elim.mystery.revealTitle"),
-                Rarity = jackpot ? Domain.Enums.SpaceKORarity.Legendary : Domain.Enums.SpaceKORarity.Uncommon,
+                Rarity = jackpot ? Domain.Enums.SpaceKORarity.Legend : Domain.Enums.SpaceKORarity.Rare,
             };
             var win = new SpaceKORevealWindow(gift, winnerName) { Owner = Window.GetWindow(this) };
             win.ShowDialog();

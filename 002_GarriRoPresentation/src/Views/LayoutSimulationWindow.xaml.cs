@@ -144,7 +144,7 @@ public partial class LayoutSimulationWindow : Window
         foreach (var cell in _layout.Cells)
         {
             // None cells leave their area empty.
-            if (cell.DataType == Domain.Enums.ClockDataType.None) continue;
+            if (cell.DataType == Domain.Enums.ClockDataType.Empty) continue;
 
             var element = ClockCellFactory.Create(cell);
             ApplySimulatedValue(element, cell.DataType);
@@ -188,8 +188,8 @@ public partial class LayoutSimulationWindow : Window
             BackgroundImage.Stretch = _layout.BackgroundMode switch
             {
                 BackgroundImageMode.Stretch => System.Windows.Media.Stretch.Fill,
-                BackgroundImageMode.Contain => System.Windows.Media.Stretch.Uniform,
-                BackgroundImageMode.Cover => System.Windows.Media.Stretch.UniformToFill,
+                BackgroundImageMode.Uniform => System.Windows.Media.Stretch.Uniform,
+                BackgroundImageMode.UniformToFill => System.Windows.Media.Stretch.UniformToFill,
                 _ => System.Windows.Media.Stretch.UniformToFill
             };
 
@@ -208,7 +208,7 @@ public partial class LayoutSimulationWindow : Window
     /// <summary>Remplit un élément déjà construit par ClockCellFactory avec une valeur simulée lisible (au lieu du binding live).</summary>
     private void ApplySimulatedValue(FrameworkElement element, Domain.Enums.ClockDataType dt)
     {
-        if (dt == Domain.Enums.ClockDataType.Marquee)
+        if (dt == Domain.Enums.ClockDataType.PayoutMarquee)
         {
             FillMarqueeSample(element);
             return;
@@ -221,13 +221,13 @@ public partial class LayoutSimulationWindow : Window
         }
 
         // No simulated value: the element stays as ClockCellFactory built it.
-        if (dt == Domain.Enums.ClockDataType.CurrentLevelImage)
+        if (dt == Domain.Enums.ClockDataType.ChipsRow)
         {
             // image réelle non simulée
             return;
         }
 
-        if (dt == Domain.Enums.ClockDataType.Countdown)
+        if (dt == Domain.Enums.ClockDataType.Timer)
         {
             // Le TextBlock du countdown a un binding Path=Remaining — il faut le casser avant
             // d'assigner Text, sinon WPF lève "Cannot set Text property" (priorité du binding).
@@ -243,29 +243,29 @@ public partial class LayoutSimulationWindow : Window
 
         var text = dt switch
         {
-            Domain.Enums.ClockDataType.LevelNumber => $"Niveau {_levelNumber}",
-            Domain.Enums.ClockDataType.LevelCompact => _levelNumber.ToString(),
-            Domain.Enums.ClockDataType.Blinds => $"{_smallBlind:N0} / {_bigBlind:N0}".Replace(",", " "),
+            Domain.Enums.ClockDataType.LevelName => $"Niveau {_levelNumber}",
+            Domain.Enums.ClockDataType.LevelNumber => _levelNumber.ToString(),
+            Domain.Enums.ClockDataType.CurrentBlinds => $"{_smallBlind:N0} / {_bigBlind:N0}".Replace(",", " "),
             Domain.Enums.ClockDataType.NextBlinds => $"{_bigBlind:N0} / {(int)Math.Round(_bigBlind * 1.5):N0}".Replace(",", " "),
-            Domain.Enums.ClockDataType.Duration => "64 / 312",
-            Domain.Enums.ClockDataType.AverageStack => "312",
+            Domain.Enums.ClockDataType.PlayersRemaining => "64 / 312",
+            Domain.Enums.ClockDataType.TotalEntries => "312",
             Domain.Enums.ClockDataType.TotalPrizePool => "28 450 €",
-            Domain.Enums.ClockDataType.AverageBuyIn => "6 200 €",
-            Domain.Enums.ClockDataType.Book => "72 000",
-            Domain.Enums.ClockDataType.BookBB => $"{72000 / _bigBlind} BB",
-            Domain.Enums.ClockDataType.RewardsTotalPrizePool => "485 000",
-            Domain.Enums.ClockDataType.RewardsTotalPrizePoolBB => $"{485000 / _bigBlind} BB",
-            Domain.Enums.ClockDataType.VPSB => "8 500",
-            Domain.Enums.ClockDataType.VPSBinBB => $"{8500 / _bigBlind} BB",
-            Domain.Enums.ClockDataType.Stack => "15 000",
+            Domain.Enums.ClockDataType.FirstPlacePrize => "6 200 €",
+            Domain.Enums.ClockDataType.AverageStack => "72 000",
+            Domain.Enums.ClockDataType.AverageStackBB => $"{72000 / _bigBlind} BB",
+            Domain.Enums.ClockDataType.LargestStack => "485 000",
+            Domain.Enums.ClockDataType.LargestStackBB => $"{485000 / _bigBlind} BB",
+            Domain.Enums.ClockDataType.SmallestStack => "8 500",
+            Domain.Enums.ClockDataType.SmallestStackBB => $"{8500 / _bigBlind} BB",
+            Domain.Enums.ClockDataType.StartingStack => "15 000",
             Domain.Enums.ClockDataType.TournamentName => "Simulation",
-            Domain.Enums.ClockDataType.Format => "FREEZEOUT · PKO",
-            Domain.Enums.ClockDataType.RemainingPlayers => "Bulle : 36 places",
-            Domain.Enums.ClockDataType.NextPause => "Pause dans 18 min",
-            Domain.Enums.ClockDataType.PauseReturnIn => "Pause dans 2 niveaux",
-            Domain.Enums.ClockDataType.LastHandBufferValue => "450 €",
-            Domain.Enums.ClockDataType.RewardsLowerBetValue => "380 €",
-            Domain.Enums.ClockDataType.BountiesLowerBetValue => "+70 €",
+            Domain.Enums.ClockDataType.TournamentFormat => "FREEZEOUT · PKO",
+            Domain.Enums.ClockDataType.BubblePlace => "Bulle : 36 places",
+            Domain.Enums.ClockDataType.NextBreakCountdown => "Pause dans 18 min",
+            Domain.Enums.ClockDataType.NextBreakLevelsCount => "Pause dans 2 niveaux",
+            Domain.Enums.ClockDataType.CurrentPlacePrize => "450 €",
+            Domain.Enums.ClockDataType.NextPlacePrize => "380 €",
+            Domain.Enums.ClockDataType.MoneyJump => "+70 €",
             _ => ""
         };
 

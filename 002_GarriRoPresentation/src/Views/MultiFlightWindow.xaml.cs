@@ -49,12 +49,12 @@ public partial class MultiFlightWindow : Window
             var p = await _service.CreateParentAsync(new MultiFlightParentRequest(
                 Name: name,
                 Season: System.DateTime.Now.Year.ToString(),
-                WeekNumber: 1,
-                Format: TournamentFormat.Ante,
+                EditionNumber: 1,
+                Format: TournamentFormat.Freezeout,
                 BuyInAmount: buyIn,
-                DistributionPercentage: 0,
+                BuyInFees: 0,
                 StartingStack: stack,
-                TablesAtDay2: 9));
+                PlayersPerTable: 9));
             // _parent must be set before EnterParentMode, which reads it to fill the header.
             _parent = p;
             EnterParentMode();
@@ -161,8 +161,7 @@ public partial class MultiFlightWindow : Window
             var result = await _service.CreateDay2Async(new Day2CreationRequest(
                 _parent.Id,
                 sources,
-                TablesAtDay2: 9,
-                TablePercentageOverride: null));
+                PlayersPerTable: 9));
             Status($"✓ Day 2 généré : {result.TotalSurvivors} survivants sur {result.NumberOfTables} table(s)");
 
             var seatingWindow = new MultiFlightSeatingWindow(result) { Owner = this };

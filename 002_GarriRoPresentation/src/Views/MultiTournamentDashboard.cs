@@ -134,8 +134,8 @@ public partial class MultiTournamentDashboard : UserControl
             {
                 Id = 1000 + i,
                 Name = _loc.T("multiTournament.demoName", i),
-                Status = TournamentStatus.Registration,
-                Format = TournamentFormat.Ante,
+                Status = TournamentStatus.Created,
+                Format = TournamentFormat.Freezeout,
                 BuyInAmount = 50 * i,
                 MaxPlayers = 50 + i * 10
             });

@@ -59,7 +59,7 @@ public partial class NetworkSettingsView : UserControl
         {
             if (_entitlements is not null && !_entitlements.Current.CanStartLocalServer)
             {
-                FeatureGuard.ShowUpsell(Feature.LocalServer);
+                FeatureGuard.ShowUpsell(Feature.LocalNetworkSync);
                 return;
             }
 

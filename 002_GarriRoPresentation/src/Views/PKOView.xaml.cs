@@ -125,7 +125,7 @@ public partial class PKOView : UserControl
 
         // Le bouton Mystery Bounties n'est visible que pour les tournois au
         // format KO Mystery Bounty (flag dédié).
-        var isMystery = t.Format.HasFlag(TournamentFormat.MysteryBountyKO);
+        var isMystery = t.Format.HasFlag(TournamentFormat.Mystery);
         MysteryButton.Visibility = isMystery ? Visibility.Visible : Visibility.Collapsed;
 
         // Critère M1 — la calculatrice ne concerne que le KO classique : on

@@ -268,7 +268,7 @@ public partial class PlayerFormWindow : Window
         // Any selection other than the Guest tag, including no selection, maps to Student.
         Player.MembershipType     = (MembershipTypeComboBox.SelectedItem as ComboBoxItem)?.Tag as string == "Guest"
                                     ? MembershipType.Guest
-                                    : MembershipType.Student;
+                                    : MembershipType.Member;
 
         DialogResult = true;
         Close();

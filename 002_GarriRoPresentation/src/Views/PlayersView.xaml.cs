@@ -224,10 +224,10 @@ namespace GarriRo.Presentation.Views
 
                 // Active club members only.
                 var all      = await _playerService.GetAllAsync();
-                // Only players with MembershipType.Club and PlayerStatus.Active are sent. Each
+                // Only players with MembershipType.Member and PlayerStatus.Active are sent. Each
                 // e-mail goes out as a hash, or null if there is none.
                 var players  = all
-                    .Where(p => p.MembershipType == MembershipType.Club
+                    .Where(p => p.MembershipType == MembershipType.Member
                                 && p.Status == PlayerStatus.Active)
                     .Select(p => new LocalPlayerRecord(
                         p.FirstName,

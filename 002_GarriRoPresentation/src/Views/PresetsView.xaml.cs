@@ -109,8 +109,8 @@ public partial class PresetsView : UserControl
         _current = new TournamentPreset
         {
             Name = _loc.T("presets.newPreset.defaultName"),
-            Format = TournamentFormat.TexasHoldem,
-            BuyInType = BuyInType.Standard,
+            Format = TournamentFormat.None,
+            BuyInType = BuyInType.SeparateFees,
             BuyInAmount = 50,
             BuyInFees = 5,
             MaxPlayers = 100,
@@ -284,7 +284,7 @@ public partial class PresetsView : UserControl
             var request = new GarriRo.Application.Contracts.GarriRoApi.CreateClubStructureRequest(
                 Slug: slug,
                 Name: _current.Name,
-                Visibility: "club",
+                Kind: "club",
                 Settings: settings);
 
             // Each network call gets its own 10-second limit; a timeout surfaces as an exception
@@ -393,9 +393,9 @@ public partial class PresetsView : UserControl
                 Name              = dlg.Selected.Name,
                 Description       = settings.Description,
                 Format            = Enum.TryParse<TournamentFormat>(settings.Format, ignoreCase: true, out var f)
-                                       ? f : TournamentFormat.TexasHoldem,
+                                       ? f : TournamentFormat.None,
                 BuyInType         = Enum.TryParse<BuyInType>(settings.BuyInType, ignoreCase: true, out var bt)
-                                       ? bt : BuyInType.Standard,
+                                       ? bt : BuyInType.SeparateFees,
                 BuyInAmount       = settings.BuyInAmount,
                 BuyInFees         = settings.BuyInFees,
                 MaxPlayers        = settings.MaxPlayers,

@@ -133,7 +133,7 @@ public partial class PublishResultsDialog : Window
 
             var req = new PublishResultsRequest(
                 entries,
-                ApplyPointSchemeToLeaderboard: applyScheme,
+                ApplyPointScheme: applyScheme,
                 CloseTournament: CloseTournamentCheckBox.IsChecked == true);
 
             var r = await _api.PublishTournamentResultsAsync(_tournamentId, req);

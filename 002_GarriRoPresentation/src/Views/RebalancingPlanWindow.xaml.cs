@@ -184,7 +184,7 @@ public partial class RebalancingPlanWindow : Window
             // Renumbering uses the remaining active tables ordered by id, not the name order used
             // for the labels above. With active ids 3, 7 and 9, they become labels 1, 2 and 3.
             var survivors = tables
-                .Where(t => t.Status == GarriRo.Domain.Enums.TableStatus.Active)
+                .Where(t => t.Status == GarriRo.Domain.Enums.TableStatus.Open)
                 .OrderBy(t => t.Id)
                 .ToList();
 

@@ -386,17 +386,17 @@ public partial class SpaceKoMediaManagerView : UserControl
         {
             switch (action)
             {
-                case MediaPlaybackCoordinator.PreviewAction.None:
+                case MediaPlaybackCoordinator.PreviewAction.Ignore:
                     return;
 
-                case MediaPlaybackCoordinator.PreviewAction.RestartSameSource:
+                case MediaPlaybackCoordinator.PreviewAction.Replay:
                     // Seeking to zero and calling Play restarts the open clip without reloading
                     // it.
                     Player.Position = TimeSpan.Zero;
                     Player.Play();
                     return;
 
-                case MediaPlaybackCoordinator.PreviewAction.OpenNewSource:
+                case MediaPlaybackCoordinator.PreviewAction.OpenNew:
                     EmptyHint.Visibility = Visibility.Collapsed;
 
                     // Step 1: Stop + clear Source. This releases the OS file lock
@@ -588,7 +588,7 @@ public partial class SpaceKoMediaManagerView : UserControl
                 // The retry goes back through the coordinator so its state matches the source
                 // being set; if the coordinator returns any other action, the source stays null.
                 var retryAction = _coord.RequestPreview(failedPath);
-                if (retryAction is MediaPlaybackCoordinator.PreviewAction.OpenNewSource)
+                if (retryAction is MediaPlaybackCoordinator.PreviewAction.OpenNew)
                     Player.Source = BuildFileUri(failedPath);
             }
             catch (Exception retryEx)

@@ -161,7 +161,7 @@ public partial class TablesScrollDisplayWindow : Window
             var all = await _tableSvc.GetTablesFreshAsync(_tournamentId);
             // Only active tables with at least one occupied seat are shown, ordered by table
             // number.
-            tables = all.Where(t => t.Status == TableStatus.Active && t.OccupiedCount > 0)
+            tables = all.Where(t => t.Status == TableStatus.Open && t.OccupiedCount > 0)
                         .OrderBy(t => t.Number)
                         .ToList();
         }

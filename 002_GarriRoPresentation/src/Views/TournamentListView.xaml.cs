@@ -323,12 +323,12 @@ public partial class TournamentListView : UserControl
 
         // Structure des prix auto-dérivée (inscriptions actives uniquement).
         // Compute current player count et rebuys totaux depuis les TournamentPlayer.
-        int currentPlayers = t.TournamentPlayers?.Count(tp => tp.RegistrationStatus == RegistrationStatus.Active) ?? 0;
+        int currentPlayers = t.TournamentPlayers?.Count(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed) ?? 0;
         // Only active registrations count. Negative rebuy counts are floored at 0 so they cannot
         // lower the total. Example: 3 active players with 0, 2 and -1 rebuys gives 2 rebuys and 5
         // entries.
         int totalRebuys    = t.TournamentPlayers?
-                              .Where(tp => tp.RegistrationStatus == RegistrationStatus.Active)
+                              .Where(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed)
                               .Sum(tp => Math.Max(0, tp.RebuyCount)) ?? 0;
         // With no active player, no prize structure is built and the field is sent as null, not as
         // an empty structure.
@@ -344,8 +344,8 @@ public partial class TournamentListView : UserControl
             Name:             t.Name,
             Description:      null,
             StartAt:          t.StartDateTime.ToUniversalTime().ToString("yyyy-MM-ddTHH:mm:ssZ", System.Globalization.CultureInfo.InvariantCulture),
-            BuyIn:            t.BuyInAmount.ToString(System.Globalization.CultureInfo.InvariantCulture),
-            Fees:             t.BuyInFees.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            BuyInAmount:      t.BuyInAmount.ToString(System.Globalization.CultureInfo.InvariantCulture),
+            BuyInFees:        t.BuyInFees.ToString(System.Globalization.CultureInfo.InvariantCulture),
             StartingStack:    t.StartingStack,
             MaxPlayers:       t.MaxPlayers,
             Format:           t.Format.ToString(),
@@ -355,7 +355,7 @@ public partial class TournamentListView : UserControl
             BlindsSummary:    blindsSummary,
             ShowPlayers:      publishSettings?.Show,
             PlayersDisplayMode: publishSettings?.Mode,
-            Players:          localPlayers,
+            LocalPlayers:     localPlayers,
             PrizeStructure:   prizeStructure,
             Audience:         audience,
             SeasonId:         seasonId
@@ -388,7 +388,7 @@ public partial class TournamentListView : UserControl
                 FirstName: player.FirstName,
                 LastName:  player.LastName,
                 Nickname:  player.Nickname,
-                EmailHash: player.MembershipType == MembershipType.Casual
+                EmailHash: player.MembershipType == MembershipType.Guest
                     ? null
                     : HashEmailOrNull(player.Email)
             ));
@@ -850,7 +850,7 @@ public partial class TournamentListView : UserControl
         }
 
         // === Si Planned, met l'étape 0 (Start Guide) en premier ===
-        if (t.Status == TournamentStatus.Planned)
+        if (t.Status == TournamentStatus.Created)
         {
             menu.Items.Add(MakeItem(_loc.T("tournaments.menu.startGuide"), StartGuideForSelected_Click));
             menu.Items.Add(new Separator());
@@ -869,7 +869,7 @@ public partial class TournamentListView : UserControl
         var status = t.Status;
 
         // === ACTIONS DE CYCLE DE VIE (selon status) ===
-        if (status == TournamentStatus.Planned)
+        if (status == TournamentStatus.Created)
             menu.Items.Add(MakeItem(_loc.T("tournaments.menu.start"), StartButton_Click));
 
         if (status == TournamentStatus.Running)

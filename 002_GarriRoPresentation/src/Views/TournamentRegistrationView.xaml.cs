@@ -91,7 +91,7 @@ public partial class TournamentRegistrationView : Window
     {
         // Unregistering from an Open tournament needs confirmation. In any other status, or with
         // Tournament still null before loading, the removal goes ahead without a prompt.
-        if (_vm.Tournament?.Status == TournamentStatus.Open)
+        if (_vm.Tournament?.Status == TournamentStatus.Created)
         {
             var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
             if (result != MessageBoxResult.Yes) return;
@@ -106,7 +106,7 @@ public partial class TournamentRegistrationView : Window
     private async void RemoveOne_Click(object sender, RoutedEventArgs e)
     {
         if (sender is not Button btn || btn.Tag is not int playerId) return;
-        if (_vm.Tournament?.Status == TournamentStatus.Open)
+        if (_vm.Tournament?.Status == TournamentStatus.Created)
         {
             var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
             if (result != MessageBoxResult.Yes) return;

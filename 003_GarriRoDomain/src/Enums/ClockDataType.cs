@@ -121,5 +121,8 @@ public enum ClockDataType
     MatchNameFooter = 48,
     MatchNameHeader = 49,
     Score = 50,
-    Sponsor = 51
+    Sponsor = 51,
+
+    /// <summary>Rimes ticker.</summary>
+    MarqueeRimes = 52
 }

@@ -25,5 +25,6 @@ public enum TournamentFormat
     SitAndGo = 1 << 10,
     Mystery = 1 << 11,
     Progressive = 1 << 12,
-    RankedWithoutFinalTable = 1 << 13
+    RankedWithoutFinalTable = 1 << 13,
+    Bubble = 1 << 14
 }
