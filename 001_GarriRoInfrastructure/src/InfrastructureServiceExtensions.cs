@@ -60,17 +60,16 @@ public static class InfrastructureServiceExtensions
         // Transient because the HTTP client factory builds a fresh handler chain per pipeline and
         // rejects a reused handler instance.
         services.AddTransient<AuthenticationHandler>();
-        services.AddHttpClient(RemoteApiOptions.HttpClientName, (sp, http) =>
+        static void ConfigureApiClient(IServiceProvider sp, HttpClient http)
         {
             var opts = sp.GetRequiredService<RemoteApiOptions>();
             http.BaseAddress = new Uri(opts.BaseUrl.TrimEnd('/') + RemoteApiOptions.BasePath);
             http.Timeout = opts.Timeout;
             http.DefaultRequestHeaders.UserAgent.TryParseAdd(opts.UserAgent);
-        });
-        // The typed client gets its own HttpClient, so the base address, timeout and user agent of
-        // the named client above apply only if GarriRoApiClient asks the factory for
-        // RemoteApiOptions.HttpClientName.
-        services.AddHttpClient<IGarriRoApiClient, GarriRoApiClient>()
+        }
+        services.AddHttpClient(RemoteApiOptions.HttpClientName, ConfigureApiClient);
+        // The typed client gets its own HttpClient, configured the same way as the named client.
+        services.AddHttpClient<IGarriRoApiClient, GarriRoApiClient>(ConfigureApiClient)
             .AddHttpMessageHandler<AuthenticationHandler>();
 
         // The protector is optional so the registry still opens in a DI

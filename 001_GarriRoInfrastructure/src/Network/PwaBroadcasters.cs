@@ -1,3 +1,5 @@
+using GarriRo.Application.Services;
+
 namespace GarriRo.Infrastructure.Network;
 
 /// <summary>
@@ -7,7 +9,14 @@ namespace GarriRo.Infrastructure.Network;
 public class PwaBroadcasters
 {
     private readonly EmbeddedWebServer _server;
-    public PwaBroadcasters(EmbeddedWebServer server) { _server = server; }
+
+    /// <summary>Every change of a tournament's players is pushed to the dealer phones.</summary>
+    public PwaBroadcasters(EmbeddedWebServer server, IPlayerStateNotifier? players = null)
+    {
+        _server = server;
+        if (players is not null)
+            players.PlayersChanged += (_, e) => _ = BroadcastPlayersChangedAsync(e.TournamentId, e.Kind.ToString());
+    }
 
     /// <summary>
     /// When the server has no Tournament broadcaster, the call is skipped and a completed task is

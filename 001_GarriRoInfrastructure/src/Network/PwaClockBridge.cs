@@ -13,17 +13,19 @@ public class PwaClockBridge : IDisposable
     private readonly IClockService _clock;
     private readonly ActiveTournamentContext _ctx;
     private readonly PwaBroadcasters _pwa;
+    private readonly IHandHistoryRecorder? _history;
     /// <summary>
     /// Keeps Start from attaching the handlers twice, and lets Dispose detach them only if they
     /// were attached.
     /// </summary>
     private bool _started;
 
-    public PwaClockBridge(IClockService clock, ActiveTournamentContext ctx, PwaBroadcasters pwa)
+    public PwaClockBridge(IClockService clock, ActiveTournamentContext ctx, PwaBroadcasters pwa, IHandHistoryRecorder? history = null)
     {
         _clock = clock;
         _ctx = ctx;
         _pwa = pwa;
+        _history = history;
     }
 
     public void Start()
@@ -84,6 +86,18 @@ public class PwaClockBridge : IDisposable
         try
         {
             await _pwa.BroadcastBlindsAsync(id, blindsText, nextText, lvl.LevelNumber);
+        }
+        catch { }
+
+        try
+        {
+            if (_history is not null)
+                await _history.RecordAsync(new HandHistoryEvent
+                {
+                    TournamentId = id,
+                    Type = lvl.IsBreak ? HandHistoryEventTypes.BreakStarted : HandHistoryEventTypes.LevelChanged,
+                    Level = lvl.LevelNumber,
+                });
         }
         catch { }
 

@@ -29,7 +29,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         // A BaseAddress already configured on the injected client takes priority. The options
         // value is only a fallback, and a blank BaseUrl leaves no base address at all.
         if (_http.BaseAddress is null && !string.IsNullOrWhiteSpace(options.BaseUrl))
-            _http.BaseAddress = new Uri(options.BaseUrl.TrimEnd('/') + "/api");
+            _http.BaseAddress = new Uri(options.BaseUrl.TrimEnd('/') + RemoteApiOptions.BasePath);
         // Clearing first ensures the options value replaces any User-Agent the injected client
         // already carried, rather than being appended to it.
         _http.DefaultRequestHeaders.UserAgent.Clear();
@@ -39,7 +39,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
     }
 
     public Task<ApiResult<ClubInfo>> GetClubInfoAsync(CancellationToken ct = default)
-        => GetAsync<ClubInfo>("/v1/club-admin/info", ct);
+        => GetAsync<ClubInfo>("v1/club-admin/info", ct);
 
     public Task<ApiResult<LicenseListResponse>> ListLicensesAsync(
         string? status = null, string? role = null, int limit = 50, int offset = 0, CancellationToken ct = default)
@@ -53,7 +53,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         // defaults give "limit=50&offset=0".
         query.Add($"limit={limit}");
         query.Add($"offset={offset}");
-        return GetAsync<LicenseListResponse>("/v1/club-admin/licenses?" + string.Join("&", query), ct);
+        return GetAsync<LicenseListResponse>("v1/club-admin/licenses?" + string.Join("&", query), ct);
     }
 
     public Task<ApiResult<AuditListResponse>> GetAuditAsync(
@@ -78,27 +78,27 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         if (!string.IsNullOrWhiteSpace(toIso)) query.Add("to=" + Uri.EscapeDataString(toIso));
         query.Add($"limit={limit}");
         query.Add($"offset={offset}");
-        return GetAsync<AuditListResponse>("/v1/club-admin/audit?" + string.Join("&", query), ct);
+        return GetAsync<AuditListResponse>("v1/club-admin/audit?" + string.Join("&", query), ct);
     }
 
     public Task<ApiResult<ClubCreateLicenseResponse>> CreateLicenseAsync(
         string role, string? expiresAtIso = null, string? memberId = null, CancellationToken ct = default)
     {
         var body = new ClubCreateLicenseRequest(role, expiresAtIso, memberId);
-        return PostAsync<ClubCreateLicenseRequest, ClubCreateLicenseResponse>("/v1/club-admin/licenses", body, ct);
+        return PostAsync<ClubCreateLicenseRequest, ClubCreateLicenseResponse>("v1/club-admin/licenses", body, ct);
     }
 
     public Task<ApiResult<LicenseEntry>> RevokeLicenseAsync(string licenseId, CancellationToken ct = default)
         => PostAsync<object, LicenseEntry>(
-            "/v1/club-admin/licenses/" + Uri.EscapeDataString(licenseId) + "/revoke", new { }, ct);
+            "v1/club-admin/licenses/" + Uri.EscapeDataString(licenseId) + "/revoke", new { }, ct);
 
     public Task<ApiResult<ClubMemberListResponse>> ListMembersAsync(int limit = 100, int offset = 0, CancellationToken ct = default)
-        => GetAsync<ClubMemberListResponse>($"/v1/club-admin/members?limit={limit}&offset={offset}", ct);
+        => GetAsync<ClubMemberListResponse>($"v1/club-admin/members?limit={limit}&offset={offset}", ct);
 
     public Task<ApiResult<ClubMember>> CreateMemberAsync(
         string firstName, string lastName, string? email = null, string? notes = null, CancellationToken ct = default)
         => PostAsync<CreateClubMemberRequest, ClubMember>(
-            "/v1/club-admin/members", new CreateClubMemberRequest(firstName, lastName, email, notes), ct);
+            "v1/club-admin/members", new CreateClubMemberRequest(firstName, lastName, email, notes), ct);
 
     public async Task<ApiResult<ClubMember>> UpdateMemberAsync(
         string memberId, UpdateClubMemberRequest update, CancellationToken ct = default)
@@ -110,7 +110,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
             // parse_error.
             using var content = JsonContent.Create(update, options: Json);
             using var request = new HttpRequestMessage(
-                HttpMethod.Patch, "/v1/club-admin/members/" + Uri.EscapeDataString(memberId)) { Content = content };
+                HttpMethod.Patch, "v1/club-admin/members/" + Uri.EscapeDataString(memberId)) { Content = content };
             // Transport failures and cancellation from this call are converted by the catch
             // clauses at the end of the method.
             var response = await _http.SendAsync(request, ct).ConfigureAwait(false);
@@ -128,17 +128,17 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
     }
 
     public Task<ApiResult<object>> DeleteMemberAsync(string memberId, CancellationToken ct = default)
-        => SendAsync(HttpMethod.Delete, "/v1/club-admin/members/" + Uri.EscapeDataString(memberId), null, ct);
+        => SendAsync(HttpMethod.Delete, "v1/club-admin/members/" + Uri.EscapeDataString(memberId), null, ct);
 
     public Task<ApiResult<ClubStructureListResponse>> ListStructuresAsync(
         int limit = 100, int offset = 0, CancellationToken ct = default)
-        => GetAsync<ClubStructureListResponse>($"/v1/club-admin/structures?limit={limit}&offset={offset}", ct);
+        => GetAsync<ClubStructureListResponse>($"v1/club-admin/structures?limit={limit}&offset={offset}", ct);
 
     public Task<ApiResult<ClubStructure>> CreateStructureAsync(CreateClubStructureRequest request, CancellationToken ct = default)
-        => PostAsync<CreateClubStructureRequest, ClubStructure>("/v1/club-admin/structures", request, ct);
+        => PostAsync<CreateClubStructureRequest, ClubStructure>("v1/club-admin/structures", request, ct);
 
     public Task<ApiResult<object>> DeleteStructureAsync(string slug, CancellationToken ct = default)
-        => SendAsync(HttpMethod.Delete, "/v1/club-admin/structures/" + Uri.EscapeDataString(slug), null, ct);
+        => SendAsync(HttpMethod.Delete, "v1/club-admin/structures/" + Uri.EscapeDataString(slug), null, ct);
 
     public async Task<ApiResult<object>> SetOnlineRegistrationsAsync(bool enabled, CancellationToken ct = default)
     {
@@ -146,7 +146,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         {
             var body = new SetOnlineRegistrationsRequest(enabled);
             using var content = JsonContent.Create(body, options: Json);
-            using var request = new HttpRequestMessage(HttpMethod.Patch, "/v1/club/settings/online-registrations") { Content = content };
+            using var request = new HttpRequestMessage(HttpMethod.Patch, "v1/club/settings/online-registrations") { Content = content };
             var response = await _http.SendAsync(request, ct).ConfigureAwait(false);
             // Success here depends only on the status code. Whatever the server returns in the
             // body is discarded.
@@ -166,28 +166,28 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         query.Add($"offset={offset}");
         // This listing uses the club path rather than the club-admin path used by the license and
         // member listings.
-        return GetAsync<PublishedTournamentListResponse>("/v1/club/tournaments?" + string.Join("&", query), ct);
+        return GetAsync<PublishedTournamentListResponse>("v1/club/tournaments?" + string.Join("&", query), ct);
     }
 
     public Task<ApiResult<ClubRosterResponse>> UpsertClubRosterAsync(
         ClubRosterRequest request, CancellationToken ct = default)
-        => PutAsync<ClubRosterRequest, ClubRosterResponse>("/v1/club/roster", request, ct);
+        => PutAsync<ClubRosterRequest, ClubRosterResponse>("v1/club/roster", request, ct);
 
     public Task<ApiResult<PublishedTournament>> PublishTournamentAsync(
         PublishTournamentRequest request, CancellationToken ct = default)
-        => PostAsync<PublishTournamentRequest, PublishedTournament>("/v1/club/tournaments", request, ct);
+        => PostAsync<PublishTournamentRequest, PublishedTournament>("v1/club/tournaments", request, ct);
 
     public Task<ApiResult<object>> ClosePublishedTournamentAsync(string tournamentId, CancellationToken ct = default)
         => SendAsync(
             HttpMethod.Post,
-            "/v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/close",
+            "v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/close",
             new { },
             ct);
 
     public Task<ApiResult<object>> CancelPublishedTournamentAsync(string tournamentId, CancellationToken ct = default)
         => SendAsync(
             HttpMethod.Post,
-            "/v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/cancel",
+            "v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/cancel",
             new { },
             ct);
 
@@ -199,18 +199,18 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         query.Add($"limit={limit}");
         query.Add($"offset={offset}");
         return GetAsync<TournamentRegistrationListResponse>(
-            "/v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/registrations?" + string.Join("&", query), ct);
+            "v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/registrations?" + string.Join("&", query), ct);
     }
 
     public Task<ApiResult<TournamentRegistration>> ConfirmRegistrationAsync(
         string registrationId, CancellationToken ct = default)
         => PostAsync<object, TournamentRegistration>(
-            "/v1/club/registrations/" + Uri.EscapeDataString(registrationId) + "/confirm", new { }, ct);
+            "v1/club/registrations/" + Uri.EscapeDataString(registrationId) + "/confirm", new { }, ct);
 
     public Task<ApiResult<TournamentRegistration>> RejectRegistrationAsync(
         string registrationId, string? reason = null, CancellationToken ct = default)
         => PostAsync<ModerationRequest, TournamentRegistration>(
-            "/v1/club/registrations/" + Uri.EscapeDataString(registrationId) + "/reject",
+            "v1/club/registrations/" + Uri.EscapeDataString(registrationId) + "/reject",
             new ModerationRequest(reason),
             ct);
 
@@ -221,25 +221,25 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         // reads the response body.
         return SendAsync(
             HttpMethod.Post,
-            "/v1/club-admin/licenses/" + Uri.EscapeDataString(licenseId) + "/assign-member",
+            "v1/club-admin/licenses/" + Uri.EscapeDataString(licenseId) + "/assign-member",
             body,
             ct);
     }
 
     public Task<ApiResult<PointScheme>> GetPointSchemeAsync(CancellationToken ct = default)
-        => GetAsync<PointScheme>("/v1/club-admin/point-scheme", ct);
+        => GetAsync<PointScheme>("v1/club-admin/point-scheme", ct);
 
     public Task<ApiResult<PointScheme>> UpsertPointSchemeAsync(
         UpsertPointSchemeRequest request, CancellationToken ct = default)
-        => SendAsync<UpsertPointSchemeRequest, PointScheme>(HttpMethod.Put, "/v1/club-admin/point-scheme", request, ct);
+        => SendAsync<UpsertPointSchemeRequest, PointScheme>(HttpMethod.Put, "v1/club-admin/point-scheme", request, ct);
 
     public Task<ApiResult<object>> DeletePointSchemeAsync(CancellationToken ct = default)
-        => SendAsync(HttpMethod.Delete, "/v1/club-admin/point-scheme", null, ct);
+        => SendAsync(HttpMethod.Delete, "v1/club-admin/point-scheme", null, ct);
 
     public Task<ApiResult<PublishResultsResponse>> PublishTournamentResultsAsync(
         string tournamentId, PublishResultsRequest request, CancellationToken ct = default)
         => PostAsync<PublishResultsRequest, PublishResultsResponse>(
-            "/v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/results", request, ct);
+            "v1/club/tournaments/" + Uri.EscapeDataString(tournamentId) + "/results", request, ct);
 
     public Task<ApiResult<ClubMembershipListResponse>> ListClubMembershipsAsync(
         string? status = null, int limit = 200, int offset = 0, CancellationToken ct = default)
@@ -248,7 +248,7 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
         if (!string.IsNullOrWhiteSpace(status)) q.Add("status=" + Uri.EscapeDataString(status));
         q.Add($"limit={limit}");
         q.Add($"offset={offset}");
-        return GetAsync<ClubMembershipListResponse>("/v1/club-admin/members?" + string.Join("&", q), ct);
+        return GetAsync<ClubMembershipListResponse>("v1/club-admin/members?" + string.Join("&", q), ct);
     }
 
     /// <summary>
@@ -256,31 +256,31 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
     /// still becomes parse_error.
     /// </summary>
     public Task<ApiResult<object>> ApproveMembershipAsync(string membershipId, CancellationToken ct = default)
-        => PostAsync<object, object>("/v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/confirm", new { }, ct);
+        => PostAsync<object, object>("v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/confirm", new { }, ct);
 
     public Task<ApiResult<object>> RejectMembershipAsync(string membershipId, string? reason = null, CancellationToken ct = default)
         => PostAsync<MembershipModerationRequest, object>(
-            "/v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/reject",
+            "v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/reject",
             new MembershipModerationRequest(reason),
             ct);
 
     public Task<ApiResult<object>> RevokeMembershipAsync(string membershipId, string? reason = null, CancellationToken ct = default)
         => PostAsync<MembershipModerationRequest, object>(
-            "/v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/revoke",
+            "v1/club-admin/members/" + Uri.EscapeDataString(membershipId) + "/revoke",
             new MembershipModerationRequest(reason),
             ct);
 
     public Task<ApiResult<SeasonListResponse>> ListSeasonsAsync(CancellationToken ct = default)
-        => GetAsync<SeasonListResponse>("/v1/club-admin/seasons", ct);
+        => GetAsync<SeasonListResponse>("v1/club-admin/seasons", ct);
 
     public Task<ApiResult<Season>> CreateSeasonAsync(CreateSeasonRequest request, CancellationToken ct = default)
-        => PostAsync<CreateSeasonRequest, Season>("/v1/club-admin/seasons", request, ct);
+        => PostAsync<CreateSeasonRequest, Season>("v1/club-admin/seasons", request, ct);
 
     public Task<ApiResult<Season>> UpdateSeasonAsync(string seasonId, UpdateSeasonRequest request, CancellationToken ct = default)
-        => SendAsync<UpdateSeasonRequest, Season>(HttpMethod.Patch, "/v1/club-admin/seasons/" + Uri.EscapeDataString(seasonId), request, ct);
+        => SendAsync<UpdateSeasonRequest, Season>(HttpMethod.Patch, "v1/club-admin/seasons/" + Uri.EscapeDataString(seasonId), request, ct);
 
     public Task<ApiResult<object>> DeleteSeasonAsync(string seasonId, CancellationToken ct = default)
-        => SendAsync(HttpMethod.Delete, "/v1/club-admin/seasons/" + Uri.EscapeDataString(seasonId), null, ct);
+        => SendAsync(HttpMethod.Delete, "v1/club-admin/seasons/" + Uri.EscapeDataString(seasonId), null, ct);
 
     private async Task<ApiResult<object>> SendAsync(HttpMethod method, string path, object? body, CancellationToken ct)
     {

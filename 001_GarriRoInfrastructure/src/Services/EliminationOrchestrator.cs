@@ -30,6 +30,8 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
     private readonly IPlayerStateNotifier notifier;
     private readonly PwaBroadcasters pwa;
     private readonly ILogger<EliminationOrchestrator> logger;
+    private readonly IHandHistoryRecorder? history;
+    private readonly IWebhookNotifier? webhook;
 
     public EliminationOrchestrator(
         ITournamentRepository tournaments,
@@ -39,8 +41,12 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         IPlayerStateNotifier notifier,
         PwaBroadcasters pwa,
         GarriRoDbContext db,
-        ILogger<EliminationOrchestrator>? logger = null)
+        ILogger<EliminationOrchestrator>? logger = null,
+        IHandHistoryRecorder? history = null,
+        IWebhookNotifier? webhook = null)
     {
+        this.history = history;
+        this.webhook = webhook;
         this.tournaments = tournaments;
         this.bounty = bounty;
         this.eliminations = eliminations;
@@ -65,6 +71,7 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         // try, so Release is never called for a gate that was not taken.
         await Gate.WaitAsync(ct);
         EliminationApplyResult result;
+        Tournament? finalTable = null;
         try
         {
         // Clearing the tracker drops entities left from earlier work on this context, so the
@@ -158,6 +165,8 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         // such players the FinalRank is 6.
         int alivePlayersCount = registeredPlayers
             .Count(p => !p.IsEliminated);
+        if (alivePlayersCount == tournament.PlayersPerTable)
+            finalTable = tournament;
 
         var elimination = new Elimination
         {
@@ -253,6 +262,37 @@ public sealed class EliminationOrchestrator : IEliminationOrchestrator
         {
             logger.LogWarning(exception,
                 "Eliminationsabschluss — Broadcast fehlgeschlagen {Correlation}",
+                correlationId);
+        }
+        try
+        {
+            if (history is not null)
+                await history.RecordAsync(new HandHistoryEvent
+                {
+                    TournamentId = tournamentId,
+                    Type = HandHistoryEventTypes.Elimination,
+                    PlayerId = eliminatedPlayerId,
+                    EliminatorPlayerId = eliminatorPlayerId,
+                    FinalRank = result.FinalRank,
+                    Amount = result.Award.CashAwarded,
+                }, CancellationToken.None);
+            // The field is down to one table's worth of players: the final table is reached.
+            if (finalTable is not null)
+            {
+                if (history is not null)
+                    await history.RecordAsync(new HandHistoryEvent
+                    {
+                        TournamentId = tournamentId,
+                        Type = HandHistoryEventTypes.FinalTableReached,
+                    }, CancellationToken.None);
+                if (webhook is not null)
+                    await webhook.NotifyFinalTableAsync(TournamentService.Snapshot(finalTable), CancellationToken.None);
+            }
+        }
+        catch (Exception exception)
+        {
+            logger.LogWarning(exception,
+                "Eliminationsabschluss — history or final-table announcement failed {Correlation}",
                 correlationId);
         }
         try

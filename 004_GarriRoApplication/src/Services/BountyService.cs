@@ -23,15 +23,18 @@ public class BountyService : IBountyService
     private readonly ITournamentRepository _tournaments;
     private readonly IPKOService _pko;
     private readonly IMysteryBountyService? _mystery;
+    private readonly IFixedKOService? _fixedKo;
 
     public BountyService(
         ITournamentRepository tournaments,
         IPKOService pko,
-        IMysteryBountyService? mystery = null)
+        IMysteryBountyService? mystery = null,
+        IFixedKOService? fixedKo = null)
     {
         _tournaments = tournaments;
         _pko = pko;
         _mystery = mystery;
+        _fixedKo = fixedKo;
     }
 
     /// <summary>
@@ -110,7 +113,7 @@ public class BountyService : IBountyService
         // eliminator's own bounty stays unchanged.
         if (tournament.Format.HasFlag(TournamentFormat.FixedKO))
         {
-            var pot = committedBounty;
+            var pot = _fixedKo?.AwardFixedBounty(committedBounty) ?? committedBounty;
             await _tournaments.UpdateAsync(tournament, ct);
             return new BountyAwardResult(pot, 0m, eliminator2.CurrentBounty, committedBounty);
         }

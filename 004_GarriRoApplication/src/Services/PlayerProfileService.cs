@@ -10,22 +10,25 @@ public record PlayerProfile(
     IReadOnlyList<TournamentPlayer> History);
 
 /// <summary>
-/// Combines a player with their stats and satellite tickets into one profile.
+/// Combines a player with their stats, satellite tickets and tournament entries into one profile.
 /// </summary>
 public class PlayerProfileService
 {
     private readonly IPlayerRepository _players;
     private readonly IStatisticsService _stats;
     private readonly ISatelliteService _satellites;
+    private readonly ITournamentRepository _tournaments;
 
     public PlayerProfileService(
         IPlayerRepository players,
         IStatisticsService stats,
-        ISatelliteService satellites)
+        ISatelliteService satellites,
+        ITournamentRepository tournaments)
     {
         _players = players;
         _stats = stats;
         _satellites = satellites;
+        _tournaments = tournaments;
     }
 
     public async Task<PlayerProfile?> GetProfileAsync(int playerId, 
@@ -38,9 +41,12 @@ public class PlayerProfileService
         var stats = await _stats.GetPlayerStatsAsync(playerId, ct);
         var tickets = await _satellites.GetTicketsByPlayerAsync(playerId, ct);
         
-        // History is always returned empty here and is not filled from the tickets.
-        var allTicketHistory = new List<TournamentPlayer>();
-        
-        return new PlayerProfile(player, stats, tickets, allTicketHistory);
+        // The player's entries in every tournament, latest tournament first.
+        var history = (await _tournaments.GetAllAsync(ct))
+            .OrderByDescending(t => t.StartDateTime)
+            .SelectMany(t => t.TournamentPlayers.Where(tp => tp.PlayerId == playerId))
+            .ToList();
+
+        return new PlayerProfile(player, stats, tickets, history);
     }
 }

@@ -11,11 +11,13 @@ public class RebuyService : IRebuyService
 {
     private readonly ITournamentRepository _tournaments;
     private readonly ITableRepository _tableRepo;
+    private readonly IHandHistoryRecorder? _history;
 
-    public RebuyService(ITournamentRepository tournaments, ITableRepository tableRepo)
+    public RebuyService(ITournamentRepository tournaments, ITableRepository tableRepo, IHandHistoryRecorder? history = null)
     {
         _tournaments = tournaments;
         _tableRepo = tableRepo;
+        _history = history;
     }
 
     public async Task<RebuyEligibility> CheckEligibilityAsync(int tournamentId, int playerId,
@@ -123,6 +125,19 @@ public class RebuyService : IRebuyService
             // A non-positive StartingStack falls back to 10,000 chips.
             open.Stack = t.StartingStack > 0 ? t.StartingStack : 10_000;
             await _tableRepo.SaveAsync(table, ct);
+            // The history is a record only: failing to write it must not undo the rebuy.
+            try
+            {
+                if (_history is not null)
+                    await _history.RecordAsync(new HandHistoryEvent
+                    {
+                        TournamentId = tournamentId,
+                        Type = HandHistoryEventTypes.Rebuy,
+                        PlayerId = playerId,
+                        Amount = t.BuyInAmount + t.BuyInFees,
+                    }, ct);
+            }
+            catch (Exception ex) when (ex is not OperationCanceledException) { }
             return new RebuyResult(table.Id, open.SeatNumber, player.RebuyCount,
                 player.BuyInPaid, player.CurrentBounty);
         }

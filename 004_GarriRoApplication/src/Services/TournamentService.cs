@@ -13,6 +13,7 @@ public class TournamentService : ITournamentService
     private readonly ITableRepository _tableRepo;
     private readonly IWebhookNotifier? _webhook;
     private readonly IMysteryBountyRepository? _mysteryBounties;
+    private readonly IHandHistoryRecorder? _history;
 
     public TournamentService(
         ITournamentRepository repository,
@@ -21,9 +22,11 @@ public class TournamentService : ITournamentService
         IEliminationRepository eliminations,
         ITableRepository tableRepo,
         IWebhookNotifier? webhook = null,
-        IMysteryBountyRepository? mysteryBounties = null)
+        IMysteryBountyRepository? mysteryBounties = null,
+        IHandHistoryRecorder? history = null)
     {
         _mysteryBounties = mysteryBounties;
+        _history = history;
         _repository = repository;
         _validation = validation;
         _players = players;
@@ -33,7 +36,7 @@ public class TournamentService : ITournamentService
     }
 
     /// <summary>Snapshot dos dados do torneio anunciados pelo webhook de ciclo de vida.</summary>
-    private static WebhookTournamentSnapshot Snapshot(Tournament m)
+    public static WebhookTournamentSnapshot Snapshot(Tournament m)
     {
         // The headcount is taken with 0 as the second argument. An unknown prize pool is announced
         // as 0 rather than null.
@@ -84,6 +87,12 @@ public class TournamentService : ITournamentService
         tournament.UpdatedAt = DateTime.UtcNow;
 
         await _repository.AddAsync(tournament, cancellationToken);
+        // The announcement of a newly scheduled tournament; a failure must not fail the creation.
+        if (_webhook is not null)
+        {
+            try { await _webhook.NotifyTournamentPreviewAsync(Snapshot(tournament), cancellationToken); }
+            catch { }
+        }
         return tournament;
     }
 
@@ -154,6 +163,8 @@ public class TournamentService : ITournamentService
             {
             }
         }
+        if (previousStatus == TournamentStatus.Created)
+            await RecordAsync(tournament, HandHistoryEventTypes.TournamentStarted, cancellationToken);
 
         return tournament;
     }
@@ -210,7 +221,22 @@ public class TournamentService : ITournamentService
         tournament.Status = TournamentStatus.Finished;
         tournament.UpdatedAt = DateTime.UtcNow;
         await _repository.UpdateAsync(tournament, cancellationToken);
+
+        if (_webhook is not null)
+        {
+            try { await _webhook.NotifyTournamentFinishedAsync(Snapshot(tournament), cancellationToken); }
+            catch { }
+        }
+        await RecordAsync(tournament, HandHistoryEventTypes.TournamentFinished, cancellationToken);
         return tournament;
+    }
+
+    /// <summary>The history is a record only: failing to write it must not fail the change of state.</summary>
+    private async Task RecordAsync(Tournament tournament, string type, CancellationToken ct)
+    {
+        if (_history is null) return;
+        try { await _history.RecordAsync(new HandHistoryEvent { TournamentId = tournament.Id, Type = type }, ct); }
+        catch (Exception ex) when (ex is not OperationCanceledException) { }
     }
 
     /// <summary>
