@@ -5,6 +5,7 @@ using System.Windows;
 using GarriRo.Application.Interfaces;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.Enums;
+using GarriRo.Infrastructure.Notifications;
 
 namespace GarriRo.Presentation.ViewModels;
 
@@ -429,9 +430,9 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     {
         if (_settings is null) return;
         // A missing "enabled" key defaults to true.
-        var enabled = await _settings.GetAsync($"tournament.{tournamentId}.webhook.enabled", true);
+        var enabled = await _settings.GetAsync(WebhookNotifier.KeyTournamentEnabled(tournamentId), true);
         WebhookEnabled = enabled;
-        var events = await _settings.GetAsync($"tournament.{tournamentId}.webhook.events");
+        var events = await _settings.GetAsync(WebhookNotifier.KeyTournamentEvents(tournamentId));
         // An empty or blank events list means all four events are enabled.
         if (string.IsNullOrWhiteSpace(events))
         {
@@ -455,7 +456,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
         if (_settings is null || Tournament.Id <= 0) return;
         try
         {
-            await _settings.SetAsync($"tournament.{Tournament.Id}.webhook.enabled", WebhookEnabled);
+            await _settings.SetAsync(WebhookNotifier.KeyTournamentEnabled(Tournament.Id), WebhookEnabled);
             var events = new List<string>();
             if (WebhookEventPreview)    events.Add("preview");
             if (WebhookEventStarted)    events.Add("started");
@@ -463,7 +464,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             if (WebhookEventFinished)   events.Add("finished");
             // Events are stored comma-joined. An empty string means none were ticked, but
             // LoadWebhookSettingsAsync reads an empty value back as all enabled.
-            await _settings.SetAsync($"tournament.{Tournament.Id}.webhook.events", string.Join(",", events));
+            await _settings.SetAsync(WebhookNotifier.KeyTournamentEvents(Tournament.Id), string.Join(",", events));
         }
         catch { /* best-effort */ }
     }
