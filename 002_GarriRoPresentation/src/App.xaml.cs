@@ -2,9 +2,11 @@ using System.Windows;
 using GarriRo.Application;
 using GarriRo.Application.Interfaces;
 using GarriRo.Application.Services;
+using GarriRo.Domain.Enums;
 using GarriRo.Infrastructure;
 using GarriRo.Infrastructure.Network;
 using GarriRo.Infrastructure.Network.Auth;
+using GarriRo.Infrastructure.Network.Contracts;
 using GarriRo.Infrastructure.Network.Companion;
 using GarriRo.Infrastructure.Persistence;
 using GarriRo.Infrastructure.Security;
@@ -57,6 +59,9 @@ public partial class App : System.Windows.Application
                 return;
             }
 
+            // The club token is refreshed now, so the club views show for a club administrator.
+            try { await sp.GetRequiredService<IApiAuthState>().EnsureFreshAsync(); }
+            catch (Exception ex) { Log.Warning(ex, "Club token not refreshed at start-up"); }
             sp.GetRequiredService<LicenseRevalidationLoop>().Start();
             sp.GetRequiredService<ClockStateRecorder>().Start();
             sp.GetRequiredService<PwaClockBridge>().Start();
@@ -172,5 +177,47 @@ public partial class App : System.Windows.Application
         var perMinute = await settings.GetAsync(NetworkSettingKeys.ThrottlePerMin, NetworkSettingKeys.DefaultThrottlePerMin);
         sp.GetRequiredService<PinService>().MaxAttemptsPerMinute = throttled ? perMinute : 0;
         CompanionExecutors.Wire(sp, sp.GetRequiredService<CompanionActionRouter>());
+
+        // The data behind the phone pages comes from the services that compute it, each call in a
+        // scope of its own.
+        var server = sp.GetRequiredService<EmbeddedWebServer>();
+        var active = sp.GetRequiredService<ActiveTournamentContext>();
+        var history = sp.GetRequiredService<IHandHistoryRecorder>();
+        server.TournamentStateProvider = async id =>
+        {
+            using var scope = sp.CreateScope();
+            return await scope.ServiceProvider.GetRequiredService<TournamentStateProvider>().GetStateAsync(id);
+        };
+        server.PlayerListProvider = async () =>
+        {
+            if (active.Current is not { } tournament) return null;
+            using var scope = sp.CreateScope();
+            return await CroupierPlayerQuery.BuildAsync(scope.ServiceProvider.GetRequiredService<GarriRoDbContext>(), tournament);
+        };
+        server.LeaderboardWebProvider = async period =>
+        {
+            using var scope = sp.CreateScope();
+            var entries = await scope.ServiceProvider.GetRequiredService<ILeaderboardService>().GetByPeriodAsync(period switch
+            {
+                "all-time" => LeaderboardPeriod.AllTime,
+                "month" => LeaderboardPeriod.Rolling12Months,
+                _ => LeaderboardPeriod.CurrentSeason,
+            });
+            var names = await sp.GetRequiredService<PlayerNameCache>().GetNamesAsync();
+            return new LeaderboardWebDto(period, DateTime.UtcNow, entries
+                .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, 0, e.Wins, e.FinalTables))
+                .ToList());
+        };
+        server.HandHistoryProvider = async _ => active.CurrentId is { } id ? await history.GetTimelineAsync(id) : null;
+        server.OpenTournamentsProvider = async () =>
+        {
+            using var scope = sp.CreateScope();
+            return await scope.ServiceProvider.GetRequiredService<IRegistrationService>().GetOpenTournamentsAsync();
+        };
+        server.RegistrationCreateProvider = async request =>
+        {
+            using var scope = sp.CreateScope();
+            return await scope.ServiceProvider.GetRequiredService<IRegistrationService>().CreateSelfRegistrationAsync(request);
+        };
     }
 }
