@@ -1,0 +1,131 @@
+using System.Net;
+using System.Net.NetworkInformation;
+using System.Net.Sockets;
+using QRCoder;
+
+namespace GarriRo.Infrastructure.Network;
+
+/// <summary>
+/// Builds the LAN addresses of the companion web app served by <see cref="EmbeddedWebServer"/>
+/// and renders them (or any text) as QR code PNG images.
+/// </summary>
+/// <remarks>
+/// The embedded server serves one static web app (<c>wwwroot/croupier-web</c>) at the site root,
+/// with <c>index.html</c> as the default document of every folder. The player PWA and the dealer
+/// page are its <c>player/</c> and <c>dealer/</c> folders (the addresses NetworkSettingsView shows);
+/// the croupier app is the root itself, where the PIN sign-in and the <c>/api/croupier/*</c> calls
+/// live. The URLs are <c>http://&lt;LAN IP&gt;:&lt;port&gt;/&lt;path&gt;</c>, so a phone on the
+/// same network can open them; callers may append a query such as <c>?t=12</c>.
+/// </remarks>
+public class QRCodeGeneratorService
+{
+    /// <summary>Path of the player PWA below the site root.</summary>
+    public const string PlayerPath = "player/";
+
+    /// <summary>Path of the dealer page below the site root.</summary>
+    public const string DealerPath = "dealer/";
+
+    /// <summary>Path of the croupier app: the site root.</summary>
+    public const string CroupierPath = "";
+
+    /// <summary>Pixels per QR module when the caller gives none.</summary>
+    public const int DefaultPixelsPerModule = 10;
+
+    /// <summary>Address used when the machine has no usable network interface.</summary>
+    public const string LoopbackFallback = "127.0.0.1";
+
+    public QRCodeGeneratorService()
+    {
+    }
+
+    /// <summary><c>http://&lt;LAN IP&gt;:&lt;port&gt;/player/</c>.</summary>
+    public string BuildPlayerUrl(int port) => BuildUrl(port, PlayerPath);
+
+    /// <summary><c>http://&lt;LAN IP&gt;:&lt;port&gt;/dealer/</c>.</summary>
+    public string BuildDealerUrl(int port) => BuildUrl(port, DealerPath);
+
+    /// <summary><c>http://&lt;LAN IP&gt;:&lt;port&gt;/</c>.</summary>
+    public string BuildCroupierUrl(int port) => BuildUrl(port, CroupierPath);
+
+    /// <summary>
+    /// Encodes <paramref name="text"/> as a QR code (error correction level M, with the standard
+    /// four-module quiet zone) and returns it as PNG file bytes. The image is square, with a side
+    /// of <c>(modules + 8) × pixelsPerModule</c> pixels.
+    /// </summary>
+    /// <exception cref="ArgumentNullException"><paramref name="text"/> is null.</exception>
+    /// <exception cref="ArgumentOutOfRangeException"><paramref name="pixelsPerModule"/> is below 1.</exception>
+    public byte[] GeneratePngBytes(string text, int pixelsPerModule = DefaultPixelsPerModule)
+    {
+        ArgumentNullException.ThrowIfNull(text);
+        ArgumentOutOfRangeException.ThrowIfLessThan(pixelsPerModule, 1);
+
+        using var generator = new QRCodeGenerator();
+        using var data = generator.CreateQrCode(text, QRCodeGenerator.ECCLevel.M);
+        var png = new PngByteQRCode(data);
+        return png.GetGraphic(pixelsPerModule);
+    }
+
+    /// <summary>
+    /// The machine's LAN IPv4 address: the first IPv4 unicast address of an interface that is up
+    /// and is not a loopback or tunnel interface. Interfaces with a default gateway are preferred
+    /// (a physical LAN or Wi-Fi adapter rather than a host-only virtual switch), and link-local
+    /// 169.254.x.x addresses come last. Returns <c>127.0.0.1</c> when none is found.
+    /// </summary>
+    public static string GetLocalIp()
+    {
+        try
+        {
+            var candidates = new List<(IPAddress Address, bool HasGateway, bool LinkLocal, int Order)>();
+            var order = 0;
+            foreach (var nic in NetworkInterface.GetAllNetworkInterfaces())
+            {
+                if (nic.OperationalStatus != OperationalStatus.Up) continue;
+                if (nic.NetworkInterfaceType is NetworkInterfaceType.Loopback or NetworkInterfaceType.Tunnel) continue;
+
+                IPInterfaceProperties props;
+                try { props = nic.GetIPProperties(); }
+                catch (NetworkInformationException) { continue; }
+
+                var hasGateway = props.GatewayAddresses.Any(g =>
+                    g.Address.AddressFamily == AddressFamily.InterNetwork && !g.Address.Equals(IPAddress.Any));
+
+                foreach (var unicast in props.UnicastAddresses)
+                {
+                    var address = unicast.Address;
+                    if (address.AddressFamily != AddressFamily.InterNetwork) continue;
+                    if (IPAddress.IsLoopback(address)) continue;
+                    candidates.Add((address, hasGateway, IsLinkLocal(address), order++));
+                }
+            }
+
+            var best = candidates
+                .OrderBy(c => c.LinkLocal)
+                .ThenByDescending(c => c.HasGateway)
+                .ThenBy(c => c.Order)
+                .Select(c => c.Address)
+                .FirstOrDefault();
+            return best?.ToString() ?? LoopbackFallback;
+        }
+        catch (NetworkInformationException)
+        {
+            return LoopbackFallback;
+        }
+        catch (PlatformNotSupportedException)
+        {
+            return LoopbackFallback;
+        }
+    }
+
+    private static string BuildUrl(int port, string path)
+    {
+        ArgumentOutOfRangeException.ThrowIfLessThan(port, IPEndPoint.MinPort);
+        ArgumentOutOfRangeException.ThrowIfGreaterThan(port, IPEndPoint.MaxPort);
+        return $"http://{GetLocalIp()}:{port}/{path}";
+    }
+
+    private static bool IsLinkLocal(IPAddress address)
+    {
+        var bytes = address.GetAddressBytes();
+        return bytes[0] == 169 && bytes[1] == 254;
+    }
+}

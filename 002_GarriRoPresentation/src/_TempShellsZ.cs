@@ -1,5 +1,0 @@
-// TEMPORARY shells so the rest compiles while the real services are written. Delete when they exist.
-namespace GarriRo.Presentation.Services { public class SpaceKoVideoWarmUpService : System.ComponentModel.INotifyPropertyChanged { public event System.ComponentModel.PropertyChangedEventHandler? PropertyChanged; public int TotalCount{get;} public int WarmedCount{get;} public bool IsRunning{get;} public bool IsComplete{get;} }
- public class Mp4FaststartCacheService { public Task EnsureCachedAsync(string p)=>Task.CompletedTask; public string ResolvePath(string p)=>p; } }
-namespace GarriRo.Infrastructure.Network { public class QRCodeGeneratorService { public string BuildPlayerUrl(int port)=>""; public string BuildDealerUrl(int port)=>""; public string BuildCroupierUrl(int port)=>""; public byte[] GeneratePngBytes(string t, int p=10)=>[]; public static string GetLocalIp()=>""; } }
-namespace GarriRo.Presentation.ViewModels { public class MyClubViewModel { public MyClubViewModel(GarriRo.Application.Interfaces.IGarriRoApiClient a, GarriRo.Application.Interfaces.IApiAuthState b){} public Task LoadAllAsync()=>Task.CompletedTask; } }
