@@ -1,3 +1,4 @@
+using GarriRo.Presentation.Services;
 using System;
 using System.Linq;
 using System.Windows;
