@@ -10,5 +10,9 @@ public enum SeatChoiceResult
     /// </summary>
     Later,
     PlaceOnFree,
-    OpenNewTables
+    OpenNewTables,
+    /// <summary>
+    /// The dialog was closed without seating anyone (NewPlayersAlertDialog's "Later" too).
+    /// </summary>
+    Cancel
 }
