@@ -1,0 +1,58 @@
+using GarriRo.Application.Interfaces;
+using GarriRo.Application.Services;
+using GarriRo.Domain.Entities;
+using GarriRo.Infrastructure.Network;
+using Microsoft.AspNetCore.SignalR.Client;
+
+namespace GarriRo.Tests.Infrastructure;
+
+/// <summary>
+/// The events the clock and the player notifier raise reach the hand history and the phones.
+/// </summary>
+public class PwaJoinsTests
+{
+    [Fact]
+    public void A_level_change_and_a_break_are_written_to_the_active_tournaments_history()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            var ctx = new ActiveTournamentContext();
+            ctx.SetActive(new Tournament { Id = 7 });
+            var clock = new ClockService(ctx);
+            clock.Load([new BlindLevel { LevelNumber = 1, SmallBlind = 50, BigBlind = 100, DurationMinutes = 20 },
+                        new BlindLevel { LevelNumber = 2, SmallBlind = 100, BigBlind = 200, DurationMinutes = 20 },
+                        new BlindLevel { LevelNumber = 3, DurationMinutes = 10, IsBreak = true }]);
+            var history = new HandHistoryRecorder(folder);
+            using var bridge = new PwaClockBridge(clock, ctx, new PwaBroadcasters(new EmbeddedWebServer()), history);
+            bridge.Start();
+
+            clock.GoToNextLevel();
+            clock.GoToNextLevel();
+
+            IReadOnlyList<HandHistoryEvent> timeline = [];
+            Assert.True(SpinWait.SpinUntil(() => (timeline = history.GetTimelineAsync(7).Result).Count == 2, 5000));
+            Assert.Equal([(HandHistoryEventTypes.LevelChanged, (int?)2), (HandHistoryEventTypes.BreakStarted, 3)],
+                timeline.Select(e => (e.Type, e.Level)));
+        }
+        finally { Directory.Delete(folder, true); }
+    }
+
+    [Fact]
+    public async Task A_change_of_players_is_pushed_to_the_dealer_phones()
+    {
+        var port = LoopbackHttpServer.FreePort();
+        await using var server = new EmbeddedWebServer(new EmbeddedWebServerOptions { Port = port });
+        var notifier = new PlayerStateNotifier();
+        _ = new PwaBroadcasters(server, notifier);
+        await server.StartAsync();
+        await using var phone = new HubConnectionBuilder().WithUrl($"http://127.0.0.1:{port}/hubs/dealer").Build();
+        var received = new TaskCompletionSource<(int, string)>();
+        phone.On<int, string>("playersChanged", (id, kind) => received.TrySetResult((id, kind)));
+        await phone.StartAsync();
+
+        notifier.NotifyPlayersChanged(4, PlayerStateChangeKind.Rebuy);
+
+        Assert.Equal((4, "Rebuy"), await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+    }
+}
