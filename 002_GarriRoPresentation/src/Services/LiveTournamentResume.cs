@@ -49,18 +49,22 @@ internal static class LiveTournamentResume
             if (tournament is null) continue;
             active.SetActive(tournament);
             multi.Register(tournament);
-            if (tournament.BlindTemplateId is int tpl)
-            {
-                var template = await blinds.GetTemplateByIdAsync(tpl);
-                if (template?.Levels is { Count: > 0 })
-                {
-                    // Levels are sorted by LevelNumber before loading, so the clock always gets
-                    // them in ascending order.
-                    clock.LoadIfChanged(template.Id, template.Levels.OrderBy(l => l.LevelNumber).ToList());
-                    if (recorder is not null)
-                        await recorder.RestoreAsync(tournament.Id, tournamentInProgress: true);
-                }
-            }
+            if (await LoadLevelsAsync(blinds, clock, tournament) && recorder is not null)
+                await recorder.RestoreAsync(tournament.Id, tournamentInProgress: true);
         }
+    }
+
+    /// <summary>
+    /// Loads the tournament's blind template into the clock; false when it has none or the
+    /// template has no level. Levels are sorted by LevelNumber, so the clock always gets them in
+    /// ascending order.
+    /// </summary>
+    public static async Task<bool> LoadLevelsAsync(IBlindService blinds, IClockService clock, Domain.Entities.Tournament tournament)
+    {
+        if (tournament.BlindTemplateId is not int templateId) return false;
+        var template = await blinds.GetTemplateByIdAsync(templateId);
+        if (template?.Levels is not { Count: > 0 }) return false;
+        clock.LoadIfChanged(template.Id, template.Levels.OrderBy(l => l.LevelNumber).ToList());
+        return true;
     }
 }

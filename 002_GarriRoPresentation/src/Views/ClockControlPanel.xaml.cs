@@ -154,15 +154,14 @@ public partial class ClockControlPanel : UserControl
     private async Task<bool> EnsureLevelsAsync()
     {
         if (_clock.Levels.Count > 0) return true;
-        if (_context.Current?.BlindTemplateId is not int templateId || App.ServiceProvider is not { } sp)
+        if (_context.Current is not { } tournament || App.ServiceProvider is not { } sp)
             return false;
 
         try
         {
             using var scope = sp.CreateScope();
-            var template = await scope.ServiceProvider.GetRequiredService<IBlindService>().GetTemplateByIdAsync(templateId);
-            if (template?.Levels is not { Count: > 0 }) return false;
-            _clock.LoadIfChanged(template.Id, template.Levels.OrderBy(l => l.LevelNumber).ToList());
+            if (!await LiveTournamentResume.LoadLevelsAsync(scope.ServiceProvider.GetRequiredService<IBlindService>(), _clock, tournament))
+                return false;
         }
         catch (Exception ex)
         {

@@ -645,9 +645,8 @@ public partial class TournamentListView : UserControl
             return ClockStartResult.Ok();
 
         // The tournament's blind levels are loaded into the clock as the start-up resume does.
-        if (ctx.Current?.BlindTemplateId is int templateId
-            && await sp.GetRequiredService<IBlindService>().GetTemplateByIdAsync(templateId) is { Levels.Count: > 0 } template)
-            clock.LoadIfChanged(template.Id, template.Levels.OrderBy(l => l.LevelNumber).ToList());
+        if (ctx.Current is { } current)
+            await LiveTournamentResume.LoadLevelsAsync(sp.GetRequiredService<IBlindService>(), clock, current);
 
         var issues = new List<string>();
         // All missing items are collected, not just the first, so the user sees the whole list at
