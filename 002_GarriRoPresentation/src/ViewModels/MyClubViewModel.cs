@@ -19,7 +19,8 @@ namespace GarriRo.Presentation.ViewModels;
 /// <remarks>
 /// Every command reports its outcome in <see cref="StatusMessage"/>; none throws. Commands that
 /// change data ask for confirmation first (destructive ones) or open the existing dialogs
-/// (<see cref="GenerateLicenseDialog"/>, <see cref="MemberDialog"/>, <see cref="SeasonDialog"/>), and
+/// (<see cref="GenerateLicenseDialog"/>, <see cref="MemberDialog"/>, <see cref="SeasonDialog"/>,
+/// <see cref="PointSchemeDialog"/>, <see cref="PublishResultsDialog"/>), and
 /// reload their section afterwards. Methods run on the UI thread; the collections are bound as
 /// they are.
 /// </remarks>
@@ -62,6 +63,7 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
 
         RefreshAllCommand = Command(LoadAllAsync);
         ToggleOnlineRegistrationsCommand = Command(ToggleOnlineRegistrationsAsync, () => Club is not null);
+        EditPointSchemeCommand = Command(EditPointSchemeAsync);
 
         RefreshLicensesCommand = Command(LoadLicensesAsync);
         CreateLicenseCommand = Command(CreateLicenseAsync);
@@ -83,6 +85,7 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
         ConfirmRegistrationCommand = Command(ConfirmRegistrationAsync, () => SelectedRegistration is not null);
         RejectRegistrationCommand = Command(RejectRegistrationAsync, () => SelectedRegistration is not null);
         CloseTournamentCommand = Command(ClosePublishedTournamentAsync, () => SelectedTournament is not null);
+        PublishResultsCommand = Command(PublishResultsAsync, () => SelectedTournament is not null);
 
         RefreshSeasonsCommand = Command(LoadSeasonsAsync);
         AddSeasonCommand = Command(() => EditSeasonAsync(null));
@@ -189,6 +192,7 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
 
     public ICommand RefreshAllCommand { get; }
     public ICommand ToggleOnlineRegistrationsCommand { get; }
+    public ICommand EditPointSchemeCommand { get; }
     public ICommand RefreshLicensesCommand { get; }
     public ICommand CreateLicenseCommand { get; }
     public ICommand RevokeLicenseCommand { get; }
@@ -206,6 +210,7 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
     public ICommand ConfirmRegistrationCommand { get; }
     public ICommand RejectRegistrationCommand { get; }
     public ICommand CloseTournamentCommand { get; }
+    public ICommand PublishResultsCommand { get; }
     public ICommand RefreshSeasonsCommand { get; }
     public ICommand AddSeasonCommand { get; }
     public ICommand EditSeasonCommand { get; }
@@ -388,6 +393,16 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
         StatusMessage = T(wanted ? "myClub.status.onlineRegOn" : "myClub.status.onlineRegOff");
     }
 
+    private Task EditPointSchemeAsync()
+    {
+        var dialog = new PointSchemeDialog(_api);
+        GarriRoDialog.ApplyOwner(dialog);
+        dialog.ShowDialog();
+        if (dialog.Saved)
+            StatusMessage = T(dialog.Result is null ? "myClub.status.pointSchemeDeleted" : "myClub.status.pointSchemeSaved");
+        return Task.CompletedTask;
+    }
+
     private async Task CreateLicenseAsync()
     {
         var members = Members.Select(m => (m.Id, m.FullName)).ToList();
@@ -501,6 +516,17 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
         if (!r.Success) { StatusMessage = Describe("myClub.section.tournaments", r); return; }
         await LoadPublishedTournamentsAsync();
         StatusMessage = T("myClub.status.tournamentClosed", t.Name);
+    }
+
+    private async Task PublishResultsAsync()
+    {
+        if (SelectedTournament is not { } t) return;
+        var dialog = new PublishResultsDialog(_api, t.Id, t.Name);
+        GarriRoDialog.ApplyOwner(dialog);
+        dialog.ShowDialog();
+        if (!dialog.Published) return;
+        await LoadPublishedTournamentsAsync();
+        StatusMessage = T("myClub.status.resultsPublished", t.Name);
     }
 
     private async Task EditSeasonAsync(Season? existing)

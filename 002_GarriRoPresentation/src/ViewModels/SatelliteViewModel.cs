@@ -9,12 +9,15 @@ namespace GarriRo.Presentation.ViewModels;
 public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
 {
     private readonly ISatelliteService _service;
+    /// <summary>The tournament that opened the view; a satellite created here is that tournament.</summary>
+    private readonly int _tournamentId;
     private SatelliteSettings? _selected;
     private string _message = string.Empty;
 
-    public SatelliteViewModel(ISatelliteService service)
+    public SatelliteViewModel(ISatelliteService service, int tournamentId)
     {
         _service = service;
+        _tournamentId = tournamentId;
         Satellites = new ObservableCollection<SatelliteSettings>();
         Tickets = new ObservableCollection<SatelliteTicket>();
     }
@@ -67,11 +70,11 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
     {
         try
         {
-            // The demo satellite is always attached to tournament 1 and offers 5 tickets worth
+            // The demo satellite is the tournament that opened the view and offers 5 tickets worth
             // 10000 each.
             var sat = await _service.CreateSatelliteAsync(new SatelliteSettings
                                                           {
-                                                              SatelliteTournamentId = 1,
+                                                              SatelliteTournamentId = _tournamentId,
                                                               Type = SatelliteType.Internal,
                                                               ExternalParentName = "WSOP Main Event",
                                                               TicketValue = 10000m,
@@ -83,20 +86,6 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
             // the service.
             Satellites.Add(sat);
             Message = $"Satellite démo créé : {sat.ExternalParentName}";
-        }
-        catch(System.Exception ex) { Message = $"Erreur : {ex.Message}"; }
-    }
-
-    public async Task AssignDemoTicketsAsync()
-    {
-        if (Selected == null) { Message = "Sélectionnez un satellite."; return; }
-        try
-        {
-            // Players 1, 2 and 3 receive tickets. The returned tickets are appended to the current
-            // list without a reload, so assigning twice can show duplicates.
-            var tickets = await _service.AssignTicketsAsync(Selected.Id, new[] { 1, 2, 3 });
-            foreach (var t in tickets) Tickets.Add(t);
-            Message = $"{tickets.Count} ticket(s) attribué(s).";
         }
         catch(System.Exception ex) { Message = $"Erreur : {ex.Message}"; }
     }

@@ -11,14 +11,15 @@ public class SnapshotViewModel : System.ComponentModel.INotifyPropertyChanged
 {
     private readonly ISnapshotService _snapshots;
     /// <summary>
-    /// Defaults to tournament 1, so LoadAsync works before any id is set.
+    /// The tournament whose snapshots are listed and created: the one that opened the view.
     /// </summary>
-    private int _tournamentId = 1;
+    private int _tournamentId;
     private string _message = string.Empty;
 
-    public SnapshotViewModel(ISnapshotService snapshots)
+    public SnapshotViewModel(ISnapshotService snapshots, int tournamentId)
     {
         _snapshots = snapshots;
+        _tournamentId = tournamentId;
         Snapshots = new ObservableCollection<SnapshotRow>();
     }
 
@@ -61,9 +62,9 @@ public class SnapshotViewModel : System.ComponentModel.INotifyPropertyChanged
         }
     }
 
-    public async Task CreateManualAsync(string data)
+    public async Task CreateManualAsync(string data, int level = 0)
     {
-        var snap = await _snapshots.CreateAsync(_tournamentId, SnapshotType.Manual, data, notes: "Snapshot manuel");
+        var snap = await _snapshots.CreateAsync(_tournamentId, SnapshotType.Manual, data, level, notes: "Snapshot manuel");
         Message = $"Snapshot manuel #{snap.Id} créé.";
         // A full reload follows creation so the new row also gets its integrity check.
         await LoadAsync();

@@ -4,6 +4,7 @@ using System.Windows.Controls;
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Win32;
 using GarriRo.Domain.Entities;
+using GarriRo.Domain.Enums;
 using GarriRo.Infrastructure.Export;
 using GarriRo.Infrastructure.Email;
 using GarriRo.Infrastructure.Storage;
@@ -21,6 +22,10 @@ public partial class ExportView : UserControl
     private readonly EmailService _email;
     private readonly ISettingsService _settings;
     private readonly ILocalizationService _loc;
+    private readonly IPaymentService _payments;
+    private readonly ILeaderboardService _leaderboard;
+    /// <summary>The tournament that opened the view; results and payments are its own.</summary>
+    private readonly Tournament _tournament;
     /// <summary>
     /// These hold the bytes last built and the path last saved. BackupDrive_Click needs both, so it
     /// can only run after at least one export has been saved.
@@ -28,9 +33,10 @@ public partial class ExportView : UserControl
     private byte[]? _lastBytes;
     private string? _lastFile;
 
-    public ExportView()
+    public ExportView(Tournament tournament)
     {
         InitializeComponent();
+        _tournament = tournament;
         var sp = App.ServiceProvider;
         _pdf = sp.GetRequiredService<PdfExportService>();
         _xlsx = sp.GetRequiredService<ExcelExportService>();
@@ -38,6 +44,8 @@ public partial class ExportView : UserControl
         _email = sp.GetRequiredService<EmailService>();
         _settings = sp.GetRequiredService<ISettingsService>();
         _loc = sp.GetRequiredService<ILocalizationService>();
+        _payments = sp.GetRequiredService<IPaymentService>();
+        _leaderboard = sp.GetRequiredService<ILeaderboardService>();
         // The logo path is loaded asynchronously. Until it completes, PDF exports use whatever
         // LogoPath the shared service already holds.
         Loaded += async (_, _) => await ApplyLogoPathAsync();
@@ -62,32 +70,32 @@ public partial class ExportView : UserControl
     {
     }
 
-    private void ExportLeaderboardPdf_Click(object sender, RoutedEventArgs e)
+    private async void ExportLeaderboardPdf_Click(object sender, RoutedEventArgs e)
     {
-        var entries = DemoEntries();
+        var entries = await _leaderboard.GetByPeriodAsync(LeaderboardPeriod.AllTime);
         // The bytes are built before the save dialog opens and replace _lastBytes even if the user
         // then cancels.
         _lastBytes = _pdf.BuildLeaderboard("All Time", entries);
         SaveAs("leaderboard.pdf", "PDF (*.pdf)|*.pdf");
     }
 
-    private void ExportLeaderboardXlsx_Click(object sender, RoutedEventArgs e)
+    private async void ExportLeaderboardXlsx_Click(object sender, RoutedEventArgs e)
     {
-        var entries = DemoEntries();
+        var entries = await _leaderboard.GetByPeriodAsync(LeaderboardPeriod.AllTime);
         _lastBytes = _xlsx.BuildLeaderboard("All Time", entries);
         SaveAs("leaderboard.xlsx", "Excel (*.xlsx)|*.xlsx");
     }
 
-    private void ExportResultsPdf_Click(object sender, RoutedEventArgs e)
+    private async void ExportResultsPdf_Click(object sender, RoutedEventArgs e)
     {
-        var payments = DemoPayments();
-        _lastBytes = _pdf.BuildTournamentResults(_loc.T("export.demoTournamentName"), payments);
+        var payments = await PaymentsAsync();
+        _lastBytes = _pdf.BuildTournamentResults(_tournament.Name, payments);
         SaveAs("results.pdf", "PDF (*.pdf)|*.pdf");
     }
 
-    private void ExportPaymentsXlsx_Click(object sender, RoutedEventArgs e)
+    private async void ExportPaymentsXlsx_Click(object sender, RoutedEventArgs e)
     {
-        var payments = DemoPayments();
+        var payments = await PaymentsAsync();
         _lastBytes = _xlsx.BuildPayments(payments);
         SaveAs("payments.xlsx", "Excel (*.xlsx)|*.xlsx");
     }
@@ -136,7 +144,41 @@ public partial class ExportView : UserControl
         }
     }
 
-    private void SaveAs(string suggested, string filter)
+    /// <summary>
+    /// Export through <see cref="ExportOptionsDialog"/>: the current-tournament period exports the
+    /// tournament's results (PDF) or payments (Excel), the other periods the leaderboard of that
+    /// period; the Drive destination uploads the saved file. E-mail has no file sending: the file is
+    /// only saved.
+    /// </summary>
+    private async void ExportOptions_Click(object sender, RoutedEventArgs e)
+    {
+        var dlg = new ExportOptionsDialog { Owner = Window.GetWindow(this) };
+        if (dlg.ShowDialog() != true) return;
+        bool pdf = dlg.Format == "PDF";
+        // The dialog returns the texts shown, so they are compared with the same keys.
+        LeaderboardPeriod? period = dlg.Period == _loc.T("export.options.period.season") ? LeaderboardPeriod.CurrentSeason
+            : dlg.Period == _loc.T("export.options.period.rolling12") ? LeaderboardPeriod.Rolling12Months
+            : dlg.Period == _loc.T("export.options.period.allTime") ? LeaderboardPeriod.AllTime
+            : null;
+        if (period is { } p)
+        {
+            var entries = await _leaderboard.GetByPeriodAsync(p);
+            _lastBytes = pdf ? _pdf.BuildLeaderboard(dlg.Period, entries) : _xlsx.BuildLeaderboard(dlg.Period, entries);
+        }
+        else
+        {
+            var payments = await PaymentsAsync();
+            _lastBytes = pdf ? _pdf.BuildTournamentResults(_tournament.Name, payments) : _xlsx.BuildPayments(payments);
+        }
+        bool saved = pdf ? SaveAs("export.pdf", "PDF (*.pdf)|*.pdf") : SaveAs("export.xlsx", "Excel (*.xlsx)|*.xlsx");
+        if (saved && dlg.Destination == _loc.T("export.options.dest.drive"))
+            BackupDrive_Click(sender, e);
+    }
+
+    private async Task<List<PlayerPayment>> PaymentsAsync()
+        => (await _payments.ComputeReportAsync(_tournament.Id)).Payments.ToList();
+
+    private bool SaveAs(string suggested, string filter)
     {
         var dlg = new SaveFileDialog { FileName = suggested, Filter = filter };
         // The file is written only when the user confirms and bytes exist. A cancelled dialog
@@ -148,24 +190,8 @@ public partial class ExportView : UserControl
             // "N0" formats the byte count with group separators and no decimals, for example 12345
             // becomes "12,345" under an English culture.
             ResultText.Text = _loc.T("export.msg.saved", dlg.FileName, _lastBytes.Length.ToString("N0"));
+            return true;
         }
+        return false;
     }
-
-    /// <summary>
-    /// These are fixed sample rows used by every leaderboard export.
-    /// </summary>
-    private static List<LeaderboardEntry> DemoEntries() => new()
-    {
-        new LeaderboardEntry { Rank = 1, PlayerId = 101, Points = 1250.50m, Wins = 5, FinalTables = 12 },
-        new LeaderboardEntry { Rank = 2, PlayerId = 102, Points = 1180.00m, Wins = 4, FinalTables = 10 },
-        new LeaderboardEntry { Rank = 3, PlayerId = 103, Points = 990.25m, Wins = 3, FinalTables = 8 },
-        new LeaderboardEntry { Rank = 4, PlayerId = 104, Points = 850.00m, Wins = 2, FinalTables = 6 },
-    };
-
-    private static List<PlayerPayment> DemoPayments() => new()
-    {
-        new PlayerPayment(101, 1, 5000m, 200m),
-        new PlayerPayment(102, 2, 3000m, 150m),
-        new PlayerPayment(103, 3, 1500m, 100m),
-    };
 }

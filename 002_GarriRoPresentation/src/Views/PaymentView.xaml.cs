@@ -11,7 +11,8 @@ public partial class PaymentView : UserControl
     private readonly PaymentViewModel _vm;
     private readonly ILocalizationService _loc;
 
-    public PaymentView()
+    /// <summary>Shows the payment sheet of the tournament that opened the view.</summary>
+    public PaymentView(int tournamentId)
     {
         InitializeComponent();
         // Requires App.ServiceProvider to be set and both services registered before this view is
@@ -22,7 +23,11 @@ public partial class PaymentView : UserControl
         _vm = new PaymentViewModel(svc);
         DataContext = _vm;
 
-        Loaded += (_, _) => ApplyLocalization();
+        Loaded += async (_, _) =>
+        {
+            ApplyLocalization();
+            await _vm.LoadAsync(tournamentId);
+        };
         // Unsubscribing on Unloaded releases this view from the singleton proxy; the subscription
         // is added once in the constructor, so a view unloaded and loaded again no longer
         // refreshes headers on language change.

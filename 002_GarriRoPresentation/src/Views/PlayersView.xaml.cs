@@ -175,6 +175,23 @@ namespace GarriRo.Presentation.Views
             }
         }
 
+        /// <summary>Opens the profile window (stats, history, tickets) of the selected player.</summary>
+        private async void ProfileButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (PlayersDataGrid.SelectedItem is not Player selectedPlayer)
+            {
+                _dialogService.ShowMessage(_loc.T("players.edit.unavailable.title"), _loc.T("players.edit.unavailable.msg"));
+                return;
+            }
+
+            var window = new PlayerProfileView(App.ServiceProvider.GetRequiredService<PlayerProfileService>())
+            {
+                Owner = Window.GetWindow(this)
+            };
+            await window.LoadAsync(selectedPlayer.Id);
+            window.ShowDialog();
+        }
+
         /// <summary>
         /// Runs a player save and surfaces failures instead of letting them escape the
         /// async void handler (which would take the whole app down). A duplicate player

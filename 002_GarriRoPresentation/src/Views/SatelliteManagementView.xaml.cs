@@ -14,14 +14,15 @@ public partial class SatelliteManagementView : UserControl
     private readonly ILocalizationService _loc;
 
     /// <summary>
-    /// Demo screen for satellites and their tickets; column headers follow the current language.
+    /// Demo screen for satellites and their tickets, opened from a tournament, which becomes the
+    /// satellite it creates; column headers follow the current language.
     /// </summary>
-    public SatelliteManagementView()
+    public SatelliteManagementView(int tournamentId)
     {
         InitializeComponent();
         var svc = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<ISatelliteService>(App.ServiceProvider);
         _loc = Microsoft.Extensions.DependencyInjection.ServiceProviderServiceExtensions.GetRequiredService<ILocalizationService>(App.ServiceProvider);
-        _vm = new SatelliteViewModel(svc);
+        _vm = new SatelliteViewModel(svc, tournamentId);
         DataContext = _vm;
         // Localization is applied before loading so the headers are translated before any rows
         // appear.
@@ -59,6 +60,12 @@ public partial class SatelliteManagementView : UserControl
     private async void CreateDemo_Click(object sender, RoutedEventArgs e)
         => await _vm.CreateDemoSatelliteAsync();
 
-    private async void AssignDemo_Click(object sender, RoutedEventArgs e)
-        => await _vm.AssignDemoTicketsAsync();
+    /// <summary>Tickets go to the winners typed in <see cref="TicketAssignmentDialog"/>.</summary>
+    private async void AssignTickets_Click(object sender, RoutedEventArgs e)
+    {
+        var dlg = new TicketAssignmentDialog { Owner = Window.GetWindow(this) };
+        if (_vm.Selected is { } sat) dlg.SatelliteIdTextBox.Text = sat.Id.ToString();
+        dlg.ShowDialog();
+        await _vm.LoadTicketsAsync();
+    }
 }

@@ -11,14 +11,15 @@ public partial class SnapshotManagerView : UserControl
     private readonly SnapshotViewModel _vm;
     private readonly ILocalizationService _loc;
 
-    public SnapshotManagerView()
+    /// <summary>Lists and creates the snapshots of the tournament that opened the view.</summary>
+    public SnapshotManagerView(int tournamentId)
     {
         InitializeComponent();
         var sp = App.ServiceProvider;
         var snapshotSvc = sp.GetRequiredService<ISnapshotService>();
         _loc = sp.GetRequiredService<ILocalizationService>();
 
-        _vm = new SnapshotViewModel(snapshotSvc);
+        _vm = new SnapshotViewModel(snapshotSvc, tournamentId);
         DataContext = _vm;
 
         Loaded += async (_, _) =>
@@ -59,14 +60,17 @@ public partial class SnapshotManagerView : UserControl
 
     private async void CreateManual_Click(object sender, System.Windows.RoutedEventArgs e)
     {
-        // Fixed sample state: tournament 1, level 3, 24 players.
-        var state = System.Text.Json.JsonSerializer.Serialize(new
+        // The tournament's current data, serialized as the automatic snapshots are, at the level
+        // its clock shows.
+        var sp = App.ServiceProvider;
+        var tournament = await sp.GetRequiredService<ITournamentService>().GetByIdAsync(_vm.TournamentId);
+        if (tournament is null)
         {
-            tournament = 1,
-            level = 3,
-            players = 24,
-        });
-        await _vm.CreateManualAsync(state);
+            GarriRoDialog.ShowInfo(_loc.T("tournaments.msg.notFound"));
+            return;
+        }
+        var level = sp.GetService<IClockService>()?.GetState(_vm.TournamentId).CurrentLevel?.LevelNumber ?? 0;
+        await _vm.CreateManualAsync(AutoSaveService.Serialize(tournament), level);
     }
 
     private async void Restore_Click(object sender, System.Windows.RoutedEventArgs e)

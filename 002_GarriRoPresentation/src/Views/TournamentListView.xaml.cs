@@ -863,6 +863,7 @@ public partial class TournamentListView : UserControl
 
         // === ÉTAPE 2 (joueurs) ===
         menu.Items.Add(MakeItem(_loc.T("tournaments.menu.registrations"), RegistrationsButton_Click));
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.convocations"), SendConvocations_Click));
         menu.Items.Add(MakeItem(_loc.T("tournaments.menu.edit"), EditTournamentButton_Click));
         menu.Items.Add(new Separator());
 
@@ -891,13 +892,59 @@ public partial class TournamentListView : UserControl
         if (status != TournamentStatus.Finished && status != TournamentStatus.Cancelled)
             menu.Items.Add(MakeItem(_loc.T("tournaments.menu.cancel"), CancelButton_Click));
 
+        // === OUTILS du tournoi (fenêtres) ===
+        menu.Items.Add(new Separator());
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.chop"), (_, _) => ShowToolWindow(new ChopCalculatorView(), "tournaments.menu.chop", t)));
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.payments"), (_, _) => ShowToolWindow(new PaymentView(t.Id), "tournaments.menu.payments", t)));
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.export"), (_, _) => ShowToolWindow(new ExportView(t), "tournaments.menu.export", t)));
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.satellites"), (_, _) => ShowToolWindow(new SatelliteManagementView(t.Id), "tournaments.menu.satellites", t)));
+
         menu.Items.Add(new Separator());
         menu.Items.Add(MakeItem(_loc.T("tournaments.menu.backupDrive"), BackupToDrive_Click));
+        menu.Items.Add(MakeItem(_loc.T("tournaments.menu.snapshots"), (_, _) => ShowToolWindow(new SnapshotManagerView(t.Id), "tournaments.menu.snapshots", t)));
         menu.Items.Add(new Separator());
 
         // === ADMIN ===
         menu.Items.Add(MakeItem(_loc.T("tournaments.menu.reset"),  ResetButton_Click));
         menu.Items.Add(MakeItem(_loc.T("tournaments.menu.delete"), DeleteButton_Click));
+    }
+
+    /// <summary>
+    /// Opens a view about the given tournament in a modal window, the way the create and edit views
+    /// are opened; the list is refreshed afterwards since the view may have changed the tournament.
+    /// </summary>
+    private async void ShowToolWindow(UserControl view, string titleKey, Tournament t)
+    {
+        var win = new Window { Title = $"{_loc.T(titleKey)} — {t.Name}", Content = view, Width = 1000, Height = 700,
+                               Background = (System.Windows.Media.Brush)System.Windows.Application.Current.FindResource("BgBrush"),
+                               WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                               Owner = Window.GetWindow(this) };
+        DarkTitleBar.Apply(win);
+        win.ShowDialog();
+        await RefreshAsync();
+    }
+
+    /// <summary>E-mails the convocation to every registered player of the selected tournament.</summary>
+    private async void SendConvocations_Click(object sender, RoutedEventArgs e)
+    {
+        var selected = GetSelectedTournament();
+        if (selected is null) return;
+        if (!GarriRoDialog.ShowQuestion(_loc.T("tournaments.convocations.confirmBody", selected.Name),
+                _loc.T("tournaments.menu.convocations"))) return;
+
+        try
+        {
+            using var scope = App.ServiceProvider.CreateScope();
+            var report = await scope.ServiceProvider.GetRequiredService<IPreTournamentEmailService>()
+                .SendInvitationsAsync(selected.Id);
+            GarriRoDialog.ShowInfo(
+                _loc.T("tournaments.convocations.result", report.Sent, report.SkippedNoEmail, report.Failed),
+                _loc.T("tournaments.menu.convocations"));
+        }
+        catch (Exception ex)
+        {
+            GarriRoDialog.ShowError(ex.Message, _loc.T("tournaments.menu.convocations"));
+        }
     }
 
     private async void BackupToDrive_Click(object sender, RoutedEventArgs e)

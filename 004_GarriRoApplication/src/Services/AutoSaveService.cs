@@ -50,10 +50,16 @@ public sealed class AutoSaveService : IDisposable
         var tournament = await scope.ServiceProvider.GetRequiredService<ITournamentRepository>().GetByIdAsync(id, ct);
         if (tournament is null) return null;
 
-        var data = JsonSerializer.Serialize(tournament, Json);
+        var data = Serialize(tournament);
         return await scope.ServiceProvider.GetRequiredService<ISnapshotService>()
             .CreateAsync(id, SnapshotType.AutoSave, data, _clock.CurrentLevel?.LevelNumber ?? 0, ct: ct);
     }
+
+    /// <summary>
+    /// The snapshot data of a tournament: the tournament with its loaded relations as JSON, cycles
+    /// left out. Manual snapshots use it too, so every snapshot holds the same shape.
+    /// </summary>
+    public static string Serialize(Tournament tournament) => JsonSerializer.Serialize(tournament, Json);
 
     public void Dispose() => Stop();
 }
