@@ -34,10 +34,6 @@ public class QRCodeGeneratorService
     /// <summary>Address used when the machine has no usable network interface.</summary>
     public const string LoopbackFallback = "127.0.0.1";
 
-    public QRCodeGeneratorService()
-    {
-    }
-
     /// <summary><c>http://&lt;LAN IP&gt;:&lt;port&gt;/player/</c>.</summary>
     public string BuildPlayerUrl(int port) => BuildUrl(port, PlayerPath);
 
@@ -52,13 +48,8 @@ public class QRCodeGeneratorService
     /// four-module quiet zone) and returns it as PNG file bytes. The image is square, with a side
     /// of <c>(modules + 8) × pixelsPerModule</c> pixels.
     /// </summary>
-    /// <exception cref="ArgumentNullException"><paramref name="text"/> is null.</exception>
-    /// <exception cref="ArgumentOutOfRangeException"><paramref name="pixelsPerModule"/> is below 1.</exception>
     public byte[] GeneratePngBytes(string text, int pixelsPerModule = DefaultPixelsPerModule)
     {
-        ArgumentNullException.ThrowIfNull(text);
-        ArgumentOutOfRangeException.ThrowIfLessThan(pixelsPerModule, 1);
-
         using var generator = new QRCodeGenerator();
         using var data = generator.CreateQrCode(text, QRCodeGenerator.ECCLevel.M);
         var png = new PngByteQRCode(data);
@@ -67,44 +58,19 @@ public class QRCodeGeneratorService
 
     /// <summary>
     /// The machine's LAN IPv4 address: the first IPv4 unicast address of an interface that is up
-    /// and is not a loopback or tunnel interface. Interfaces with a default gateway are preferred
-    /// (a physical LAN or Wi-Fi adapter rather than a host-only virtual switch), and link-local
-    /// 169.254.x.x addresses come last. Returns <c>127.0.0.1</c> when none is found.
+    /// and is not a loopback or tunnel interface. Returns <c>127.0.0.1</c> when none is found.
     /// </summary>
     public static string GetLocalIp()
     {
         try
         {
-            var candidates = new List<(IPAddress Address, bool HasGateway, bool LinkLocal, int Order)>();
-            var order = 0;
-            foreach (var nic in NetworkInterface.GetAllNetworkInterfaces())
-            {
-                if (nic.OperationalStatus != OperationalStatus.Up) continue;
-                if (nic.NetworkInterfaceType is NetworkInterfaceType.Loopback or NetworkInterfaceType.Tunnel) continue;
-
-                IPInterfaceProperties props;
-                try { props = nic.GetIPProperties(); }
-                catch (NetworkInformationException) { continue; }
-
-                var hasGateway = props.GatewayAddresses.Any(g =>
-                    g.Address.AddressFamily == AddressFamily.InterNetwork && !g.Address.Equals(IPAddress.Any));
-
-                foreach (var unicast in props.UnicastAddresses)
-                {
-                    var address = unicast.Address;
-                    if (address.AddressFamily != AddressFamily.InterNetwork) continue;
-                    if (IPAddress.IsLoopback(address)) continue;
-                    candidates.Add((address, hasGateway, IsLinkLocal(address), order++));
-                }
-            }
-
-            var best = candidates
-                .OrderBy(c => c.LinkLocal)
-                .ThenByDescending(c => c.HasGateway)
-                .ThenBy(c => c.Order)
-                .Select(c => c.Address)
-                .FirstOrDefault();
-            return best?.ToString() ?? LoopbackFallback;
+            var address = NetworkInterface.GetAllNetworkInterfaces()
+                .Where(nic => nic.OperationalStatus == OperationalStatus.Up
+                    && nic.NetworkInterfaceType is not (NetworkInterfaceType.Loopback or NetworkInterfaceType.Tunnel))
+                .SelectMany(nic => nic.GetIPProperties().UnicastAddresses)
+                .Select(u => u.Address)
+                .FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
+            return address?.ToString() ?? LoopbackFallback;
         }
         catch (NetworkInformationException)
         {
@@ -116,16 +82,5 @@ public class QRCodeGeneratorService
         }
     }
 
-    private static string BuildUrl(int port, string path)
-    {
-        ArgumentOutOfRangeException.ThrowIfLessThan(port, IPEndPoint.MinPort);
-        ArgumentOutOfRangeException.ThrowIfGreaterThan(port, IPEndPoint.MaxPort);
-        return $"http://{GetLocalIp()}:{port}/{path}";
-    }
-
-    private static bool IsLinkLocal(IPAddress address)
-    {
-        var bytes = address.GetAddressBytes();
-        return bytes[0] == 169 && bytes[1] == 254;
-    }
+    private static string BuildUrl(int port, string path) => $"http://{GetLocalIp()}:{port}/{path}";
 }

@@ -56,10 +56,10 @@ public partial class AudioSettingsControl : UserControl
         [AnnouncementType.BreakEnd]          = "audio.evt.breakEnd",
         [AnnouncementType.Bubble]            = "audio.evt.bubble",
         [AnnouncementType.FinalTable]        = "audio.evt.finalTable",
-        [AnnouncementType.BountyElimination]  = "audio.evt.bountyElim",
+        [AnnouncementType.BountyElimination] = "audio.evt.bountyElim",
         [AnnouncementType.SpaceKOReveal]     = "audio.evt.spaceKoReveal",
-        [AnnouncementType.ShuffleUpAndDeal]         = "audio.evt.shuffleUp",
-        [AnnouncementType.TournamentWinner]     = "audio.evt.winner",
+        [AnnouncementType.ShuffleUpAndDeal]  = "audio.evt.shuffleUp",
+        [AnnouncementType.TournamentWinner]  = "audio.evt.winner",
     };
 
     /// <summary>

@@ -28,12 +28,9 @@ public sealed class NavigationService : INavigationService
     };
 
     private readonly Frame _frame;
-    private readonly IServiceProvider _services;
-
     public NavigationService(Frame contentFrame, IServiceProvider sp)
     {
         _frame = contentFrame;
-        _services = sp;
     }
 
     public bool CanGoBack => _frame.CanGoBack;

@@ -508,10 +508,10 @@ namespace GarriRo.Presentation.ViewModels
         /// <summary>Label affiché dans le badge : "STANDARD", "TURBO", etc.</summary>
         public string StructureKindLabel => _profile?.Kind switch
         {
-            BlindStructureKind.Hyper => "HYPER",
+            BlindStructureKind.Hyper      => "HYPER",
             BlindStructureKind.Turbo      => "TURBO",
             BlindStructureKind.Standard   => "STANDARD",
-            BlindStructureKind.DeepStack       => "DEEP STACK",
+            BlindStructureKind.DeepStack  => "DEEP STACK",
             _ => "—"
         };
 
@@ -530,10 +530,10 @@ namespace GarriRo.Presentation.ViewModels
         /// <summary>Couleur hex du badge. Orange-rouge HyperTurbo → Vert Deep.</summary>
         public string StructureKindColor => _profile?.Kind switch
         {
-            BlindStructureKind.Hyper => "#FF4500",
+            BlindStructureKind.Hyper      => "#FF4500",
             BlindStructureKind.Turbo      => "#FF8C00",
             BlindStructureKind.Standard   => "#FFD700",
-            BlindStructureKind.DeepStack       => "#2E7D32",
+            BlindStructureKind.DeepStack  => "#2E7D32",
             _ => "#444444"
         };
 

@@ -115,12 +115,9 @@ public sealed class MyClubViewModel : INotifyPropertyChanged
         private set
         {
             if (!Set(ref _club, value)) return;
-            Raise(nameof(HasClub));
             OnlineRegistrationsEnabled = value?.OnlineRegistrationsEnabled ?? false;
         }
     }
-
-    public bool HasClub => Club is not null;
 
     /// <summary>The club's online-registration switch as the server last reported it.</summary>
     public bool OnlineRegistrationsEnabled

@@ -51,22 +51,11 @@ public static class ContainerExtensions
     public static IContainer BorderTop(this IContainer container, float width) =>
         Wrap(container, new BorderElement(0, width, 0, 0));
 
-    /// <summary>
-    /// Sets the colour of the border placed just before; with no border before it, adds a border of
-    /// no thickness.
-    /// </summary>
+    /// <summary>Sets the colour of the border placed just before.</summary>
     public static IContainer BorderColor(this IContainer container, string color)
     {
-        var parsed = HexColor.Parse(color);
-        var slot = Container.Of(container);
-        if (slot.Owner is BorderElement border && slot.Child is null)
-        {
-            border.Color = parsed;
-            return container;
-        }
-        var added = slot.Set(new BorderElement(0, 0, 0, 0));
-        added.Color = parsed;
-        return added.Inner;
+        ((BorderElement)Container.Of(container).Owner!).Color = HexColor.Parse(color);
+        return container;
     }
 
     /// <summary>Adds empty space on all four sides.</summary>
@@ -89,7 +78,7 @@ public static class ContainerExtensions
     public static IContainer Height(this IContainer container, float value) =>
         Wrap(container, new HeightElement(value));
 
-    /// <summary>Places an image (PNG, JPEG or BMP bytes), by default as wide as the area.</summary>
+    /// <summary>Places an image (PNG, JPEG or BMP bytes), as large as fits the area.</summary>
     public static ImageDescriptor Image(this IContainer container, byte[] imageData) =>
         new(Container.Of(container).Set(new ImageElement(imageData)));
 

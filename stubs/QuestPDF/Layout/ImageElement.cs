@@ -4,10 +4,7 @@ using PdfSharp.Drawing;
 
 namespace QuestPDF.Layout;
 
-/// <summary>
-/// A raster image keeping its aspect ratio. By default it takes the full width; with
-/// <see cref="FitArea"/> it is as large as fits both the width and the height.
-/// </summary>
+/// <summary>A raster image keeping its aspect ratio, as large as fits both the width and the height.</summary>
 internal sealed class ImageElement : Element
 {
     private readonly XImage _image;
@@ -21,12 +18,10 @@ internal sealed class ImageElement : Element
             throw new ArgumentException("The image has no pixels.", nameof(data));
     }
 
-    public bool FitArea { get; set; }
-
     public override SpacePlan Measure(Canvas canvas, double width, double height)
     {
         var (w, h) = Size(width, height);
-        return !FitArea && h > height + Tolerance ? SpacePlan.Wrap : SpacePlan.Full(w, h);
+        return SpacePlan.Full(w, h);
     }
 
     public override void Draw(Canvas canvas, XRect area)
@@ -38,7 +33,7 @@ internal sealed class ImageElement : Element
     private (double Width, double Height) Size(double width, double height)
     {
         var ratio = (double)_image.PixelHeight / _image.PixelWidth;
-        var w = FitArea ? Math.Min(width, height / ratio) : width;
+        var w = Math.Min(width, height / ratio);
         return (w, w * ratio);
     }
 }

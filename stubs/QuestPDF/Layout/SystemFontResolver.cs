@@ -81,12 +81,6 @@ internal sealed class SystemFontResolver : IFontResolver
             yield return Environment.GetFolderPath(Environment.SpecialFolder.Fonts);
             yield return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Microsoft", "Windows", "Fonts");
         }
-        else if (OperatingSystem.IsMacOS())
-        {
-            yield return "/System/Library/Fonts";
-            yield return "/Library/Fonts";
-            yield return Path.Combine(home, "Library", "Fonts");
-        }
         else
         {
             yield return "/usr/share/fonts";

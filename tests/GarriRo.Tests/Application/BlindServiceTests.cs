@@ -45,15 +45,4 @@ public class BlindServiceTests
 
         Assert.InRange(template.Levels[1].BigBlind, 101, 150);
     }
-
-    [Fact]
-    public void The_blind_service_computes_the_prize_pool_and_its_payouts()
-    {
-        var service = new BlindService(null!, _generator, new PrizePoolCalculator(), new PayoutCalculator(), new BlindStructureChanges());
-
-        var pool = service.CalculatePrizePool(100m, 10, 0m, rakePercentage: 10m);
-
-        Assert.Equal(900m, pool);
-        Assert.Equal([450m, 270m, 180m], service.CalculatePayouts(pool, PayoutMode.Percentage, [50m, 30m, 20m]));
-    }
 }

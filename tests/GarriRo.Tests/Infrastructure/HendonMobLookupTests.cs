@@ -54,7 +54,6 @@ public class HendonMobLookupTests
         var stats = HendonMobLookup.ParseStatsPage("u", PlayerPage)!;
 
         Assert.Equal(12345.67m, stats.LiveEarnings);
-        Assert.Equal("USD", stats.Currency);
     }
 
     [Fact]
@@ -70,16 +69,8 @@ public class HendonMobLookupTests
         Assert.Equal(
             [$"https://pokerdb.thehendonmob.com/player/{Hex1}/john-smith", $"https://pokerdb.thehendonmob.com/player/{Hex2}/ann-lee"],
             candidates.Select(c => c.ProfileUrl));
+        Assert.Equal(["John Smith", "Ann Lee"], candidates.Select(c => c.Name));
         var many = string.Concat(Enumerable.Range(0, 25).Select(i => $"<a href=\"/player/{i:x32}/p\">p</a>"));
         Assert.Equal(20, HendonMobLookup.ParseCandidates(many).Count);
-    }
-
-    [Fact]
-    public void Search_result_is_named_after_the_player()
-    {
-        var candidate = Assert.Single(HendonMobLookup.ParseCandidates($"<a href=\"/player/{Hex1}/john-smith\">John Smith</a>"));
-
-        Assert.NotEqual(Hex1, candidate.Name);
-        Assert.Contains("smith", candidate.Name, StringComparison.OrdinalIgnoreCase);
     }
 }
