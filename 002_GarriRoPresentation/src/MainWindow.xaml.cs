@@ -728,6 +728,8 @@ namespace GarriRo.Presentation
         {
             // Let text entry keep its native typing (arrows, etc.); never hijack it with a shortcut
             if (e.OriginalSource is TextBox || e.OriginalSource is PasswordBox) return;
+            // A hotkey recorder box records the chord itself (F5, F11, F12, Ctrl+arrows included)
+            if (e.OriginalSource is GarriRo.Presentation.Controls.HotkeyRecorderBox) return;
 
             // F12: jump straight to the next tournament (works everywhere)
             if (e.Key == Key.F12)
