@@ -9,6 +9,7 @@ using GarriRo.Application.Interfaces;
 using GarriRo.Application.Licensing;
 using GarriRo.Application.Services;
 using GarriRo.Infrastructure.Network;
+using GarriRo.Infrastructure.Notifications;
 using GarriRo.Presentation.Licensing;
 using GarriRo.Presentation.Services;
 
@@ -21,6 +22,7 @@ public partial class NetworkSettingsView : UserControl
     private readonly ILocalizationService _loc;
     private readonly IEntitlementService? _entitlements;
     private readonly QRCodeGeneratorService _qr = new();
+    private bool _webhookLoaded;
 
     public NetworkSettingsView()
     {
@@ -42,6 +44,57 @@ public partial class NetworkSettingsView : UserControl
         // reference to an unloaded view. Each reload pairs with its own unload.
         Loaded += (_, _) => LocalizationProxy.Instance.PropertyChanged += LocalizationProxy_PropertyChanged;
         Unloaded += (_, _) => LocalizationProxy.Instance.PropertyChanged -= LocalizationProxy_PropertyChanged;
+        // The webhook fields are read once, when the tab is first shown, so edits survive a tab switch.
+        Loaded += async (_, _) =>
+        {
+            if (_webhookLoaded) return;
+            _webhookLoaded = true;
+            await LoadWebhookAsync();
+        };
+    }
+
+    /// <summary>
+    /// Shows the keys WebhookNotifier reads, with its own defaults: enabled, and every event but
+    /// the preview.
+    /// </summary>
+    private async Task LoadWebhookAsync()
+    {
+        try
+        {
+            var settings = App.ServiceProvider.GetRequiredService<ISettingsService>();
+            WebhookUrlBox.Text = await settings.GetAsync(WebhookNotifier.KeyUrl) ?? "";
+            WebhookEnabledCheck.IsChecked = await settings.GetAsync(WebhookNotifier.KeyEnabled, true);
+            var events = (await settings.GetAsync(WebhookNotifier.KeyEvents)
+                          ?? string.Join(",", WebhookNotifier.EventStarted, WebhookNotifier.EventFinalTable, WebhookNotifier.EventFinished))
+                .Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            foreach (var box in WebhookEventsPanel.Children.OfType<CheckBox>())
+                box.IsChecked = events.Contains((string)box.Tag, StringComparer.OrdinalIgnoreCase);
+            WebhookUsernameBox.Text = await settings.GetAsync(WebhookNotifier.KeyUsername) ?? "";
+            WebhookAvatarUrlBox.Text = await settings.GetAsync(WebhookNotifier.KeyAvatarUrl) ?? "";
+        }
+        catch (Exception ex)
+        {
+            WebhookStatusText.Text = "✗ " + ex.Message;
+        }
+    }
+
+    private async void SaveWebhook_Click(object sender, RoutedEventArgs e)
+    {
+        try
+        {
+            var settings = App.ServiceProvider.GetRequiredService<ISettingsService>();
+            await settings.SetAsync(WebhookNotifier.KeyUrl, WebhookUrlBox.Text.Trim());
+            await settings.SetAsync(WebhookNotifier.KeyEnabled, WebhookEnabledCheck.IsChecked == true);
+            await settings.SetAsync(WebhookNotifier.KeyEvents, string.Join(",",
+                WebhookEventsPanel.Children.OfType<CheckBox>().Where(b => b.IsChecked == true).Select(b => (string)b.Tag)));
+            await settings.SetAsync(WebhookNotifier.KeyUsername, WebhookUsernameBox.Text.Trim());
+            await settings.SetAsync(WebhookNotifier.KeyAvatarUrl, WebhookAvatarUrlBox.Text.Trim());
+            WebhookStatusText.Text = _loc.T("settings.general.saved");
+        }
+        catch (Exception ex)
+        {
+            WebhookStatusText.Text = "✗ " + ex.Message;
+        }
     }
 
     /// <summary>Republica el estado del servidor (mensajes y URLs) al cambiar el idioma.</summary>
