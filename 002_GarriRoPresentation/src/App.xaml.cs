@@ -58,6 +58,9 @@ public partial class App : System.Windows.Application
                 Shutdown();
                 return;
             }
+            // The trial-data guard decided before the gate: after an activation there it decides
+            // again, so a wiped trial's backup comes back before the main window opens.
+            if (TrialDataReset.HasBackup(AppDataPaths.DatabasePath)) { PrepareDatabase(sp); await SeedAsync(sp); }
 
             // The club token is refreshed now, so the club views show for a club administrator.
             try { await sp.GetRequiredService<IApiAuthState>().EnsureFreshAsync(); }
