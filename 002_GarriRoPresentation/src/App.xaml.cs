@@ -92,7 +92,14 @@ public partial class App : System.Windows.Application
         {
             try
             {
-                ServiceProvider.GetService<EmbeddedWebServer>()?.StopAsync().GetAwaiter().GetResult();
+                // Run off the UI thread: the awaits inside would otherwise wait for the thread blocked here.
+                var recorder = ServiceProvider.GetService<ClockStateRecorder>();
+                var server = ServiceProvider.GetService<EmbeddedWebServer>();
+                Task.Run(async () =>
+                {
+                    if (recorder is not null) await recorder.FlushAsync();
+                    if (server is not null) await server.StopAsync();
+                }).GetAwaiter().GetResult();
                 provider.Dispose();
             }
             catch (Exception ex)
