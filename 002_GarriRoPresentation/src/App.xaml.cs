@@ -58,6 +58,9 @@ public partial class App : System.Windows.Application
                 Shutdown();
                 return;
             }
+            // The trial-data guard decided before the gate: after an activation there it decides
+            // again, so a wiped trial's backup comes back before the main window opens.
+            if (TrialDataReset.HasBackup(AppDataPaths.DatabasePath)) { PrepareDatabase(sp); await SeedAsync(sp); }
 
             // The club token is refreshed now, so the club views show for a club administrator.
             try { await sp.GetRequiredService<IApiAuthState>().EnsureFreshAsync(); }
@@ -89,7 +92,14 @@ public partial class App : System.Windows.Application
         {
             try
             {
-                ServiceProvider.GetService<EmbeddedWebServer>()?.StopAsync().GetAwaiter().GetResult();
+                // Run off the UI thread: the awaits inside would otherwise wait for the thread blocked here.
+                var recorder = ServiceProvider.GetService<ClockStateRecorder>();
+                var server = ServiceProvider.GetService<EmbeddedWebServer>();
+                Task.Run(async () =>
+                {
+                    if (recorder is not null) await recorder.FlushAsync();
+                    if (server is not null) await server.StopAsync();
+                }).GetAwaiter().GetResult();
                 provider.Dispose();
             }
             catch (Exception ex)
