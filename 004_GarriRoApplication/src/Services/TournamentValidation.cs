@@ -229,6 +229,14 @@ public class TournamentValidation
                 errors.Add("Impossible de repasser un tournoi en Draft.");
                 break;
 
+            case TournamentStatus.Cancelled:
+                if (tournament.Status == TournamentStatus.Finished
+                    || tournament.Status == TournamentStatus.Cancelled)
+                {
+                    errors.Add($"Impossible d'annuler un tournoi {tournament.Status}.");
+                }
+                break;
+
             // Catches values cast from integers that are outside the enum.
             default:
                 errors.Add($"Statut cible inconnu : {targetStatus}.");
