@@ -818,7 +818,12 @@ public partial class TournamentListView : UserControl
         // The tournament is removed from the multi-tournament service before deletion, so the
         // service never holds a deleted id.
         UnregisterFromMulti(App.ServiceProvider, selected.Id);
+        // A deleted live tournament stops ticking and no longer stays the active one.
+        var clock = App.ServiceProvider.GetService<IClockService>();
+        if (clock is not null) await clock.StopForAsync(selected.Id);
         await _viewModel.DeleteAsync(selected.Id);
+        var activeCtx = App.ServiceProvider.GetRequiredService<ActiveTournamentContext>();
+        if (activeCtx.Current?.Id == selected.Id) activeCtx.Clear();
         await RefreshAsync();
         // The start guide is refreshed because deleting a tournament can change its steps.
         if (Window.GetWindow(this) is MainWindow mwd) mwd.RefreshStartGuide();
@@ -1080,11 +1085,17 @@ public partial class TournamentListView : UserControl
             // When the reset tournament is the active one, the context is reloaded afterwards so
             // it does not keep the game state that was just cleared.
             await ts.ResetGameStateAsync(selected.Id);
+            // The tournament is back before its start: no longer live, its clock stopped.
+            UnregisterFromMulti(sp, selected.Id);
+            var clock = sp.GetService<IClockService>();
+            if (clock is not null) await clock.StopForAsync(selected.Id);
 
             // Refresh context si c'est le tournoi actif
             var ctx = sp.GetRequiredService<ActiveTournamentContext>();
             if (ctx.Current?.Id == selected.Id)
             {
+                // The active clock goes back to its first level at full time.
+                clock?.Load(clock.Levels);
                 var t = await ts.GetByIdAsync(selected.Id);
                 if (t is not null) ctx.SetActive(t);
             }
