@@ -49,6 +49,7 @@ internal static class LiveTournamentResume
             if (tournament is null) continue;
             active.SetActive(tournament);
             multi.Register(tournament);
+            multi.Switch(tournament.Id);
             if (await LoadLevelsAsync(blinds, clock, tournament) && recorder is not null)
                 await recorder.RestoreAsync(tournament.Id, tournamentInProgress: true);
         }

@@ -476,7 +476,7 @@ public partial class TournamentListView : UserControl
         // Activation comes before registration, and both happen only after the entitlement check
         // passes.
         sp.GetRequiredService<ActiveTournamentContext>().SetActive(t);
-        if (isLive) multi.Register(t);
+        if (isLive) { multi.Register(t); multi.Switch(t.Id); }
         return true;
     }
 
