@@ -384,8 +384,9 @@ public class TournamentService : ITournamentService
             throw new InvalidOperationException("Jogador já está inscrito neste torneio.");
         }
 
-        // Every entry counts toward MaxPlayers, including ones not yet confirmed.
-        if (tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
+        // Every entry counts toward MaxPlayers, including ones not yet confirmed. A MaxPlayers of
+        // zero means no cap, as for self-registration (a flight is created with none).
+        if (tournament.MaxPlayers > 0 && tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
         {
             throw new InvalidOperationException($"Torneio atingiu o limite de {tournament.MaxPlayers} jogadores.");
         }
@@ -443,7 +444,7 @@ public class TournamentService : ITournamentService
                 continue;
             }
 
-            if (tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
+            if (tournament.MaxPlayers > 0 && tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
             {
                 // Once the limit is reached, no later id can fit, so the loop stops.
                 break;
