@@ -5,6 +5,7 @@ using Microsoft.Extensions.DependencyInjection;
 using GarriRo.Application.Interfaces;
 using GarriRo.Application.Services;
 using GarriRo.Domain.Entities;
+using GarriRo.Domain.Enums;
 using GarriRo.Presentation.Services;
 using GarriRo.Presentation.ViewModels;
 
@@ -88,6 +89,9 @@ public partial class ClockControlPanel : UserControl
     {
         try
         {
+            // The tournament's status moves with its clock, as the tournament list's buttons do.
+            var tournaments = App.ServiceProvider!.GetRequiredService<ITournamentService>();
+            var current = _context.Current;
             if (!_clock.IsRunning)
             {
                 if (!_context.HasActive)
@@ -100,14 +104,18 @@ public partial class ClockControlPanel : UserControl
                     Show(T("clockPanel.msg.noLevels"));
                     return;
                 }
+                if (current!.Status == TournamentStatus.Paused) await tournaments.ResumeAsync(current.Id);
+                else if (current.Status != TournamentStatus.Running) await tournaments.StartAsync(current.Id);
                 await _clock.StartAsync();
             }
             else if (_clock.IsPaused)
             {
+                if (current?.Status == TournamentStatus.Paused) await tournaments.ResumeAsync(current.Id);
                 _clock.Resume();
             }
             else
             {
+                if (current?.Status == TournamentStatus.Running) await tournaments.PauseAsync(current.Id);
                 await _clock.PauseAsync();
             }
             Show("");
