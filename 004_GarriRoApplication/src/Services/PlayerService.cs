@@ -107,17 +107,10 @@ public class PlayerService : IPlayerService
 
         if (_externalLookup is not null)
         {
-            // The id is copied before the background task starts, so the task reloads the player
-            // itself instead of sharing the caller's instance.
-            int playerId = player.Id;
-            // Fire-and-forget: CreateAsync returns without waiting for the site lookup, and
-            // CancellationToken.None keeps the caller's token from cancelling it.
-            _ = System.Threading.Tasks.Task.Run(async () =>
-            {
-                // Exceptions are swallowed because nobody awaits this task, so any fault would
-                // otherwise go unobserved.
-                try { await TryRefreshHendonMobAsync(playerId, CancellationToken.None); } catch { }
-            });
+            // Awaited: the lookup shares the caller's database context, which takes one operation
+            // at a time. CancellationToken.None keeps the caller's token from cancelling it, and a
+            // failed lookup does not fail the creation.
+            try { await TryRefreshHendonMobAsync(player.Id, CancellationToken.None); } catch { }
         }
 
         return player;
