@@ -37,14 +37,26 @@ public class StatisticsService : IStatisticsService
         if (player is null)
             return new PlayerStats(playerId, 0, 0, 0, 0, 0);
 
-        return ToStats(player);
+        return ToStats(player, await PlayedEntriesAsync(ct));
     }
 
     public async Task<List<PlayerStats>> GetAllPlayerStatsAsync(CancellationToken ct = default)
     {
         var players = await _players.GetAllAsync(ct);
-        return players.Select(ToStats).ToList();
+        var entries = await PlayedEntriesAsync(ct);
+        return players.Select(p => ToStats(p, entries)).ToList();
     }
+
+    /// <summary>
+    /// Confirmed entries of the completed tournaments (multi-flight parents excluded) by player,
+    /// the entries GetTournamentStatsAsync counts.
+    /// </summary>
+    private async Task<ILookup<int, TournamentPlayer>> PlayedEntriesAsync(CancellationToken ct)
+        => (await _tournaments.GetAllAsync(ct))
+            .Where(t => CompletedStatuses.Contains(t.Status) && !t.IsMultiFlightParent)
+            .SelectMany(t => t.TournamentPlayers ?? new List<TournamentPlayer>())
+            .Where(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed)
+            .ToLookup(tp => tp.PlayerId);
 
     public async Task<TournamentStats> GetTournamentStatsAsync(CancellationToken ct = default)
     {
@@ -118,7 +130,14 @@ public class StatisticsService : IStatisticsService
     /// Projects a player row into the Application-layer summary shape.
     /// </summary>
     /// <param name="player">The player record being projected.</param>
+    /// <param name="entries">The played entries by player id; a win is a first place and an ITM
+    /// entry one credited with winnings.</param>
     /// <returns>The summary numbers for the player.</returns>
-    private static PlayerStats ToStats(Player player)
-        => new PlayerStats(player.Id, 0, 0, 0, player.TotalBuyInsPaid, player.TotalWinnings);
+    internal static PlayerStats ToStats(Player player, ILookup<int, TournamentPlayer> entries)
+    {
+        var played = entries[player.Id].ToList();
+        double itmPercent = played.Count == 0 ? 0 : played.Count(tp => tp.WinningsCredited > 0m) * 100.0 / played.Count;
+        return new PlayerStats(player.Id, played.Count, played.Count(tp => tp.FinishPosition == 1), itmPercent,
+            player.TotalBuyInsPaid, player.TotalWinnings);
+    }
 }
