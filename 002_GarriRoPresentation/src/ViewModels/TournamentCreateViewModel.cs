@@ -584,6 +584,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             // Rows must be serialized onto the entity before Create or Update, or the stored JSON
             // would be stale.
             SyncPointsToTournament();   // CARTE-5: Custom rows ship with the wizard
+            bool creating = !IsEditMode;
             if (IsEditMode)
             {
                 await _tournamentService.UpdateAsync(Tournament);
@@ -606,6 +607,8 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             // Webhook settings are saved after Create, so Tournament.Id is already set. They are
             // skipped if Id stays 0 or negative.
             await PersistWebhookSettingsAsync();
+            // The preview of a new tournament goes out once the wizard's webhook flags are stored.
+            if (creating) await _tournamentService.NotifyPreviewAsync(Tournament);
             return true;
         }
         catch (Exception ex)
@@ -633,6 +636,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             // SaveAsync.
             if (!EnforcePlayerCap()) return false;
             await _tournamentService.CreateAsync(Tournament);
+            await _tournamentService.NotifyPreviewAsync(Tournament);
             Message = "Tournoi créé avec succès.";
             return true;
         }

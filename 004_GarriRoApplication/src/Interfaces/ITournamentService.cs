@@ -10,6 +10,8 @@ public interface ITournamentService
     Task<List<Tournament>> GetAllAsync(CancellationToken cancellationToken = default);
     Task<Tournament?> GetByIdAsync(int id, CancellationToken cancellationToken = default);
     Task<Tournament> CreateAsync(Tournament tournament, CancellationToken cancellationToken = default);
+    /// <summary>Announces a created tournament; called once its webhook settings are stored.</summary>
+    Task NotifyPreviewAsync(Tournament tournament, CancellationToken cancellationToken = default);
     /// <summary>
     /// Start, pause, resume, finish and cancel are separate calls, so the service can decide which
     /// transitions are allowed from each state.

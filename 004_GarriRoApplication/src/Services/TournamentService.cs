@@ -87,13 +87,21 @@ public class TournamentService : ITournamentService
         tournament.UpdatedAt = DateTime.UtcNow;
 
         await _repository.AddAsync(tournament, cancellationToken);
-        // The announcement of a newly scheduled tournament; a failure must not fail the creation.
+        return tournament;
+    }
+
+    /// <summary>
+    /// The announcement of a newly scheduled tournament, sent once its per-tournament webhook
+    /// settings (keyed by the id CreateAsync gives it) are stored; a failure must not fail the
+    /// creation.
+    /// </summary>
+    public async Task NotifyPreviewAsync(Tournament tournament, CancellationToken cancellationToken = default)
+    {
         if (_webhook is not null)
         {
             try { await _webhook.NotifyTournamentPreviewAsync(Snapshot(tournament), cancellationToken); }
             catch { }
         }
-        return tournament;
     }
 
     public async Task<Tournament> UpdateAsync(Tournament tournament, CancellationToken cancellationToken = default)
