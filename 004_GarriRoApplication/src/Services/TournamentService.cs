@@ -87,13 +87,21 @@ public class TournamentService : ITournamentService
         tournament.UpdatedAt = DateTime.UtcNow;
 
         await _repository.AddAsync(tournament, cancellationToken);
-        // The announcement of a newly scheduled tournament; a failure must not fail the creation.
+        return tournament;
+    }
+
+    /// <summary>
+    /// The announcement of a newly scheduled tournament, sent once its per-tournament webhook
+    /// settings (keyed by the id CreateAsync gives it) are stored; a failure must not fail the
+    /// creation.
+    /// </summary>
+    public async Task NotifyPreviewAsync(Tournament tournament, CancellationToken cancellationToken = default)
+    {
         if (_webhook is not null)
         {
             try { await _webhook.NotifyTournamentPreviewAsync(Snapshot(tournament), cancellationToken); }
             catch { }
         }
-        return tournament;
     }
 
     public async Task<Tournament> UpdateAsync(Tournament tournament, CancellationToken cancellationToken = default)
@@ -384,8 +392,9 @@ public class TournamentService : ITournamentService
             throw new InvalidOperationException("Jogador já está inscrito neste torneio.");
         }
 
-        // Every entry counts toward MaxPlayers, including ones not yet confirmed.
-        if (tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
+        // Every entry counts toward MaxPlayers, including ones not yet confirmed. A MaxPlayers of
+        // zero means no cap, as for self-registration (a flight is created with none).
+        if (tournament.MaxPlayers > 0 && tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
         {
             throw new InvalidOperationException($"Torneio atingiu o limite de {tournament.MaxPlayers} jogadores.");
         }
@@ -443,7 +452,7 @@ public class TournamentService : ITournamentService
                 continue;
             }
 
-            if (tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
+            if (tournament.MaxPlayers > 0 && tournament.TournamentPlayers.Count >= tournament.MaxPlayers)
             {
                 // Once the limit is reached, no later id can fit, so the loop stops.
                 break;
