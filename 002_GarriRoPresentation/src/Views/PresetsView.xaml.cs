@@ -106,6 +106,9 @@ public partial class PresetsView : UserControl
 
     private void NewPreset_Click(object sender, RoutedEventArgs e)
     {
+        // Clearing the selection runs SelectionChanged synchronously, which nulls _current and
+        // disables the form, so it is done before the new preset and the form state are set.
+        PresetsListBox.SelectedItem = null;
         _current = new TournamentPreset
         {
             Name = _loc.T("presets.newPreset.defaultName"),
@@ -119,9 +122,6 @@ public partial class PresetsView : UserControl
             LateRegEnabled = true,
             LateRegUntilLevel = 5
         };
-        // Clearing the selection runs SelectionChanged synchronously, which nulls _current and
-        // disables the form. _current and the form state are therefore set again just below.
-        PresetsListBox.SelectedItem = null;
         FormPanel.IsEnabled = true;
         DeleteButton.IsEnabled = false;
         FillForm(_current);
