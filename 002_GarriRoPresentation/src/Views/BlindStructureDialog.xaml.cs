@@ -228,6 +228,12 @@ namespace GarriRo.Presentation.Views
             _viewModel.AddManualLevel();
         }
 
+        private void RemoveLevelButton_Click(object sender, RoutedEventArgs e)
+        {
+            if (LevelsGrid.SelectedItem is GarriRo.Domain.Entities.BlindLevel level)
+                _viewModel.RemoveManualLevel(level);
+        }
+
         private async void SaveNewTemplate_Click(object sender, RoutedEventArgs e)
         {
             var name = NewTemplateNameTextBox.Text?.Trim() ?? string.Empty;
