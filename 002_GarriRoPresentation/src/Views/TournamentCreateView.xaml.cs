@@ -123,6 +123,7 @@ public partial class TournamentCreateView : System.Windows.Controls.UserControl
             // Templates are reloaded before selecting tid, since a newly saved structure would not
             // yet be in the combo's items and the selection would not take.
             await _viewModel.LoadTemplatesAsync();
+            _viewModel.Tournament.BlindTemplateId = tid;
             if (BlindTemplateCombo != null)
                 BlindTemplateCombo.SelectedValue = tid;
             // Refreshed explicitly because setting SelectedValue to the value already selected
