@@ -69,6 +69,12 @@ public partial class TournamentRegistrationView : Window
             await _vm.RejectPendingAsync(id);
     }
 
+    private async void ToggleBuyIn_Click(object sender, RoutedEventArgs e)
+    {
+        if (sender is FrameworkElement btn && btn.Tag is int playerId)
+            await _vm.ToggleBuyInAsync(playerId);
+    }
+
     private void SelectAll_Checked(object sender, RoutedEventArgs e) => _vm.SelectAllAvailable(true);
     private void SelectAll_Unchecked(object sender, RoutedEventArgs e) => _vm.SelectAllAvailable(false);
 
@@ -89,9 +95,9 @@ public partial class TournamentRegistrationView : Window
 
     private async void Unregister_Click(object sender, RoutedEventArgs e)
     {
-        // Unregistering from an Open tournament needs confirmation. In any other status, or with
+        // Unregistering from a running tournament needs confirmation. In any other status, or with
         // Tournament still null before loading, the removal goes ahead without a prompt.
-        if (_vm.Tournament?.Status == TournamentStatus.Created)
+        if (_vm.Tournament?.Status == TournamentStatus.Running)
         {
             var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
             if (result != MessageBoxResult.Yes) return;
@@ -106,7 +112,7 @@ public partial class TournamentRegistrationView : Window
     private async void RemoveOne_Click(object sender, RoutedEventArgs e)
     {
         if (sender is not Button btn || btn.Tag is not int playerId) return;
-        if (_vm.Tournament?.Status == TournamentStatus.Created)
+        if (_vm.Tournament?.Status == TournamentStatus.Running)
         {
             var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
             if (result != MessageBoxResult.Yes) return;
