@@ -197,15 +197,20 @@ public partial class App : System.Windows.Application
         server.LeaderboardWebProvider = async period =>
         {
             using var scope = sp.CreateScope();
-            var entries = await scope.ServiceProvider.GetRequiredService<ILeaderboardService>().GetByPeriodAsync(period switch
+            var leaderboardPeriod = period switch
             {
                 "all-time" => LeaderboardPeriod.AllTime,
                 "month" => LeaderboardPeriod.Rolling12Months,
                 _ => LeaderboardPeriod.CurrentSeason,
-            });
+            };
+            var entries = await scope.ServiceProvider.GetRequiredService<ILeaderboardService>().GetByPeriodAsync(leaderboardPeriod);
+            // Tournaments played: the period's tournaments where the player has a finish position.
+            var played = LeaderboardService.InPeriod(await scope.ServiceProvider.GetRequiredService<ITournamentRepository>().GetAllAsync(), leaderboardPeriod, DateTime.UtcNow)
+                .SelectMany(t => t.TournamentPlayers).Where(tp => tp.FinishPosition.HasValue)
+                .CountBy(tp => tp.PlayerId).ToDictionary();
             var names = await sp.GetRequiredService<PlayerNameCache>().GetNamesAsync();
             return new LeaderboardWebDto(period, DateTime.UtcNow, entries
-                .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, 0, e.Wins, e.FinalTables))
+                .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, played.GetValueOrDefault(e.PlayerId), e.Wins, e.FinalTables))
                 .ToList());
         };
         server.HandHistoryProvider = async _ => active.CurrentId is { } id ? await history.GetTimelineAsync(id) : null;

@@ -33,17 +33,9 @@ public class LeaderboardService : ILeaderboardService
     /// </summary>
     public async Task RecomputeAsync(LeaderboardPeriod period, CancellationToken ct = default)
     {
-        var formula = await _repo.GetActiveFormulaAsync(ct);
-        var now = DateTime.UtcNow;
-        var season = now.Year.ToString();
-        var tournaments = (await _tournaments.GetAllAsync(ct))
-            .Where(t => t.Status == TournamentStatus.Finished && !t.IsMultiFlightParent)
-            .Where(t => period switch
-            {
-                LeaderboardPeriod.CurrentSeason => string.Equals(t.Season, season, StringComparison.OrdinalIgnoreCase),
-                LeaderboardPeriod.Rolling12Months => t.StartDateTime >= now.AddMonths(-12),
-                _ => true,
-            });
+        // With no stored formula a blank one is used, which the calculator scores with its default.
+        var formula = await _repo.GetActiveFormulaAsync(ct) ?? new LeaderboardFormula();
+        var tournaments = InPeriod(await _tournaments.GetAllAsync(ct), period, DateTime.UtcNow);
 
         var totals = new Dictionary<int, LeaderboardEntry>();
         foreach (var t in tournaments)
@@ -73,6 +65,20 @@ public class LeaderboardService : ILeaderboardService
             ranked[i].Rank = i + 1;
         await _repo.ReplacePeriodAsync(period, ranked, ct);
     }
+
+    /// <summary>
+    /// The finished tournaments a period counts; a multi-flight parent is left out, its flights
+    /// count. The season is the year, as the multi-flight window writes it.
+    /// </summary>
+    public static IEnumerable<Tournament> InPeriod(IEnumerable<Tournament> tournaments, LeaderboardPeriod period, DateTime now)
+        => tournaments
+            .Where(t => t.Status == TournamentStatus.Finished && !t.IsMultiFlightParent)
+            .Where(t => period switch
+            {
+                LeaderboardPeriod.CurrentSeason => string.Equals(t.Season, now.Year.ToString(), StringComparison.OrdinalIgnoreCase),
+                LeaderboardPeriod.Rolling12Months => t.StartDateTime >= now.AddMonths(-12),
+                _ => true,
+            });
 
     public Task<LeaderboardFormula> GetActiveFormulaAsync(CancellationToken ct = default)
         => _repo.GetActiveFormulaAsync(ct);

@@ -14,6 +14,7 @@ public class TournamentService : ITournamentService
     private readonly IWebhookNotifier? _webhook;
     private readonly IMysteryBountyRepository? _mysteryBounties;
     private readonly IHandHistoryRecorder? _history;
+    private readonly ILeaderboardService? _leaderboard;
 
     public TournamentService(
         ITournamentRepository repository,
@@ -23,8 +24,10 @@ public class TournamentService : ITournamentService
         ITableRepository tableRepo,
         IWebhookNotifier? webhook = null,
         IMysteryBountyRepository? mysteryBounties = null,
-        IHandHistoryRecorder? history = null)
+        IHandHistoryRecorder? history = null,
+        ILeaderboardService? leaderboard = null)
     {
+        _leaderboard = leaderboard;
         _mysteryBounties = mysteryBounties;
         _history = history;
         _repository = repository;
@@ -228,6 +231,17 @@ public class TournamentService : ITournamentService
             catch { }
         }
         await RecordAsync(tournament, HandHistoryEventTypes.TournamentFinished, cancellationToken);
+        // Every period's leaderboard takes the finished tournament in; a failed recompute keeps
+        // the previous ranking and does not fail the finish.
+        if (_leaderboard is not null)
+        {
+            try
+            {
+                foreach (var period in Enum.GetValues<LeaderboardPeriod>())
+                    await _leaderboard.RecomputeAsync(period, cancellationToken);
+            }
+            catch (Exception ex) when (ex is not OperationCanceledException) { }
+        }
         return tournament;
     }
 
