@@ -75,7 +75,7 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
             var sat = await _service.CreateSatelliteAsync(new SatelliteSettings
                                                           {
                                                               SatelliteTournamentId = _tournamentId,
-                                                              Type = SatelliteType.Internal,
+                                                              Type = SatelliteType.External,
                                                               ExternalParentName = "WSOP Main Event",
                                                               TicketValue = 10000m,
                                                               TicketCount = 5,
