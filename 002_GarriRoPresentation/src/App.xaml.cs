@@ -67,6 +67,9 @@ public partial class App : System.Windows.Application
             sp.GetRequiredService<PwaClockBridge>().Start();
             await sp.GetRequiredService<IAudioService>().LoadSettingsAsync(settings);
             await sp.GetRequiredService<BackupConfigService>().LoadAsync();
+            // The saved backup interval paces the automatic snapshots; zero or less leaves them off.
+            var backupInterval = sp.GetRequiredService<BackupSettings>().IntervalMinutes;
+            if (backupInterval > 0) sp.GetRequiredService<AutoSaveService>().Start(TimeSpan.FromMinutes(backupInterval));
             await ConfigureWebServerAsync(sp, settings);
 
             var main = new MainWindow();

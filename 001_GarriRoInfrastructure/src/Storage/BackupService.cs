@@ -41,10 +41,11 @@ public class BackupService
         {
             try
             {
-                Directory.CreateDirectory(_settings.LocalBackupFolder);
                 // A UTC timestamp prefix to the second keeps repeated backups of one file apart;
                 // two within the same second overwrite each other.
                 localPath = Path.Combine(_settings.LocalBackupFolder, $"{DateTime.UtcNow:yyyyMMdd-HHmmss}{StringTable.GT()}{fileName}");
+                // The file name may hold sub-folders, so the file's own folder is created.
+                Directory.CreateDirectory(Path.GetDirectoryName(localPath)!);
                 await File.WriteAllBytesAsync(localPath, content, ct);
                 localSaved = true;
             }

@@ -55,7 +55,7 @@ public class TournamentBackupService
 
         byte[] encryptedBytes;
         string archiveName;
-        string remotePath;
+        string mimeType;
 
         if (latest is not null)
         {
@@ -64,7 +64,7 @@ public class TournamentBackupService
             encryptedBytes = Encoding.UTF8.GetBytes(latest.Data);
             // The file is named after the enum value of the chosen type, for example Finalize.enc.
             archiveName = $"tournaments/{Sanitize(tournament.Name)}/{latest.Type}.enc";
-            remotePath = "snapshots/latest.json.enc";
+            mimeType = "application/octet-stream";
         }
         else
         {
@@ -79,13 +79,13 @@ public class TournamentBackupService
                 $"Бай-ин: {tournament.BuyInAmount}\n";
             encryptedBytes = Encoding.UTF8.GetBytes(summary);
             archiveName = "tournaments/" + Sanitize(tournament.Name) + "/summary.txt";
-            remotePath = "summaries/summary.txt";
+            mimeType = "text/plain";
         }
 
         return await _backup.BackupAsync(
             encryptedBytes,
             archiveName,
-            remotePath,
+            mimeType,
             ct);
     }
     /// <summary>
