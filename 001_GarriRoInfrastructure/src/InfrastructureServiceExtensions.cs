@@ -127,7 +127,8 @@ public static class InfrastructureServiceExtensions
 
         services.AddSingleton<PdfExportService>();
         services.AddSingleton<ExcelExportService>();
-        services.AddSingleton<EmailSettings>();
+        // The e-mail and update settings come from the configuration's Email and Updates sections.
+        services.AddSingleton(configuration.GetSection("Email").Get<EmailSettings>() ?? new EmailSettings());
         services.AddSingleton<EmailService>();
         // Forwarding keeps one EmailService instance whether it is resolved by concrete type or
         // through IEmailSender.
@@ -152,7 +153,7 @@ public static class InfrastructureServiceExtensions
         services.AddSingleton<ISecretProtector, DpapiSecretProtector>();
 
         // Velopack-backed update service.
-        services.AddSingleton<UpdateOptions>();
+        services.AddSingleton(configuration.GetSection("Updates").Get<UpdateOptions>() ?? new UpdateOptions());
         services.AddSingleton<IUpdateService, VelopackUpdateService>();
 
         // Named tournament configurations that operators can reuse as templates.

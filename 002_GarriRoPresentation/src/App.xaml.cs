@@ -106,7 +106,8 @@ public partial class App : System.Windows.Application
 
     private static ServiceProvider BuildServices()
     {
-        var configuration = new ConfigurationBuilder().Build();
+        // An optional appsettings.json beside the exe holds the e-mail and update settings.
+        var configuration = new ConfigurationBuilder().AddJsonFile("appsettings.json", optional: true).Build();
         var services = new ServiceCollection();
         services.AddApplication();
         services.AddInfrastructure(configuration);
@@ -227,5 +228,19 @@ public partial class App : System.Windows.Application
             using var scope = sp.CreateScope();
             return await scope.ServiceProvider.GetRequiredService<IRegistrationService>().CreateSelfRegistrationAsync(request);
         };
+    }
+}
+
+/// <summary>
+/// The entry point: Velopack's install and update hooks run before anything else, then the WPF
+/// application starts as its generated Main starts it.
+/// </summary>
+public static class Program
+{
+    [STAThread]
+    public static void Main()
+    {
+        Velopack.VelopackApp.Build().Run();
+        App.Main();
     }
 }

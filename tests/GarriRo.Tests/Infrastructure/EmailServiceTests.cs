@@ -1,12 +1,16 @@
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using GarriRo.Infrastructure;
 using GarriRo.Infrastructure.Email;
+using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace GarriRo.Tests.Infrastructure;
 
 /// <summary>
-/// Sends a results mail to a minimal SMTP listener on the loopback address and checks what arrived.
+/// Sends a results mail, with settings bound from a configuration, to a minimal SMTP listener on the
+/// loopback address and checks what arrived.
 /// </summary>
 public class EmailServiceTests
 {
@@ -21,14 +25,17 @@ public class EmailServiceTests
             var port = ((IPEndPoint)listener.LocalEndpoint).Port;
             var received = ReceiveOneMailAsync(listener, cts.Token);
 
-            var service = new EmailService(new EmailSettings
+            // The settings reach the service through the Email section that AddInfrastructure binds.
+            var configuration = new ConfigurationBuilder().AddInMemoryCollection(new Dictionary<string, string?>
             {
-                SmtpHost    = "127.0.0.1",
-                SmtpPort    = port,
-                EnableSsl   = false,
-                FromAddress = "club@example.com",
-                FromName    = "Poker Club",
-            });
+                ["Email:SmtpHost"]    = "127.0.0.1",
+                ["Email:SmtpPort"]    = port.ToString(),
+                ["Email:EnableSsl"]   = "false",
+                ["Email:FromAddress"] = "club@example.com",
+                ["Email:FromName"]    = "Poker Club",
+            }).Build();
+            using var provider = new ServiceCollection().AddInfrastructure(configuration).BuildServiceProvider();
+            var service = provider.GetRequiredService<EmailService>();
             var html = service.BuildResultsHtml("Ann <Ace> & Co", 3, 1500, 200);
             await service.SendResultsAsync("winner@example.com", "Ann", "Your results", html);
 
