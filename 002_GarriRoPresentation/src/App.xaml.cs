@@ -70,6 +70,9 @@ public partial class App : System.Windows.Application
             sp.GetRequiredService<PwaClockBridge>().Start();
             await sp.GetRequiredService<IAudioService>().LoadSettingsAsync(settings);
             await sp.GetRequiredService<BackupConfigService>().LoadAsync();
+            // The saved backup interval paces the automatic snapshots; zero or less leaves them off.
+            var backupInterval = sp.GetRequiredService<BackupSettings>().IntervalMinutes;
+            if (backupInterval > 0) sp.GetRequiredService<AutoSaveService>().Start(TimeSpan.FromMinutes(backupInterval));
             await ConfigureWebServerAsync(sp, settings);
 
             var main = new MainWindow();
@@ -113,7 +116,8 @@ public partial class App : System.Windows.Application
 
     private static ServiceProvider BuildServices()
     {
-        var configuration = new ConfigurationBuilder().Build();
+        // An optional appsettings.json beside the exe holds the e-mail and update settings.
+        var configuration = new ConfigurationBuilder().AddJsonFile("appsettings.json", optional: true).Build();
         var services = new ServiceCollection();
         services.AddApplication();
         services.AddInfrastructure(configuration);
@@ -207,15 +211,20 @@ public partial class App : System.Windows.Application
         server.LeaderboardWebProvider = async period =>
         {
             using var scope = sp.CreateScope();
-            var entries = await scope.ServiceProvider.GetRequiredService<ILeaderboardService>().GetByPeriodAsync(period switch
+            var leaderboardPeriod = period switch
             {
                 "all-time" => LeaderboardPeriod.AllTime,
                 "month" => LeaderboardPeriod.Rolling12Months,
                 _ => LeaderboardPeriod.CurrentSeason,
-            });
+            };
+            var entries = await scope.ServiceProvider.GetRequiredService<ILeaderboardService>().GetByPeriodAsync(leaderboardPeriod);
+            // Tournaments played: the period's tournaments where the player has a finish position.
+            var played = LeaderboardService.InPeriod(await scope.ServiceProvider.GetRequiredService<ITournamentRepository>().GetAllAsync(), leaderboardPeriod, DateTime.UtcNow)
+                .SelectMany(t => t.TournamentPlayers).Where(tp => tp.FinishPosition.HasValue)
+                .CountBy(tp => tp.PlayerId).ToDictionary();
             var names = await sp.GetRequiredService<PlayerNameCache>().GetNamesAsync();
             return new LeaderboardWebDto(period, DateTime.UtcNow, entries
-                .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, 0, e.Wins, e.FinalTables))
+                .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, played.GetValueOrDefault(e.PlayerId), e.Wins, e.FinalTables))
                 .ToList());
         };
         server.HandHistoryProvider = async _ => active.CurrentId is { } id ? await history.GetTimelineAsync(id) : null;
@@ -229,5 +238,19 @@ public partial class App : System.Windows.Application
             using var scope = sp.CreateScope();
             return await scope.ServiceProvider.GetRequiredService<IRegistrationService>().CreateSelfRegistrationAsync(request);
         };
+    }
+}
+
+/// <summary>
+/// The entry point: Velopack's install and update hooks run before anything else, then the WPF
+/// application starts as its generated Main starts it.
+/// </summary>
+public static class Program
+{
+    [STAThread]
+    public static void Main()
+    {
+        Velopack.VelopackApp.Build().Run();
+        App.Main();
     }
 }
