@@ -191,11 +191,12 @@ public partial class RebalancingPlanWindow : Window
             for (int i = 0; i < survivors.Count; i++)
             {
                 string expected = _loc.T("rebalance.tableLabel", i + 1);
-                // Only tables whose name differs are saved, which avoids writing tables that
-                // already have the right name.
-                if (!string.Equals(survivors[i].Name, expected, StringComparison.Ordinal))
+                // Only tables whose name or number differs are saved, which avoids writing tables
+                // that already have the right ones.
+                if (!string.Equals(survivors[i].Name, expected, StringComparison.Ordinal) || survivors[i].Number != i + 1)
                 {
                     survivors[i].Name = expected;
+                    survivors[i].Number = i + 1;
                     await _tables.SaveAsync(survivors[i]);
                 }
             }

@@ -65,6 +65,7 @@ public class TableAssignmentService
             {
                 TournamentId = tournamentId,
                 Name = $"{Services.Loc.T("Table.Default")}{(t + 1).ToString().PadLeft(namePad, '0')}",
+                Number = t + 1,
                 MaxSeats = playersPerTable
             };
 

@@ -24,10 +24,13 @@ public class TableService : ITableService
 
     public async Task<TournamentTable> CreateTableAsync(int tournamentId, string name, int maxSeats, CancellationToken ct = default)
     {
+        // Numbered after the highest existing table of the tournament, closed tables included.
+        var existing = await _repo.GetByTournamentAsync(tournamentId, ct);
         var table = new TournamentTable
         {
             TournamentId = tournamentId,
             Name = name,
+            Number = existing.Count > 0 ? existing.Max(t => t.Number) + 1 : 1,
             MaxSeats = maxSeats,
             Status = TableStatus.Open
         };
@@ -201,6 +204,7 @@ public class TableService : ITableService
                 {
                     TournamentId = tournamentId,
                     Name = $"Table {nextNumber}",
+                    Number = nextNumber,
                     MaxSeats = maxSeats,
                     Status = TableStatus.Open
                 };

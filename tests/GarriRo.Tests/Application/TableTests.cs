@@ -45,6 +45,7 @@ public class TableTests
 
         var ten = service.AssignInitial(Players(60), 1, 6, 100, randomSeed: 1);
         Assert.Equal(["Table 01", "Table 10"], new[] { ten[0].Name, ten[9].Name });
+        Assert.Equal(Enumerable.Range(1, 10), ten.Select(t => t.Number));
 
         var empty = Assert.Single(service.AssignInitial([], 1, 0, 100));
         Assert.Equal(("Table 1", 1, 0), (empty.Name, empty.MaxSeats, empty.OccupiedCount));
