@@ -48,7 +48,7 @@ public class RebuyService : IRebuyService
         var underMax = t.MaxRebuys == 0 || player.RebuyCount < t.MaxRebuys;
 
         var tables = await _tableRepo.GetByTournamentAsync(tournamentId, ct);
-        var seatAvailable = tables.Any(static c => c.Seats.Any(static s => s.PlayerId is null));
+        var seatAvailable = tables.Any(static c => c.Status == TableStatus.Open && c.Seats.Any(static s => s.PlayerId is null));
 
         var ok = isElim && inProgress && isOut && underMax && seatAvailable;
         string? reason = null;
@@ -108,8 +108,8 @@ public class RebuyService : IRebuyService
         // seat below leaves the charge and count in place.
         await _tournaments.UpdateAsync(t, ct);
 
-        // Find an open seat across the tournament's tables.
-        var tables = await _tableRepo.GetByTournamentAsync(tournamentId, ct);
+        // Find an open seat across the tournament's open tables.
+        var tables = (await _tableRepo.GetByTournamentAsync(tournamentId, ct)).Where(static c => c.Status == TableStatus.Open);
         // Tables are tried by name, ignoring case, and seats by number, so the first open seat is
         // chosen the same way on every call.
         foreach (var table in tables.OrderBy(static c => c.Name, StringComparer.OrdinalIgnoreCase).ToList())
