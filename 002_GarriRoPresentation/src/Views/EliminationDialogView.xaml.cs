@@ -310,6 +310,7 @@ public partial class EliminationDialogView : Window
                     // Set only after RebuyAsync returns; if it throws, the flag stays false and
                     // the rebalancing plan is still offered.
                     rebuyHappened = true;
+                    App.ServiceProvider.GetService<IPlayerStateNotifier>()?.NotifyPlayersChanged(tournamentId, PlayerStateChangeKind.Rebuy);
                     EliminationRegistered?.Invoke(this, EventArgs.Empty);
                     GarriRoDialog.ShowInfo(
                         _loc.T("elim.rebuy.appliedBody", eliminatedName, result.TableId, result.SeatNumber,

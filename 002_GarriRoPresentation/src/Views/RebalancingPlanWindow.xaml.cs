@@ -201,6 +201,8 @@ public partial class RebalancingPlanWindow : Window
                 }
             }
 
+            // Seat-list display, clock display and dealer phones follow the new seats.
+            App.ServiceProvider.GetService<IPlayerStateNotifier>()?.NotifyPlayersChanged(_tournamentId, PlayerStateChangeKind.Structural);
             Applied = true;
             StatusText.Text = _loc.T("rebalance.appliedCount", applied);
             // The short delay leaves the applied count visible before the window closes.

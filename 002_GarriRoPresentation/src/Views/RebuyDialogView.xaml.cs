@@ -185,6 +185,7 @@ public partial class RebuyDialogView : Window
         {
             var result = await _rebuy.RebuyAsync(t.Id, playerId);
             HasChanges = true;
+            App.ServiceProvider.GetService<IPlayerStateNotifier>()?.NotifyPlayersChanged(t.Id, PlayerStateChangeKind.Rebuy);
             RebuyRegistered?.Invoke(this, EventArgs.Empty);
 
             // The amount is always formatted as currency with the fr-FR culture, whatever the UI
