@@ -174,10 +174,10 @@ public partial class TableManagementView : UserControl
     {
         if (e.OriginalSource is not FrameworkElement fe) return;
         // Walks up the visual tree from the clicked element until it finds a row whose DataContext
-        // is a SeatSummary. A click outside any row finds none, and no menu opens.
-        while (fe is not null && fe.DataContext is not SeatSummary)
+        // is a TableSeat. A click outside any row finds none, and no menu opens.
+        while (fe is not null && fe.DataContext is not TableSeat)
             fe = System.Windows.Media.VisualTreeHelper.GetParent(fe) as FrameworkElement;
-        if (fe?.DataContext is SeatSummary summary)
+        if (fe?.DataContext is TableSeat summary)
         {
             OpenSeatMenuFor(summary);
             e.Handled = true;
@@ -195,7 +195,7 @@ public partial class TableManagementView : UserControl
              System.Windows.Input.Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Shift)))
         {
             if (sender is System.Windows.Controls.DataGrid grid &&
-                grid.SelectedItem is SeatSummary summary)
+                grid.SelectedItem is TableSeat summary)
             {
                 OpenSeatMenuFor(summary);
                 e.Handled = true;
@@ -203,9 +203,9 @@ public partial class TableManagementView : UserControl
         }
     }
 
-    private void OpenSeatMenuFor(SeatSummary summary)
+    private void OpenSeatMenuFor(TableSeat summary)
     {
-        // A SeatSummary is only a key. It is resolved back to the live table and seat by TableId
+        // The row's seat is only a key. It is resolved back to the live table and seat by TableId
         // and SeatNumber, and if either is gone after a reload, nothing happens.
         var table = _vm.Tables.FirstOrDefault(t => t.Id == summary.TableId);
         var seat = table?.Seats.FirstOrDefault(s => s.SeatNumber == summary.SeatNumber);
