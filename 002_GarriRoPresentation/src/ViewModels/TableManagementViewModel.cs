@@ -323,36 +323,29 @@ public class TableManagementViewModel : INotifyPropertyChanged
     }
 
     /// <summary>Recalcule le plan d'equilibrage.</summary>
-    public void Rebalance()
+    public BalancingPlan? Rebalance()
     {
-        // Unlike the passive hint, this applies the plan in memory: each move copies player and
-        // stack into the first free seat of the target table, then empties the source seat.
+        // Only computes the plan over the shown tables; the view hands it to RebalancingPlanWindow,
+        // which saves the moves and closures.
         var plan = _balancing.ComputePlan(Tables.ToList(), TableBalancingRules.Default);
         if (plan.IsEmpty)
         {
             Message = T("tables.vm.alreadyBalanced");
-            return;
+            return null;
         }
 
-        foreach (var move in plan.Moves)
-        {
-            var from = Tables.First(t => t.Id == move.FromTableId);
-            var to = Tables.First(t => t.Id == move.ToTableId);
-            var seat = from.Seats.First(s => s.PlayerId == move.PlayerId);
-            // First() throws if the target has no free seat. This relies on the plan never sending
-            // a player to a full table.
-            var freeSeat = to.Seats.First(s => !s.IsOccupied);
-            freeSeat.PlayerId = seat.PlayerId;
-            freeSeat.Stack = seat.Stack;
-            seat.PlayerId = null;
-            seat.Stack = 0;
-        }
+        return plan;
+    }
 
-        // Tables the plan closes are dropped from the view after the moves, so their players have
-        // already been moved out.
-        var closed = plan.ClosedTableIds.ToHashSet();
-        ReplaceTables(Tables.Where(t => !closed.Contains(t.Id)).ToList(), null);
-        Message = T("tables.vm.balanced", plan.Moves.Count, plan.ClosedTableIds.Count);
+    /// <summary>Plan that closes the chosen table, or null when the other tables cannot seat its players.</summary>
+    public BalancingPlan? CloseTablePlan(TournamentTable target)
+    {
+        // The merge closes the highest-numbered table first, so the chosen table is handed in last.
+        var last = new TournamentTable { Id = target.Id, Number = int.MaxValue, MaxSeats = target.MaxSeats, Seats = target.Seats };
+        var plan = _balancing.ComputePlan(Tables.Where(t => t.Id != target.Id).Append(last).ToList(), TableBalancingRules.Default);
+        if (plan.ClosedTableIds.Contains(target.Id)) return plan;
+        Message = T("tables.vm.closeTableNoRoom", target.Name);
+        return null;
     }
 
     // ---------------- Jalon 4 : vue, recherche, detail ----------------

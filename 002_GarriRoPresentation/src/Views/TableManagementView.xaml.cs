@@ -311,7 +311,17 @@ public partial class TableManagementView : UserControl
     {
     }
 
-    private void Rebalance_Click(object sender, RoutedEventArgs e) => _vm.Rebalance();
+    private async void Rebalance_Click(object sender, RoutedEventArgs e) => await ShowPlanAsync(_vm.Rebalance());
+
+    /// <summary>The plan window saves the moves and closures, and announces the new seats.</summary>
+    private async Task ShowPlanAsync(BalancingPlan? plan)
+    {
+        if (plan is null || !_ctx.HasActive) return;
+        await EnsureNamesAsync();
+        var window = new RebalancingPlanWindow(plan, _ctx.Current!.Id, _vm.Tables.ToList(), _names) { Owner = Window.GetWindow(this) };
+        window.ShowDialog();
+        if (window.Applied) _vm.Message = T("tables.vm.balanced", plan.Moves.Count, plan.ClosedTableIds.Count);
+    }
 
     private void MoreActions_Click(object sender, RoutedEventArgs e)
     {
@@ -395,17 +405,17 @@ public partial class TableManagementView : UserControl
         }
     }
 
-    private void CloseTable_Click(object sender, RoutedEventArgs e)
+    private async void CloseTable_Click(object sender, RoutedEventArgs e)
     {
         // The emptiest table is proposed for closing, and a tie goes to the first one listed.
-        // Confirming calls Rebalance, not a dedicated close operation.
+        // Confirming shows the plan that moves its players out and closes that table.
         var target = _vm.Tables.OrderBy(t => t.OccupiedCount).FirstOrDefault();
         if (target is null) return;
         var ask = GarriRoDialog.ShowQuestion(
             _loc.T("tables.dlg.closeTable.msg", target.Name, target.OccupiedCount),
             _loc.T("tables.dlg.closeTable.title"));
         if (!ask) return;
-        _vm.Rebalance();
+        await ShowPlanAsync(_vm.CloseTablePlan(target));
     }
 
     /// <summary>
