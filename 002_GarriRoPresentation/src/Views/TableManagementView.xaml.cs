@@ -441,6 +441,7 @@ public partial class TableManagementView : UserControl
         // The repository is resolved here and passed in. The confirmation above is the only guard
         // against losing the current seating.
         await _vm.RegenerateTablesAsync(tableRepo);
+        NotifyChanged(PlayerStateChangeKind.Structural);
     }
 
     private string T(string key, params object[] args) => _loc.T(key, args);
