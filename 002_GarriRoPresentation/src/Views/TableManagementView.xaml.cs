@@ -612,8 +612,10 @@ public partial class TableManagementView : UserControl
                 .Where(s => s.PlayerId is not null)
                 .Select(s => s.PlayerId!.Value)
                 .ToHashSet();
-            // Distinct guards against the same player being registered more than once.
+            // Only entries still in play count: confirmed and not eliminated. Distinct guards
+            // against the same player being registered more than once.
             unseated = registered
+                .Where(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed && !tp.IsEliminated)
                 .Select(tp => tp.PlayerId)
                 .Where(pid => !seated.Contains(pid))
                 .Distinct()
