@@ -174,10 +174,10 @@ public partial class TableManagementView : UserControl
     {
         if (e.OriginalSource is not FrameworkElement fe) return;
         // Walks up the visual tree from the clicked element until it finds a row whose DataContext
-        // is a SeatSummary. A click outside any row finds none, and no menu opens.
-        while (fe is not null && fe.DataContext is not SeatSummary)
+        // is a TableSeat. A click outside any row finds none, and no menu opens.
+        while (fe is not null && fe.DataContext is not TableSeat)
             fe = System.Windows.Media.VisualTreeHelper.GetParent(fe) as FrameworkElement;
-        if (fe?.DataContext is SeatSummary summary)
+        if (fe?.DataContext is TableSeat summary)
         {
             OpenSeatMenuFor(summary);
             e.Handled = true;
@@ -195,7 +195,7 @@ public partial class TableManagementView : UserControl
              System.Windows.Input.Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Shift)))
         {
             if (sender is System.Windows.Controls.DataGrid grid &&
-                grid.SelectedItem is SeatSummary summary)
+                grid.SelectedItem is TableSeat summary)
             {
                 OpenSeatMenuFor(summary);
                 e.Handled = true;
@@ -203,9 +203,9 @@ public partial class TableManagementView : UserControl
         }
     }
 
-    private void OpenSeatMenuFor(SeatSummary summary)
+    private void OpenSeatMenuFor(TableSeat summary)
     {
-        // A SeatSummary is only a key. It is resolved back to the live table and seat by TableId
+        // The row's seat is only a key. It is resolved back to the live table and seat by TableId
         // and SeatNumber, and if either is gone after a reload, nothing happens.
         var table = _vm.Tables.FirstOrDefault(t => t.Id == summary.TableId);
         var seat = table?.Seats.FirstOrDefault(s => s.SeatNumber == summary.SeatNumber);
@@ -311,7 +311,17 @@ public partial class TableManagementView : UserControl
     {
     }
 
-    private void Rebalance_Click(object sender, RoutedEventArgs e) => _vm.Rebalance();
+    private async void Rebalance_Click(object sender, RoutedEventArgs e) => await ShowPlanAsync(_vm.Rebalance());
+
+    /// <summary>The plan window saves the moves and closures, and announces the new seats.</summary>
+    private async Task ShowPlanAsync(BalancingPlan? plan)
+    {
+        if (plan is null || !_ctx.HasActive) return;
+        await EnsureNamesAsync();
+        var window = new RebalancingPlanWindow(plan, _ctx.Current!.Id, _vm.Tables.ToList(), _names) { Owner = Window.GetWindow(this) };
+        window.ShowDialog();
+        if (window.Applied) _vm.Message = T("tables.vm.balanced", plan.Moves.Count, plan.ClosedTableIds.Count);
+    }
 
     private void MoreActions_Click(object sender, RoutedEventArgs e)
     {
@@ -395,17 +405,17 @@ public partial class TableManagementView : UserControl
         }
     }
 
-    private void CloseTable_Click(object sender, RoutedEventArgs e)
+    private async void CloseTable_Click(object sender, RoutedEventArgs e)
     {
         // The emptiest table is proposed for closing, and a tie goes to the first one listed.
-        // Confirming calls Rebalance, not a dedicated close operation.
+        // Confirming shows the plan that moves its players out and closes that table.
         var target = _vm.Tables.OrderBy(t => t.OccupiedCount).FirstOrDefault();
         if (target is null) return;
         var ask = GarriRoDialog.ShowQuestion(
             _loc.T("tables.dlg.closeTable.msg", target.Name, target.OccupiedCount),
             _loc.T("tables.dlg.closeTable.title"));
         if (!ask) return;
-        _vm.Rebalance();
+        await ShowPlanAsync(_vm.CloseTablePlan(target));
     }
 
     /// <summary>
@@ -431,6 +441,7 @@ public partial class TableManagementView : UserControl
         // The repository is resolved here and passed in. The confirmation above is the only guard
         // against losing the current seating.
         await _vm.RegenerateTablesAsync(tableRepo);
+        NotifyChanged(PlayerStateChangeKind.Structural);
     }
 
     private string T(string key, params object[] args) => _loc.T(key, args);
@@ -601,8 +612,10 @@ public partial class TableManagementView : UserControl
                 .Where(s => s.PlayerId is not null)
                 .Select(s => s.PlayerId!.Value)
                 .ToHashSet();
-            // Distinct guards against the same player being registered more than once.
+            // Only entries still in play count: confirmed and not eliminated. Distinct guards
+            // against the same player being registered more than once.
             unseated = registered
+                .Where(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed && !tp.IsEliminated)
                 .Select(tp => tp.PlayerId)
                 .Where(pid => !seated.Contains(pid))
                 .Distinct()
