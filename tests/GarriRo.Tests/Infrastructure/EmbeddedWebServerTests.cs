@@ -188,6 +188,20 @@ public class EmbeddedWebServerTests : IAsyncLifetime
         Assert.Equal("no_active_tournament", await Reason(rebuy));
     }
 
+    [Fact]
+    public async Task The_phone_pages_and_the_signalr_client_are_served_from_the_programs_output()
+    {
+        foreach (var page in new[] { "", "player/", "dealer/", "handhistory/?t=3" })
+        {
+            using var resp = await _http.GetAsync(page);
+            Assert.Equal(HttpStatusCode.OK, resp.StatusCode);
+            Assert.Equal("text/html", resp.Content.Headers.ContentType?.MediaType);
+            Assert.Contains("<html lang=\"fr\">", await resp.Content.ReadAsStringAsync());
+        }
+        using var client = await _http.GetAsync("signalr.min.js");
+        Assert.Equal(HttpStatusCode.OK, client.StatusCode);
+    }
+
     private Task<HttpResponseMessage> PostPin(string pin) => _http.PostAsJsonAsync("api/auth/pin", new { pin });
 
     private async Task SignIn()
