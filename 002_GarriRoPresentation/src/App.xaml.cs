@@ -176,6 +176,10 @@ public partial class App : System.Windows.Application
         var throttled = await settings.GetAsync(NetworkSettingKeys.ThrottleEnabled, true);
         var perMinute = await settings.GetAsync(NetworkSettingKeys.ThrottlePerMin, NetworkSettingKeys.DefaultThrottlePerMin);
         sp.GetRequiredService<PinService>().MaxAttemptsPerMinute = throttled ? perMinute : 0;
+        // Auto-lock: an idle croupier session ends after the chosen minutes.
+        if (await settings.GetAsync(NetworkSettingKeys.AutoLockEnabled, false))
+            sp.GetRequiredService<SessionStore>().SessionTtl = TimeSpan.FromMinutes(
+                await settings.GetAsync(NetworkSettingKeys.AutoLockMinutes, NetworkSettingKeys.DefaultAutoLockMinutes));
         CompanionExecutors.Wire(sp, sp.GetRequiredService<CompanionActionRouter>());
 
         // The data behind the phone pages comes from the services that compute it, each call in a
@@ -183,8 +187,10 @@ public partial class App : System.Windows.Application
         var server = sp.GetRequiredService<EmbeddedWebServer>();
         var active = sp.GetRequiredService<ActiveTournamentContext>();
         var history = sp.GetRequiredService<IHandHistoryRecorder>();
-        server.TournamentStateProvider = async id =>
+        // The route's number is a table's, not a tournament's: the state is the active tournament's.
+        server.TournamentStateProvider = async _ =>
         {
+            if (active.CurrentId is not { } id) return null;
             using var scope = sp.CreateScope();
             return await scope.ServiceProvider.GetRequiredService<TournamentStateProvider>().GetStateAsync(id);
         };

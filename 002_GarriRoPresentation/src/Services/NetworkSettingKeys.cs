@@ -17,4 +17,8 @@ internal static class NetworkSettingKeys
     /// When no stored value exists, the default is five change requests per minute.
     /// </summary>
     public const int DefaultThrottlePerMin = 5;
+    // Companion auto-lock: idle minutes before a croupier session ends.
+    public const string AutoLockEnabled = "companion.autoLock.enabled";
+    public const string AutoLockMinutes = "companion.autoLock.minutes";
+    public const int DefaultAutoLockMinutes = 5;
 }

@@ -172,6 +172,7 @@ public partial class CompanionSettingsView : UserControl
         catch
         {
         }
+        ApplyAutoLockToSessions();
     }
 
     private async void AutoLockMinutes_LostFocus(object sender, RoutedEventArgs e)
@@ -184,11 +185,26 @@ public partial class CompanionSettingsView : UserControl
             var clamped = Math.Clamp(v, 0, 30);
             AutoLockMinutes.Text = clamped.ToString(CultureInfo.InvariantCulture);
             try { await _settings.SetAsync(KeyAutoLockMinutes, clamped); } catch { }
+            ApplyAutoLockToSessions();
         }
         else
         {
             AutoLockMinutes.Text = DefaultAutoLockMinutes.ToString(CultureInfo.InvariantCulture);
         }
+    }
+
+    /// <summary>
+    /// Auto-lock is the idle lifetime of a croupier session (the default when off); sessions
+    /// already past it are dropped at once.
+    /// </summary>
+    private void ApplyAutoLockToSessions()
+    {
+        var minutes = DefaultAutoLockMinutes;
+        if (int.TryParse(AutoLockMinutes.Text, NumberStyles.Integer, CultureInfo.InvariantCulture, out var v))
+            minutes = Math.Clamp(v, 0, 30);
+        _sessions.SessionTtl = AutoLockToggle.IsChecked == true ? TimeSpan.FromMinutes(minutes) : SessionStore.DefaultSessionTtl;
+        _sessions.PurgeExpired();
+        RefreshSessionsDisplay();
     }
 
     private async void ThrottleToggle_Changed(object sender, RoutedEventArgs e)

@@ -19,7 +19,10 @@ public sealed class SessionStore
     /// <summary>
     /// Idle limit, not total lifetime: a session used every hour stays valid indefinitely.
     /// </summary>
-    public TimeSpan SessionTtl { get; set; } = TimeSpan.FromHours(12);
+    public TimeSpan SessionTtl { get; set; } = DefaultSessionTtl;
+
+    /// <summary>Idle limit when the companion auto-lock is off.</summary>
+    public static readonly TimeSpan DefaultSessionTtl = TimeSpan.FromHours(12);
 
     internal Func<DateTimeOffset> NowProvider { get; set; } = static () => DateTimeOffset.UtcNow;
 
