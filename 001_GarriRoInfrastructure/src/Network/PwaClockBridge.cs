@@ -78,6 +78,8 @@ public class PwaClockBridge : IDisposable
         if (_ctx.CurrentId is not { } id) return;
         var blindsText = $"{lvl.SmallBlind}/{lvl.BigBlind}";
         var next = _clock.NextLevel;
+        // "Before" in the notice is the last level played ahead of this one, breaks skipped.
+        var before = _clock.Levels.Take(_clock.CurrentLevelIndex).LastOrDefault(l => !l.IsBreak);
         // Shows "—" when there is no next level.
         var nextText = next is { } nl
             ? $"{nl.SmallBlind}/{nl.BigBlind}"
@@ -114,7 +116,7 @@ public class PwaClockBridge : IDisposable
             }
             else
             {
-                var prev = next is { } pv
+                var prev = before is { } pv
                     ? Strings.TournamentPreviousBlindsFormat(pv.SmallBlind, pv.BigBlind)
                     : "";
                 await _pwa.BroadcastNotificationAsync(id,

@@ -55,4 +55,30 @@ public class PwaJoinsTests
 
         Assert.Equal((4, "Rebuy"), await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
     }
+
+    [Fact]
+    public async Task A_level_change_notice_gives_the_blinds_of_the_level_before()
+    {
+        var port = LoopbackHttpServer.FreePort();
+        await using var server = new EmbeddedWebServer(new EmbeddedWebServerOptions { Port = port });
+        await server.StartAsync();
+        var ctx = new ActiveTournamentContext();
+        ctx.SetActive(new Tournament { Id = 7 });
+        using var clock = new ClockService(ctx);
+        clock.Load([new BlindLevel { LevelNumber = 1, SmallBlind = 50, BigBlind = 100, DurationMinutes = 20 },
+                    new BlindLevel { LevelNumber = 2, SmallBlind = 100, BigBlind = 200, DurationMinutes = 20 },
+                    new BlindLevel { LevelNumber = 3, SmallBlind = 200, BigBlind = 400, DurationMinutes = 20 }]);
+        using var bridge = new PwaClockBridge(clock, ctx, new PwaBroadcasters(server));
+        bridge.Start();
+        await using var phone = new HubConnectionBuilder().WithUrl($"http://127.0.0.1:{port}/hubs/tournament").Build();
+        var received = new TaskCompletionSource<string>();
+        phone.On<string, string, string>("Notification", (_, body, _) => received.TrySetResult(body));
+        await phone.StartAsync();
+        await phone.InvokeAsync("JoinTournament", 7);
+
+        clock.GoToNextLevel();
+
+        Assert.Equal(Strings.TournamentNewBlindsFormat("100/200") + Strings.TournamentPreviousBlindsFormat(50, 100),
+            await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
+    }
 }
