@@ -1,4 +1,6 @@
+using GarriRo.Application.Interfaces;
 using GarriRo.Application.Services;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace GarriRo.Infrastructure.Network;
 
@@ -10,12 +12,31 @@ public class PwaBroadcasters
 {
     private readonly EmbeddedWebServer _server;
 
-    /// <summary>Every change of a tournament's players is pushed to the dealer phones.</summary>
-    public PwaBroadcasters(EmbeddedWebServer server, IPlayerStateNotifier? players = null)
+    /// <summary>
+    /// Every change of a tournament's players is pushed to the dealer phones, and its prize pool,
+    /// read afresh in a scope of its own, to the tournament's phones.
+    /// </summary>
+    public PwaBroadcasters(EmbeddedWebServer server, IPlayerStateNotifier? players = null, IServiceScopeFactory? scopes = null)
     {
         _server = server;
         if (players is not null)
-            players.PlayersChanged += (_, e) => _ = BroadcastPlayersChangedAsync(e.TournamentId, e.Kind.ToString());
+            players.PlayersChanged += (_, e) =>
+            {
+                _ = BroadcastPlayersChangedAsync(e.TournamentId, e.Kind.ToString());
+                if (scopes is not null) _ = BroadcastPrizePoolAsync(scopes, e.TournamentId);
+            };
+    }
+
+    private async Task BroadcastPrizePoolAsync(IServiceScopeFactory scopes, int tournamentId)
+    {
+        try
+        {
+            using var scope = scopes.CreateScope();
+            var t = await scope.ServiceProvider.GetRequiredService<ITournamentRepository>().GetByIdAsync(tournamentId);
+            if (t is not null)
+                await BroadcastPrizePoolAsync(tournamentId, TournamentHeadcount.Of(t.TournamentPlayers).PrizePool(t).GetValueOrDefault());
+        }
+        catch { /* a failed push must not reach the caller that changed the players */ }
     }
 
     /// <summary>
