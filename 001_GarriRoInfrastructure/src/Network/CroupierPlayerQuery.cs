@@ -10,15 +10,16 @@ namespace GarriRo.Infrastructure.Network;
 /// Listado de jugadores para el app del Croupier (APK Android).
 ///
 /// Incluye: jugadores vivos del torneo SIN mesa asignada (para sentar) + jugadores vivos
-/// con mesa (para confirmar eliminaciones). Excluye a los ya eliminados. Con la mesa y el
-/// stack de cada uno, para saber dónde está sentado y cuántas fichas tiene.
+/// con mesa (para confirmar eliminaciones) + eliminados que pueden hacer rebuy. Excluye a los
+/// demás eliminados. Con la mesa y el stack de cada uno, para saber dónde está sentado y
+/// cuántas fichas tiene.
 ///
 /// REBUY: el campo <c>CanRebuy</c> se calcula aquí según el formato del torneo:
 /// <list type="bullet">
 ///   <item><description>Formatos <b>con</b> rebuy / add-on (Normal, PAHU, PACHO, Saiyan,
-///   Turtle Gang, Pyros99): <c>CanRebuy = true</c> mientras el jugador siga vivo en el
-///   torneo (sin eliminar) y, si el torneo define un tope, no haya alcanzado
-///   <c>MaxRebuys</c>.</description></item>
+///   Turtle Gang, Pyros99): <c>CanRebuy = true</c>, como en <c>RebuyService</c>, cuando el
+///   torneo está en curso, el jugador está eliminado y, si el torneo define un tope, no ha
+///   alcanzado <c>MaxRebuys</c>.</description></item>
 ///   <item><description>Formatos <b>sin</b> rebuy: <c>CanRebuy = false</c>.</description></item>
 /// </list>
 /// El contador es <c>TournamentPlayer.RebuyCount</c>. Esto solo indica si la acción
@@ -35,11 +36,14 @@ public static class CroupierPlayerQuery
 
     public static async Task<CroupierPlayersResponse> BuildAsync(GarriRoDbContext db, Tournament tournament, CancellationToken ct = default)
     {
-        // Jugadores vivos (sin eliminar) del torneo. Si no tienen asiento, el jugador está
-        // VIVO PERO SIN MESA y se devuelve igual con TableId null.
+        // La copia del torneo activo puede ser anterior a la base (estado, tope de rebuys).
+        tournament = await db.Tournaments.AsNoTracking().FirstOrDefaultAsync(t => t.Id == tournament.Id, ct) ?? tournament;
+
+        // Jugadores del torneo. Si no tienen asiento, el jugador está VIVO PERO SIN MESA (o
+        // eliminado) y se devuelve igual con TableId null.
         var players = await db.TournamentPlayers
             .AsNoTracking()
-            .Where(tp => tp.TournamentId == tournament.Id && !tp.IsEliminated)
+            .Where(tp => tp.TournamentId == tournament.Id)
             .Include(tp => tp.Player)
             .ToListAsync(ct);
 
@@ -56,20 +60,14 @@ public static class CroupierPlayerQuery
                 .Select(s => new { PlayerId = s.PlayerId, TableId = t.Id, TableName = t.Name, SeatNumber = s.SeatNumber, Stack = s.Stack }))
             .ToDictionary(x => x.PlayerId!.Value);
 
-        var allowsRebuy = FormatosConRebuy.Any(f => tournament.Format.HasFlag(f));
-
-        // Un jugador puede rebuy si: el torneo lo permite por formato, no está eliminado (ya filtrado arriba)
-        // y, o no hay tope, o no ha llegado al máximo de rebuys.
-        bool CanRebuy(TournamentPlayer tp) =>
-            allowsRebuy && (tournament.MaxRebuys == 0 || tp.RebuyCount < tournament.MaxRebuys);
-
         var items = new List<CroupierPlayerDto>(players.Count);
         foreach (var tp in players)
         {
             var player = tp.Player;
             if (player is null) continue;
+            var canRebuy = CanRebuy(tournament, tp);
+            if (tp.IsEliminated && !canRebuy) continue;
             seatByPlayer.TryGetValue(tp.PlayerId, out var seat);
-            var canRebuy = CanRebuy(tp);
             // Nombre con el alias entre paréntesis: FirstName (Nickname) LastName. Ayuda al
             // croupier a localizar al jugador.
             var fullName = $"{player.FirstName} {player.LastName}".Trim();
@@ -95,4 +93,15 @@ public static class CroupierPlayerQuery
 
         return new CroupierPlayersResponse(tournament.Id, tournament.Name, items);
     }
+
+    /// <summary>
+    /// Un jugador puede rebuy si, como exige RebuyService: el torneo lo permite por formato, está
+    /// en curso (o en pausa), el jugador está eliminado y, o no hay tope, o no ha llegado al
+    /// máximo de rebuys.
+    /// </summary>
+    internal static bool CanRebuy(Tournament tournament, TournamentPlayer tp) =>
+        FormatosConRebuy.Any(f => tournament.Format.HasFlag(f))
+        && (tournament.Status is TournamentStatus.Running or TournamentStatus.Paused)
+        && tp.IsEliminated
+        && (tournament.MaxRebuys == 0 || tp.RebuyCount < tournament.MaxRebuys);
 }
