@@ -205,10 +205,10 @@ public sealed class RegistrationService : IRegistrationService
 
         return all
             // Scheduled is the only registerable state, so it doubles as "open";
-            // keep a one-hour grace after the start time.
+            // keep a one-hour grace after the start time (local wall time, as the wizard writes it).
             .Where(t => t.Status == TournamentStatus.Created &&
                         !t.IsMultiFlightParent &&
-                        t.StartDateTime > DateTime.UtcNow.AddHours(-1))
+                        t.StartDateTime > DateTime.Now.AddHours(-1))
             .OrderBy(t => t.StartDateTime)
             .Select(t =>
             {
@@ -384,11 +384,10 @@ public sealed class RegistrationService : IRegistrationService
 
     private static string BuildRegistrationEmailBody(Player player, Tournament tournament, string club)
     {
-        // StartDateTime is stored in UTC; render it in local time.
+        // StartDateTime is stored as local wall time, so it is shown as is.
         string buyIn = $"{tournament.BuyInAmount:0.00}";
-        // ToLocalTime uses the server's time zone, and the day and month names follow the current
-        // culture, not the page's lang attribute.
-        string startTime = tournament.StartDateTime.ToLocalTime().ToString("dddd d MMMM yyyy HH:mm");
+        // The day and month names follow the current culture, not the page's lang attribute.
+        string startTime = tournament.StartDateTime.ToString("dddd d MMMM yyyy HH:mm");
 
         return @$"<!DOCTYPE html>
 <html lang=""fr""><head><meta charset=""utf-8"" /><meta name=""viewport"" content=""width=device-width,initial-scale=1"" />
@@ -416,9 +415,8 @@ h1{{font-family:Georgia,'Times New Roman',serif;color:#0f3415;margin:0 0 6px;fon
 
     private static string BuildConfirmationMessage(Player player, Tournament tournament)
     {
-        // The start time is converted with the server's local zone here as well, so it matches the
-        // email.
+        // The start time is local wall time here as well, so it matches the email.
         return $"Thanks {player.FullName} — your registration request for {tournament.Name} " +
-               $"(starting {tournament.StartDateTime.ToLocalTime():dd/MM/yyyy HH:mm}) is awaiting validation.";
+               $"(starting {tournament.StartDateTime:dd/MM/yyyy HH:mm}) is awaiting validation.";
     }
 }
