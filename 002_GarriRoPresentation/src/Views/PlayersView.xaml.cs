@@ -233,6 +233,8 @@ namespace GarriRo.Presentation.Views
                 var sp = App.ServiceProvider;
                 if (sp is null) return;
                 var auth = sp.GetService(typeof(IApiAuthState)) as IApiAuthState;
+                // The token is refreshed first, as the club rights expire with it.
+                if (auth is not null) await auth.EnsureFreshAsync();
                 // A missing auth state counts the same as not being a club admin, and nothing is
                 // sent.
                 if (auth?.IsClubAdmin != true) return;

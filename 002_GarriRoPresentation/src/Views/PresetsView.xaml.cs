@@ -48,8 +48,10 @@ public partial class PresetsView : UserControl
     /// Cache les boutons "Importer du club" / "Publier sur le club" aux non-admins
     /// du club.
     /// </summary>
-    private void ApplyClubSharingVisibility()
+    private async void ApplyClubSharingVisibility()
     {
+        // The token is refreshed first, as the club rights expire with it.
+        try { if (_auth is not null) await _auth.EnsureFreshAsync(); } catch { }
         var visibility = _auth?.IsClubAdmin == true ? Visibility.Visible : Visibility.Collapsed;
         ImportFromClubButton.Visibility = visibility;
         PublishToClubButton.Visibility  = visibility;

@@ -87,6 +87,7 @@ public partial class TournamentListView : UserControl
         try
         {
             var auth = App.ServiceProvider?.GetService<IApiAuthState>();
+            if (auth is not null) await auth.EnsureFreshAsync();
             // Only a confirmed club admin sees the publish and unpublish buttons. A null auth
             // state or an exception hides them both, so the default is always hidden.
             var vis = auth?.IsClubAdmin == true ? Visibility.Visible : Visibility.Collapsed;
@@ -210,6 +211,7 @@ public partial class TournamentListView : UserControl
             if (sp is null) return;
 
             var auth = sp.GetService<IApiAuthState>();
+            if (auth is not null) await auth.EnsureFreshAsync();
             if (auth?.IsClubAdmin != true) return;
 
             var api = sp.GetService<IGarriRoApiClient>();
