@@ -375,9 +375,10 @@ public sealed class GarriRoApiClient : IGarriRoApiClient
             try
             {
                 var parsed = await response.Content.ReadFromJsonAsync<T>(Json, ct).ConfigureAwait(false);
+                // The status is kept on success too, so a caller can tell 201 Created from 200.
                 return parsed is null
                     ? ApiResult<T>.Failure((int)response.StatusCode, "parse_error")
-                    : ApiResult<T>.Ok(parsed);
+                    : ApiResult<T>.Ok(parsed) with { HttpStatus = (int)response.StatusCode };
             }
             catch (JsonException ex)
             {
