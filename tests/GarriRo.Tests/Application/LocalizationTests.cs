@@ -26,6 +26,19 @@ public class LocalizationTests
         (1, "myClub.status.membershipApproved myClub.status.membershipRejected myClub.status.membershipRevoked"), // AfterMembershipChangeAsync
     ];
 
+    // The program's name, the same in every language: kept in en.json alone, French falls back to it.
+    private const string EnglishOnly = "pokDialog.title.default";
+
+    [Fact]
+    public void A_key_missing_in_french_falls_back_to_english()
+    {
+        var loc = new LocalizationService();
+        loc.SetLanguage("fr");
+
+        Assert.False(Embedded("fr").ContainsKey(EnglishOnly));
+        Assert.Equal(Embedded("en")[EnglishOnly], loc.T(EnglishOnly));
+    }
+
     [Fact]
     public void Every_key_the_code_asks_for_is_in_both_files_with_placeholders_that_fit_its_calls()
     {
@@ -41,7 +54,7 @@ public class LocalizationTests
         foreach (var lang in new[] { "fr", "en" })
         {
             var file = Embedded(lang);
-            problems.AddRange(uses.Keys.Where(k => !file.ContainsKey(k)).Order().Select(k => $"missing in {lang}.json: {k}"));
+            problems.AddRange(uses.Keys.Where(k => !file.ContainsKey(k) && !(lang == "fr" && k == EnglishOnly)).Order().Select(k => $"missing in {lang}.json: {k}"));
             loc.SetLanguage(lang);
             foreach (var (key, counts) in uses.Where(u => file.ContainsKey(u.Key)))
                 foreach (var n in counts)
