@@ -233,7 +233,7 @@ public partial class App : System.Windows.Application
                 .Select(e => new LeaderboardWebRow(e.Rank, names.GetValueOrDefault(e.PlayerId, $"#{e.PlayerId}"), e.Points, played.GetValueOrDefault(e.PlayerId), e.Wins, e.FinalTables))
                 .ToList());
         };
-        server.HandHistoryProvider = async _ => active.CurrentId is { } id ? await history.GetTimelineAsync(id) : null;
+        server.HandHistoryProvider = async id => await history.GetTimelineAsync(id);
         server.OpenTournamentsProvider = async () =>
         {
             using var scope = sp.CreateScope();

@@ -375,14 +375,7 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
             {
                 case PinAttemptResult.Success:
                     var session = _sessions.Create();
-                    ctx.Response.Cookies.Append(CroupierCookieName, session.SessionId, new CookieOptions
-                    {
-                        HttpOnly = true,
-                        SameSite = SameSiteMode.Strict,
-                        Secure = false,
-                        Path = "/",
-                        MaxAge = _sessions.SessionTtl,
-                    });
+                    AppendSessionCookie(ctx, session.SessionId);
                     return Results.Ok(new AuthPinResponse(true, null));
                 case PinAttemptResult.RateLimited:
                     return Results.Json(new AuthPinResponse(false, "rate_limited"), statusCode: 429);
@@ -533,8 +526,20 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
         session = _sessions.TryGet(sessionId);
         if (session is null) return false;
         _sessions.Touch(sessionId);
+        // The session slides on every signed-in request, so the cookie's lifetime is renewed too.
+        AppendSessionCookie(ctx, sessionId);
         return true;
     }
+
+    private void AppendSessionCookie(HttpContext ctx, string sessionId)
+        => ctx.Response.Cookies.Append(CroupierCookieName, sessionId, new CookieOptions
+        {
+            HttpOnly = true,
+            SameSite = SameSiteMode.Strict,
+            Secure = false,
+            Path = "/",
+            MaxAge = _sessions.SessionTtl,
+        });
 
     /// <summary>
     /// Maps a croupier action outcome onto an HTTP <see cref="IResult"/>.

@@ -374,6 +374,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             Tournament.StartDateTime = value.Value.Date + time;
             NotifyPropertyChanged();
             NotifyPropertyChanged(nameof(StartTimeText));
+            NotifyPropertyChanged(nameof(Tournament));
         }
     }
 
@@ -389,6 +390,8 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             {
                 Tournament.StartDateTime = Tournament.StartDateTime.Date + t;
                 NotifyPropertyChanged();
+                // The summary binds Tournament.StartDateTime, which only a change of Tournament refreshes.
+                NotifyPropertyChanged(nameof(Tournament));
             }
         }
     }

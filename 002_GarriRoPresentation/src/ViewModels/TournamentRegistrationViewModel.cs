@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using GarriRo.Application.Interfaces;
+using GarriRo.Application.Services;
 using GarriRo.Domain.Entities;
 
 namespace GarriRo.Presentation.ViewModels;
@@ -65,6 +66,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     private readonly ITournamentService _tournaments;
     private readonly IPlayerService _players;
     private readonly IRegistrationService? _registration;
+    private readonly IPlayerStateNotifier? _notifier;
     private List<PlayerRow> _allAvailable = new();
     private GarriRo.Domain.Entities.Tournament? _tournament;
     private bool _activeOnly;
@@ -74,11 +76,13 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     public TournamentRegistrationViewModel(
         ITournamentService tournaments,
         IPlayerService players,
-        IRegistrationService? registration = null)
+        IRegistrationService? registration = null,
+        IPlayerStateNotifier? notifier = null)
     {
         _tournaments = tournaments;
         _players = players;
         _registration = registration;
+        _notifier = notifier;
 
         Available = new ObservableCollection<PlayerRow>();
         Registered = new ObservableCollection<RegisteredRow>();
@@ -89,6 +93,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     {
         if (_registration is null || Tournament is null) return;
         await _registration.ValidateAsync(tournamentPlayerId);
+        _notifier?.NotifyPlayersChanged(Tournament.Id, PlayerStateChangeKind.Registration);
         await LoadAsync(Tournament.Id);
     }
 
@@ -97,6 +102,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     {
         if (_registration is null || Tournament is null) return;
         await _registration.RejectAsync(tournamentPlayerId);
+        _notifier?.NotifyPlayersChanged(Tournament.Id, PlayerStateChangeKind.Registration);
         await LoadAsync(Tournament.Id);
     }
 
@@ -228,6 +234,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
         {
             var rows = await _tournaments.RegisterManyAsync(Tournament.Id, ids, acceptBlacklisted);
             Message = $"✓ {rows} nouveau(x) joueur(s) inscrit(s).";
+            _notifier?.NotifyPlayersChanged(Tournament.Id, PlayerStateChangeKind.Registration);
             await LoadAsync(Tournament.Id);
             return rows;
         }
@@ -244,6 +251,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
         {
             foreach (var id in ids) await _tournaments.UnregisterPlayerAsync(Tournament.Id, id);
             Message = $"✓ {ids.Count} joueur(s) retiré(s).";
+            _notifier?.NotifyPlayersChanged(Tournament.Id, PlayerStateChangeKind.Registration);
             await LoadAsync(Tournament.Id);
             return ids.Count;
         }

@@ -34,7 +34,7 @@ public partial class TournamentRegistrationView : Window
         _loc = s.GetRequiredService<ILocalizationService>();
 
         _vm = new TournamentRegistrationViewModel(
-            tournamentService, playerService, registrationService);
+            tournamentService, playerService, registrationService, s.GetService<IPlayerStateNotifier>());
         DataContext = _vm;
 
         // Loading is deferred to Loaded so the window is shown before data arrives.

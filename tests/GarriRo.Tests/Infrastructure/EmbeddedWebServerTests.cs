@@ -83,6 +83,22 @@ public class EmbeddedWebServerTests : IAsyncLifetime
     }
 
     [Fact]
+    public async Task A_signed_in_request_renews_the_cookie_for_the_sessions_idle_limit()
+    {
+        _server.PlayerListProvider = () => Task.FromResult<CroupierPlayersResponse?>(new(7, "Main event", []));
+        await SignIn();
+        var sessionId = _cookies.GetCookies(_base)[EmbeddedWebServer.CroupierCookieName]!.Value;
+        _sessions.SessionTtl = TimeSpan.FromMinutes(5);
+
+        using var players = await _http.GetAsync("api/croupier/players");
+
+        Assert.Equal(HttpStatusCode.OK, players.StatusCode);
+        var cookie = Assert.Single(players.Headers.GetValues("Set-Cookie"));
+        Assert.StartsWith($"{EmbeddedWebServer.CroupierCookieName}={sessionId};", cookie);
+        Assert.Contains("max-age=300", cookie);
+    }
+
+    [Fact]
     public async Task Pin_sign_in_is_refused_without_a_pin_with_a_wrong_pin_and_without_a_body()
     {
         using var noPin = await PostPin("123456");
