@@ -114,16 +114,9 @@ public partial class TournamentListView : UserControl
 
     private async void CreateButton_Click(object sender, RoutedEventArgs e)
     {
-        var view = new TournamentCreateView();
-        var win  = new Window { Title = _loc.T("tournaments.create.windowTitle"), Content = view, Width = 1100, Height = 760,
-                                Background = (System.Windows.Media.Brush)System.Windows.Application.Current.FindResource("BgBrush"),
-                                WindowStartupLocation = WindowStartupLocation.CenterOwner,
-                                Owner = Window.GetWindow(this) };
-        DarkTitleBar.Apply(win);
-        win.ShowDialog();
         // The list is refreshed whatever the dialog result is, since the create view may have
         // saved before closing.
-        await RefreshAsync();
+        await ShowDialogAndRefreshAsync(new TournamentCreateView(), _loc.T("tournaments.create.windowTitle"), 1100, 760);
     }
 
     private Tournament? GetSelectedTournament() =>
@@ -920,8 +913,11 @@ public partial class TournamentListView : UserControl
     /// are opened; the list is refreshed afterwards since the view may have changed the tournament.
     /// </summary>
     private async void ShowToolWindow(UserControl view, string titleKey, Tournament t)
+        => await ShowDialogAndRefreshAsync(view, $"{_loc.T(titleKey)} — {t.Name}", 1000, 700);
+
+    private async Task ShowDialogAndRefreshAsync(UserControl view, string title, double width, double height)
     {
-        var win = new Window { Title = $"{_loc.T(titleKey)} — {t.Name}", Content = view, Width = 1000, Height = 700,
+        var win = new Window { Title = title, Content = view, Width = width, Height = height,
                                Background = (System.Windows.Media.Brush)System.Windows.Application.Current.FindResource("BgBrush"),
                                WindowStartupLocation = WindowStartupLocation.CenterOwner,
                                Owner = Window.GetWindow(this) };
