@@ -62,47 +62,17 @@ public static class BrandMigration
         // app installs don't require admin elevation, and the autostart
         // entry is per-user anyway.
         const string RunPath = @"Software\Microsoft\Windows\CurrentVersion\Run";
-        // The Run entry is read here as a subkey under Run, not as a value of Run, so only a key
-        // named after the legacy brand is migrated.
-        using var legacy = Registry.CurrentUser.OpenSubKey(RunPath + @"\" + Legacy, writable: false);
-        if (legacy is null) return;
+        // The Run entry is a value of the Run key named after the brand.
+        using var run = Registry.CurrentUser.OpenSubKey(RunPath, writable: true);
+        var legacyValue = run?.GetValue(Legacy, null, RegistryValueOptions.DoNotExpandEnvironmentNames);
+        if (run is null || legacyValue is null) return;
 
-        // Don't clobber an already-new entry.
-        using (var current = Registry.CurrentUser.OpenSubKey(RunPath + @"\" + Current, writable: false))
-        {
-            // If both keys exist, the legacy key is left in place untouched.
-            if (current is not null) return;
-        }
+        // Don't clobber an already-new entry; if both values exist, the legacy one is left untouched.
+        if (run.GetValue(Current) is not null) return;
 
-        // Build the new entry by copying legacy's values, then delete legacy.
-        using (var runWrite = Registry.CurrentUser.CreateSubKey(RunPath + @"\" + Current, writable: true))
-        {
-            if (runWrite is null) return;
-            CopyKey(legacy, runWrite);
-        }
-        // Runs only after the copy completes; if CopyKey throws, the legacy key survives and the
-        // new key may be partial.
-        Registry.CurrentUser.DeleteSubKeyTree(
-            @"Software\Microsoft\Windows\CurrentVersion\Run\" + Legacy,
-            throwOnMissingSubKey: false);
-    }
-
-    private static void CopyKey(RegistryKey source, RegistryKey dest)
-    {
-        foreach (var name in source.GetValueNames())
-        {
-            var value = source.GetValue(name);
-            var kind  = source.GetValueKind(name);
-            // Null values are skipped; a value's registry type is kept so strings and binary data
-            // round-trip unchanged.
-            if (value is not null) dest.SetValue(name, value, kind);
-        }
-        foreach (var sub in source.GetSubKeyNames())
-        {
-            using var src = source.OpenSubKey(sub, writable: false);
-            using var dst = dest.CreateSubKey(sub, writable: true);
-            if (src is not null && dst is not null) CopyKey(src, dst);
-        }
+        // Write the new value with the legacy value's data and type, then delete legacy.
+        run.SetValue(Current, legacyValue, run.GetValueKind(Legacy));
+        run.DeleteValue(Legacy, throwOnMissingValue: false);
     }
 
     private static void MigrateSidecarDbFiles()
@@ -130,13 +100,16 @@ public static class BrandMigration
 
         // Created even when no file is moved; this is a no-op if the folder already exists.
         Directory.CreateDirectory(current);
+        // The set moves only when the data folder holds none of its files, so a journal never
+        // lands beside a different database.
+        foreach (var s in new[] { "", "-wal", "-shm" })
+            if (File.Exists(Path.Combine(current, CurrentDbFile + s))) return;
         foreach (var suffix in new[] { "", "-wal", "-shm" })
         {
             // Side-by-exe new name → data folder
             var exeDb    = Path.Combine(appDir, CurrentDbFile + suffix);
             var targetDb = Path.Combine(current, CurrentDbFile + suffix);
-            // Each suffix is checked alone, so a main file can move while an existing -wal in the
-            // data folder blocks its companion.
+            // Each file moves only when its target is absent.
             if (File.Exists(exeDb) && !File.Exists(targetDb))
             {
                 File.Move(exeDb, targetDb);
