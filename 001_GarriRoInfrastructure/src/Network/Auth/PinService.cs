@@ -95,12 +95,15 @@ public sealed class PinService
 
         // Checked before recording, so a limited attempt is not added to the window and cannot
         // extend the lockout.
-        if (_maxAttemptsPerMinute > 0 && log.IsRateLimited(now, _maxAttemptsPerMinute))
-            return PinAttemptResult.RateLimited;
+        lock (log)
+        {
+            if (_maxAttemptsPerMinute > 0 && log.IsRateLimited(now, _maxAttemptsPerMinute))
+                return PinAttemptResult.RateLimited;
 
-        // Recorded before the PIN is compared, so correct and wrong guesses count alike against
-        // the limit.
-        log.Record(now);
+            // Recorded before the PIN is compared, so correct and wrong guesses count alike against
+            // the limit.
+            log.Record(now);
+        }
 
         string? stored;
         DateTimeOffset? expires;
