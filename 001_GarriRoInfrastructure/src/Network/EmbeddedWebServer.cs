@@ -493,7 +493,16 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
         _app.MapHub<TournamentHub>("/hubs/tournament");
         _app.MapHub<DealerHub>("/hubs/dealer");
 
-        await _app.StartAsync(ct);
+        try
+        {
+            await _app.StartAsync(ct);
+        }
+        catch
+        {
+            await _app.DisposeAsync();
+            _app = null;
+            throw;
+        }
 
         Tournament = _app.Services.GetRequiredService<TournamentBroadcaster>();
         Dealer = _app.Services.GetRequiredService<DealerBroadcaster>();

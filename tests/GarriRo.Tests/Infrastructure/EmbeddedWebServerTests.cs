@@ -233,4 +233,20 @@ public class EmbeddedWebServerTests : IAsyncLifetime
 
     private static async Task<string?> Reason(HttpResponseMessage resp) =>
         (await ReadJson(resp)).GetProperty("reason").GetString();
+
+    [Fact]
+    public async Task A_start_that_finds_the_port_taken_can_be_tried_again_once_it_is_free()
+    {
+        var second = new EmbeddedWebServer(
+            new EmbeddedWebServerOptions { Port = _base.Port, BindHost = "127.0.0.1" }, _pin, _sessions, _router);
+        await Assert.ThrowsAnyAsync<IOException>(() => second.StartAsync());
+        Assert.False(second.IsRunning);
+
+        await _server.DisposeAsync();
+        _server = second;
+        await second.StartAsync();
+
+        using var resp = await _http.GetAsync("health");
+        Assert.Equal(HttpStatusCode.OK, resp.StatusCode);
+    }
 }
