@@ -30,10 +30,10 @@ public class ClockLayoutRepository : IClockLayoutRepository
         {
             // Replace cells: remove existing and add new
             var existing = await _db.ClockLayoutCells.Where(c => c.ClockLayoutId == layout.Id).ToListAsync(ct);
-            // Old cells are deleted by ClockLayoutId, not matched by key, so every cell on the
-            // incoming layout is written as new rows and any cell left off it is gone after the
-            // save.
-            _db.ClockLayoutCells.RemoveRange(existing);
+            // Only stored cells left off the incoming layout are deleted. A tracked layout's cells
+            // are the very objects the query returns, so removing them all would delete the cells
+            // it keeps; a detached copy of a stored cell is written over its row.
+            _db.ClockLayoutCells.RemoveRange(existing.Except(layout.Cells));
             // Update marks the layout and its reachable cells as changed or added, so the removals
             // above and these writes go out in the one SaveChangesAsync call.
             _db.ClockLayouts.Update(layout);
