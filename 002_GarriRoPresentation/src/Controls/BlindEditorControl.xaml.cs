@@ -95,7 +95,7 @@ public partial class BlindEditorControl : UserControl
     }
 
     /// <summary>
-    /// Applique la durée du niveau édité à tous les niveaux suivants.
+    /// Applique la durée du niveau édité à tous les niveaux de jeu suivants.
     /// </summary>
     private static void CascadeDurationFromLevel(IList<BlindLevel> levels, BlindLevel editedLevel)
     {
@@ -108,6 +108,8 @@ public partial class BlindEditorControl : UserControl
         for (int i = startIdx + 1; i < levels.Count; i++)
         {
             var level = levels[i];
+            // Breaks keep their own duration.
+            if (level.IsBreak) continue;
             level.DurationMinutes = minutes;
         }
     }
