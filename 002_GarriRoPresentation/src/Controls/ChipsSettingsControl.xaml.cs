@@ -157,9 +157,16 @@ public partial class ChipsSettingsControl : System.Windows.Controls.UserControl
 			if (decimal.TryParse(valueTxt.Text, System.Globalization.NumberStyles.Number,
 					System.Globalization.CultureInfo.InvariantCulture, out var val) && val >= 0)
 			{
-				target.Value = val;
-				await _chips.UpdateAsync(target);
-				SetStatus(T("chips.status.saved", val));
+				try
+				{
+					target.Value = val;
+					await _chips.UpdateAsync(target);
+					SetStatus(T("chips.status.saved", val));
+				}
+				catch (Exception ex)
+				{
+					SetStatus("✗ " + ex.Message);
+				}
 			}
 		};
 		valueTxt.KeyDown += (s, e) =>
@@ -168,9 +175,9 @@ public partial class ChipsSettingsControl : System.Windows.Controls.UserControl
 			if (e.Key == System.Windows.Input.Key.Enter)
 				System.Windows.Input.Keyboard.ClearFocus();
 		};
-		// Swallowing the press keeps the card's PreviewMouseLeftButtonDown from recording a drag
-		// source, so selecting text in the value box never starts a reorder.
-		valueTxt.PreviewMouseLeftButtonDown += (s, e) => e.Handled = true;
+		// The card's tunneling PreviewMouseLeftButtonDown runs first and records a drag source;
+		// clearing it here means selecting text in the value box never starts a reorder.
+		valueTxt.PreviewMouseLeftButtonDown += (s, e) => _dragSource = null;
 		panel.Children.Add(valueTxt);
 
 		var btnRow = new Grid();
@@ -226,9 +233,16 @@ public partial class ChipsSettingsControl : System.Windows.Controls.UserControl
 				return;
 			if (!GarriRoDialog.ShowQuestion(T("chips.deleteConfirm", target.Value), T("chips.deleteConfirmTitle")))
 				return;
-			await _chips.DeleteAsync(target.Id);
-			SetStatus(T("chips.status.deleted"));
-			await RefreshAsync();
+			try
+			{
+				await _chips.DeleteAsync(target.Id);
+				SetStatus(T("chips.status.deleted"));
+				await RefreshAsync();
+			}
+			catch (Exception ex)
+			{
+				SetStatus("✗ " + ex.Message);
+			}
 		};
 		Grid.SetColumn(deleteBtn, 1);
 		btnRow.Children.Add(deleteBtn);
