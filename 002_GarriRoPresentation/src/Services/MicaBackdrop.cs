@@ -37,7 +37,7 @@ public static class MicaBackdrop
             _ = DwmSetWindowAttribute(hwnd, DWMWA_SYSTEMBACKDROP_TYPE, ref backdrop, sizeof(int));
         }
 
-        if (window.IsLoaded)
+        if (window.IsLoaded || new WindowInteropHelper(window).Handle != IntPtr.Zero)
             ApplyHandle();
         else
             window.SourceInitialized += (_, _) => ApplyHandle();
