@@ -16,6 +16,7 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
     private MediaPlayer? _player;
     private string? _selectedVoiceName;
     private readonly object _playerLock = new();
+    private TaskCompletionSource? _playerTcs;
     private readonly SpeechSynthesizer _tts = new();
     private readonly object _ttsLock = new();
 
@@ -48,8 +49,9 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
             lock (_playerLock)
             {
                 _player?.Stop();
-                // Starting a new sound stops the previous one; its task stays pending unless that
-                // player raised an event.
+                _playerTcs?.TrySetResult();
+                _playerTcs = tcs;
+                // Starting a new sound stops the previous one and completes its task.
                 _player = new MediaPlayer { Volume = Math.Clamp(volume, 0, 100) / 100.0 };
                 _player.MediaEnded  += (_, _) => tcs.TrySetResult();
                 _player.MediaFailed += (_, _) => tcs.TrySetResult();
@@ -102,6 +104,7 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
             lock (_playerLock)
             {
                 _player?.Stop();
+                _playerTcs?.TrySetResult();
             }
         });
         try
