@@ -627,6 +627,7 @@ namespace GarriRo.Presentation.ViewModels
             UpdatePrizePool();
             RefreshLevels();
             RefreshPayoutPreview();
+            ResetDirty();
         }
 
         public void RefreshLevels()
