@@ -13,6 +13,7 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
     private readonly int _tournamentId;
     private SatelliteSettings? _selected;
     private string _message = string.Empty;
+    private int _ticketLoadVersion;
 
     public SatelliteViewModel(ISatelliteService service, int tournamentId)
     {
@@ -34,9 +35,9 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
             // null, which only empties the list.
             _selected = value;
             OnChanged();
-            // The reload is started without being awaited, so its exceptions are not observed here
-            // and a quick second selection can interleave two reloads into Tickets.
-            _ = LoadTicketsAsync();
+            // The reload is started without being awaited; its errors are shown in Message and
+            // only the latest reload fills Tickets.
+            _ = LoadTicketsForSelectionAsync();
         }
     }
     public string Message
@@ -60,10 +61,18 @@ public class SatelliteViewModel : System.ComponentModel.INotifyPropertyChanged
     {
         // Clearing happens before the null check so that deselecting leaves no tickets from the
         // previous satellite.
+        var version = ++_ticketLoadVersion;
         Tickets.Clear();
         if (Selected == null) return;
         var tickets = await _service.GetTicketsBySatelliteAsync(Selected.Id);
+        if (version != _ticketLoadVersion) return;
         foreach (var t in tickets) Tickets.Add(t);
+    }
+
+    private async Task LoadTicketsForSelectionAsync()
+    {
+        try { await LoadTicketsAsync(); }
+        catch(System.Exception ex) { Message = $"Erreur : {ex.Message}"; }
     }
 
     public async Task CreateDemoSatelliteAsync()
