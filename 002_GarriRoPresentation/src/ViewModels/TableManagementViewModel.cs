@@ -25,6 +25,8 @@ public class TableManagementViewModel : INotifyPropertyChanged
     private bool _attached;
     // Versioning : ne garde que la derniere validation d'etat.
     private int _tablesRefreshVersion;
+    // Versioning du chargement : seul le dernier chargement lance remplace les tables.
+    private int _loadVersion;
 
     public TableManagementViewModel(
         TableBalancingService balancing,
@@ -202,12 +204,14 @@ public class TableManagementViewModel : INotifyPropertyChanged
         _lastLoadedTournamentId = tournament.Id;
         _lastLoadedPlayersPerTable = tournament.PlayersPerTable;
         _lastLoadedMaxPlayers = tournament.MaxPlayers;
+        var loadVersion = ++_loadVersion;
 
         // Tables persistees ? reouvrir la gestion sans regenerer
         var existing = await _tables.GetTablesAsync(tournament.Id);
         // Names are fetched before ReplaceTables so the summaries built by RebuildDerived already
         // carry player names instead of "#id".
         await RefreshPlayerNamesAsync();
+        if (loadVersion != _loadVersion) return;
         if (existing.Count > 0)
         {
             // Only occupied tables with at least one seated player are shown, ordered by table
@@ -242,6 +246,7 @@ public class TableManagementViewModel : INotifyPropertyChanged
             await _tables.SaveAsync(t);
         }
 
+        if (loadVersion != _loadVersion) return;
         ReplaceTables(generated, null);
         Message = T("tables.vm.created", inscrits.Count, Tables.Count);
     }
