@@ -383,10 +383,13 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
         get => Tournament.StartDateTime.ToString("HH:mm");
         set
         {
-            // The strict hh:mm form is tried first, then a general invariant parse. On failure the
-            // value is ignored and the previous time stays.
-            if (TimeSpan.TryParseExact(value, "hh\\:mm", System.Globalization.CultureInfo.InvariantCulture, out var t) ||
-                TimeSpan.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, out t))
+            // The strict hh:mm form is tried first, then a bare hour, then a general invariant
+            // parse. On failure, or when the result is not a time of day, the value is ignored and
+            // the previous time stays.
+            if ((TimeSpan.TryParseExact(value, "hh\\:mm", System.Globalization.CultureInfo.InvariantCulture, out var t) ||
+                 TimeSpan.TryParseExact(value, "%h", System.Globalization.CultureInfo.InvariantCulture, out t) ||
+                 TimeSpan.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, out t)) &&
+                t >= TimeSpan.Zero && t < TimeSpan.FromDays(1))
             {
                 Tournament.StartDateTime = Tournament.StartDateTime.Date + t;
                 NotifyPropertyChanged();
