@@ -186,6 +186,8 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
         OnChanged(nameof(CounterText));
         OnChanged(nameof(PendingCount));
         OnChanged(nameof(HasPending));
+        OnChanged(nameof(PendingBannerText));
+        OnChanged(nameof(PendingBannerVisible));
     }
 
     /// <summary>
