@@ -185,7 +185,15 @@ public partial class ExportView : UserControl
         // leaves _lastFile unchanged.
         if (dlg.ShowDialog() == true && _lastBytes is not null)
         {
-            File.WriteAllBytes(dlg.FileName, _lastBytes);
+            try
+            {
+                File.WriteAllBytes(dlg.FileName, _lastBytes);
+            }
+            catch (Exception ex) when (ex is IOException || ex is UnauthorizedAccessException)
+            {
+                ResultText.Text = ex.Message;
+                return false;
+            }
             _lastFile = dlg.FileName;
             // "N0" formats the byte count with group separators and no decimals, for example 12345
             // becomes "12,345" under an English culture.
