@@ -38,7 +38,7 @@ public partial class MultiFlightWindow : Window
             var name = ParentNameBox.Text?.Trim();
             if (string.IsNullOrEmpty(name)) { Status("Nom requis."); return; }
             if (!decimal.TryParse(ParentBuyInBox.Text,
-                System.Globalization.NumberStyles.Any,
+                System.Globalization.NumberStyles.Float,
                 System.Globalization.CultureInfo.InvariantCulture, out var buyIn) || buyIn < 0)
             { Status("Buy-in invalide."); return; }
             if (!int.TryParse(ParentStackBox.Text, out var stack) || stack < 100)
@@ -111,7 +111,10 @@ public partial class MultiFlightWindow : Window
     }
 
     private async void RefreshFlights_Click(object sender, RoutedEventArgs e)
-        => await ReloadFlightsAsync();
+    {
+        try { await ReloadFlightsAsync(); }
+        catch (System.Exception ex) { Status($"✗ {ex.Message}"); }
+    }
 
     /// <summary>
     /// Survivors are fetched one flight at a time, so one refresh makes N+1 service calls for N
@@ -145,12 +148,17 @@ public partial class MultiFlightWindow : Window
         var selected = FlightsList.SelectedItems.OfType<FlightRow>().ToList();
         // With no selection, every flight not labelled exactly "Day 2" is a source. A null label
         // is not equal to "Day 2", so that flight is included.
-        var sources = selected.Count > 0
-            ? selected.Select(r => r.FlightId).ToList()
-            : (await _service.GetFlightsAsync(_parent.Id))
-                .Where(f => f.FlightLabel != "Day 2")
-                .Select(f => f.Id)
-                .ToList();
+        List<int> sources;
+        try
+        {
+            sources = selected.Count > 0
+                ? selected.Select(r => r.FlightId).ToList()
+                : (await _service.GetFlightsAsync(_parent.Id))
+                    .Where(f => f.FlightLabel != "Day 2")
+                    .Select(f => f.Id)
+                    .ToList();
+        }
+        catch (System.Exception ex) { Status($"✗ {ex.Message}"); return; }
 
         // This can only trigger when nothing is selected and every flight is a Day 2 flight, or
         // there are no flights.
