@@ -230,6 +230,11 @@ public partial class PlayerFormWindow : Window
                     Email    = string.IsNullOrWhiteSpace(EmailTextBox.Text)    ? null : EmailTextBox.Text.Trim()
                 });
             }
+            catch (Exception ex)
+            {
+                GarriRoDialog.ShowWarning(ex.Message, _loc.T("playerForm.validationTitle"));
+                return;
+            }
             finally
             {
                 if (sender is UIElement pushEnabled) pushEnabled.IsEnabled = true;
