@@ -343,8 +343,11 @@ namespace GarriRo.Presentation.Views
             {
                 // Id, reason and end date are read only after the dialog confirms. Cancelling
                 // changes nothing.
-                await _playerService.BlacklistAsync(selectedPlayer.Id, window.Reason, window.EndDate);
-                await RefreshPlayersAsync();
+                await TrySaveAsync(async () =>
+                {
+                    await _playerService.BlacklistAsync(selectedPlayer.Id, window.Reason, window.EndDate);
+                    await RefreshPlayersAsync();
+                });
             }
         }
 
@@ -356,8 +359,11 @@ namespace GarriRo.Presentation.Views
                 return;
             }
 
-            await _playerService.UnblacklistAsync(selectedPlayer.Id);
-            await RefreshPlayersAsync();
+            await TrySaveAsync(async () =>
+            {
+                await _playerService.UnblacklistAsync(selectedPlayer.Id);
+                await RefreshPlayersAsync();
+            });
         }
 
         private async void ImportButton_Click(object sender, RoutedEventArgs e)
