@@ -203,12 +203,13 @@ public partial class PresetsView : UserControl
             _current.BlindTemplateId = BlindTemplateCombo.SelectedValue as int?;
 
             await _service.SaveAsync(_current);
+            var savedName = _current.Name;
             // Reloading replaces the list items with fresh instances, so _current no longer
             // matches any item in the list and the list has no selection.
             await LoadAsync();
-            StatusText.Text = _loc.T("presets.msg.savedStatus", _current.Name);
+            StatusText.Text = _loc.T("presets.msg.savedStatus", savedName);
             GarriRoDialog.ShowInfo(
-                _loc.T("presets.msg.savedBody", _current.Name),
+                _loc.T("presets.msg.savedBody", savedName),
                 _loc.T("presets.dlg.success.title"));
         }
         catch (Exception ex)
