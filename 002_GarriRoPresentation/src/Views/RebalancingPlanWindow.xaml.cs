@@ -26,6 +26,7 @@ public partial class RebalancingPlanWindow : Window
     private readonly ILocalizationService _loc;
     private readonly Dictionary<int, string> _playerNames;
     private readonly Dictionary<int, string> _tableLabels;
+    private int _movesDone;
 
     public bool Applied { get; private set; }
 
@@ -44,11 +45,11 @@ public partial class RebalancingPlanWindow : Window
         _loc           = App.ServiceProvider.GetRequiredService<ILocalizationService>();
         _playerNames   = new Dictionary<int, string>(playerNames);
 
-        // Labels come from sorting tables by name without case, so the first table becomes label
-        // 1. For tables named "b", "A" and "c", "A" is 1, "b" is 2 and "c" is 3. They are fixed
+        // Labels come from sorting tables by id, so the first table becomes label
+        // 1. For tables with ids 7, 3 and 9, id 3 is 1, id 7 is 2 and id 9 is 3. They are fixed
         // when the window opens and never recomputed.
         _tableLabels = currentTables
-            .OrderBy(t => t.Name, StringComparer.OrdinalIgnoreCase)
+            .OrderBy(t => t.Id)
             .Select((t, i) => new { t.Id, Label = _loc.T("rebalance.tableLabel", i + 1) })
             .ToDictionary(x => x.Id, x => x.Label);
 
@@ -166,12 +167,13 @@ public partial class RebalancingPlanWindow : Window
         {
             int applied = 0;
             // Moves run one at a time and in plan order. If one fails, the earlier moves stay
-            // applied and the catch re-enables Apply; a retry then starts again from the first
-            // move.
-            foreach (var m in _plan.Moves)
+            // applied and the catch re-enables Apply; a retry then resumes from the first move
+            // not yet applied.
+            foreach (var m in _plan.Moves.Skip(_movesDone))
             {
                 await _tables.MovePlayerAsync(
                     m.PlayerId, m.FromTableId, m.ToTableId, m.ToSeatNumber);
+                _movesDone++;
                 applied++;
             }
 
@@ -181,8 +183,8 @@ public partial class RebalancingPlanWindow : Window
                 await _tables.CloseTableAsync(tableId);
 
             var tables = await _tables.GetTablesAsync(_tournamentId);
-            // Renumbering uses the remaining active tables ordered by id, not the name order used
-            // for the labels above. With active ids 3, 7 and 9, they become labels 1, 2 and 3.
+            // Renumbering uses the remaining active tables ordered by id, like the labels above.
+            // With active ids 3, 7 and 9, they become labels 1, 2 and 3.
             var survivors = tables
                 .Where(t => t.Status == GarriRo.Domain.Enums.TableStatus.Open)
                 .OrderBy(t => t.Id)
