@@ -49,8 +49,10 @@ public partial class StatisticsView : UserControl
                 LocalizationProxy.Instance.PropertyChanged += LocalizationProxy_PropertyChanged;
                 // The saved mode is applied before loading, so the data loads for the mode the
                 // user last chose.
-                await LoadPresentationModeAsync();
-                await _vm.LoadAllAsync();
+                try { await LoadPresentationModeAsync(); }
+                catch (Exception ex) { Log.Warning(ex, "Statistics presentation mode not read"); }
+                try { await _vm.LoadAllAsync(); }
+                catch (Exception ex) { Log.Warning(ex, "Statistics data not loaded"); }
             };
             Unloaded += (_, _) =>
             {
