@@ -119,8 +119,8 @@ public partial class TablesScrollDisplayWindow : Window
     // --------- Names lookup ---------
     private async Task EnsureNamesAsync()
     {
-        // Names load once; an empty player list leaves the cache empty, so a later call tries
-        // again.
+        // Names load only while the cache is empty; an empty player list leaves it empty, so a
+        // later call tries again.
         if (_players is null || _names.Count > 0) return;
         try
         {
@@ -171,6 +171,16 @@ public partial class TablesScrollDisplayWindow : Window
                            .Where(s => s.PlayerId.HasValue)
                            .Select(s => s.PlayerId!.Value)
                            .ToHashSet();
+
+        // A seated player missing from the cache (for example one registered after opening)
+        // triggers a reload of names; the old cache is kept if the reload yields nothing.
+        if (seated.Any(id => !_names.ContainsKey(id)))
+        {
+            var oldNames = _names;
+            _names = new();
+            await EnsureNamesAsync();
+            if (_names.Count == 0) _names = oldNames;
+        }
 
         // On the first build every seated player would count as new, so the highlight set starts
         // empty. Later builds highlight only IDs absent from the previous refresh.
