@@ -374,6 +374,7 @@ public class ClockService : IClockService, IDisposable
 
         Notify(state, notification);
         // Stop raises the Paused events; there is no separate stopped event.
+        Paused?.Invoke(this, EventArgs.Empty);
         PausedForTournament?.Invoke(this, state.TournamentId);
         return Task.CompletedTask;
     }

@@ -163,4 +163,19 @@ public class ClockTests
         Assert.Equal(15, clock.CurrentLevel!.DurationMinutes);
         Assert.Equal(Min(7), clock.Remaining);
     }
+
+    [Fact]
+    public async Task Stopping_the_clock_tells_the_screens_it_no_longer_runs()
+    {
+        using var clock = NewClock();
+        clock.Load([Level(1, 10)]);
+        await clock.StartAsync();
+        var paused = 0;
+        clock.Paused += (_, _) => paused++;
+
+        await clock.StopAsync();
+
+        Assert.Equal(1, paused);
+        Assert.False(clock.IsRunning);
+    }
 }
