@@ -66,9 +66,9 @@ public sealed class HandHistoryRecorder : IHandHistoryRecorder
         await sem.WaitAsync(ct);
         try
         {
-            // A missing, unreadable or malformed file comes back as an empty list, so the next
-            // write replaces it with a file holding only this event.
-            var existing = ReadCore(evt.TournamentId);
+            // A missing file starts an empty list; an unreadable or malformed file is left
+            // untouched and this event is dropped.
+            if (!TryReadCore(evt.TournamentId, out var existing)) return;
             existing.Add(evt);
             WriteCore(evt.TournamentId, existing);
         }
@@ -113,16 +113,24 @@ public sealed class HandHistoryRecorder : IHandHistoryRecorder
 
     private List<HandHistoryEvent> ReadCore(int tournamentId)
     {
+        TryReadCore(tournamentId, out var events);
+        return events;
+    }
+
+    private bool TryReadCore(int tournamentId, out List<HandHistoryEvent> events)
+    {
         var path = PathFor(tournamentId);
-        if (!File.Exists(path)) return new List<HandHistoryEvent>();
+        events = new List<HandHistoryEvent>();
+        if (!File.Exists(path)) return true;
         try
         {
             var json = File.ReadAllText(path);
-            return JsonSerializer.Deserialize<List<HandHistoryEvent>>(json) ?? new List<HandHistoryEvent>();
+            events = JsonSerializer.Deserialize<List<HandHistoryEvent>>(json) ?? new List<HandHistoryEvent>();
+            return true;
         }
         catch
         {
-            return new List<HandHistoryEvent>();
+            return false;
         }
     }
 

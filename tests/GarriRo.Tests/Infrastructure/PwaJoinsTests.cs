@@ -81,4 +81,20 @@ public class PwaJoinsTests
         Assert.Equal(Strings.TournamentNewBlindsFormat("100/200") + Strings.TournamentPreviousBlindsFormat(50, 100),
             await received.Task.WaitAsync(TimeSpan.FromSeconds(10)));
     }
+
+    [Fact]
+    public async Task An_unreadable_history_file_is_kept_when_an_event_comes_in()
+    {
+        var folder = Directory.CreateTempSubdirectory().FullName;
+        try
+        {
+            var file = Path.Combine(folder, "7.json");
+            File.WriteAllText(file, "[{\"TournamentId\": 7,");
+
+            await new HandHistoryRecorder(folder).RecordAsync(new HandHistoryEvent { TournamentId = 7, Type = HandHistoryEventTypes.LevelChanged });
+
+            Assert.Equal("[{\"TournamentId\": 7,", File.ReadAllText(file));
+        }
+        finally { Directory.Delete(folder, true); }
+    }
 }
