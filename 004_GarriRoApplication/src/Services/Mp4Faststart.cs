@@ -131,7 +131,7 @@ public static class Mp4Faststart
             }
 
             // moov goes immediately before mdat, and every other box keeps its relative order.
-            if (box.Type == ji.lc.aP())
+            if (box.Type == ji.lc.aP() && box.Offset == mdat.Offset)
             {
                 rebuilt.Add(moov);
             }
