@@ -142,13 +142,17 @@ public sealed class MultiFlightService(
 
         // Load survivors from every source flight.
         var allSurvivors = new List<FlightSurvivor>();
-        // Survivors are appended flight by flight with no de-duplication, so a player who survived
-        // two flights appears twice and gets two entries and two seats.
+        // Survivors are appended flight by flight; a player who survived more than one flight
+        // keeps only the entry with the largest stack, so gets one entry and one seat.
         foreach (var flightId in request.SourceFlightIds)
         {
             var survivors = await GetSurvivorsAsync(flightId, ct);
             allSurvivors.AddRange(survivors);
         }
+        allSurvivors = allSurvivors
+            .GroupBy(s => s.PlayerId)
+            .Select(g => g.OrderByDescending(s => s.FinalStack).First())
+            .ToList();
 
         // With no survivors there would be zero tables, and the modulo in the seating loop would
         // divide by zero.
