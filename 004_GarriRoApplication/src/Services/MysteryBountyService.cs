@@ -214,10 +214,12 @@ public class MysteryBountyService : IMysteryBountyService
         var pool = await BountyPoolAsync(t, ct);
         var count = EnvelopeCount(t);
         // Regenerate when nothing exists yet, or when nothing is drawn and the
-        // stored envelopes no longer match the pool or the count.
+        // stored envelopes no longer match the pool, or a generated list no longer matches the count.
         if (all.Count == 0
             || (all.All(b => !b.DrawnAt.HasValue) && (all.Sum(b => b.Amount) != Math.Round(pool, 2, MidpointRounding.AwayFromZero)
-                                                      || all.Count != count)))
+                                                      || (all.Count != count
+                                                          && all.OrderBy(b => b.Position).Select(b => b.Amount)
+                                                              .SequenceEqual(Propose(pool, all.Count).Select(e => e.Amount))))))
         {
             await _envelopes.ReplaceAsync(t.Id, Map(Propose(pool, count)), ct);
             all = await _envelopes.GetByTournamentAsync(t.Id, ct);
