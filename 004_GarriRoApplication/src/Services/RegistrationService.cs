@@ -82,8 +82,9 @@ public sealed class RegistrationService : IRegistrationService
 
         // ----- Find-or-create the player (email/name match) ----------------
         var allPlayers = await _players.GetAllAsync(ct);
-        // Email match wins over name match. With no email, or an unknown one, two different people
-        // sharing a first and last name (case-insensitive) resolve to the same player.
+        // Email match wins over name match. With no email, two different people sharing a first and
+        // last name (case-insensitive) resolve to the same player; an unknown email only matches a
+        // same-named player who has no email on file.
         Player? player = FindExistingPlayer(allPlayers, request);
 
         bool playerAlreadyExisted = player is not null;
@@ -267,6 +268,7 @@ public sealed class RegistrationService : IRegistrationService
         }
 
         return players.FirstOrDefault(p =>
+            (string.IsNullOrWhiteSpace(request.Email) || string.IsNullOrWhiteSpace(p.Email)) &&
             string.Equals(p.FirstName, request.FirstName.Trim(), StringComparison.OrdinalIgnoreCase) &&
             string.Equals(p.LastName, request.LastName.Trim(), StringComparison.OrdinalIgnoreCase));
     }
