@@ -93,7 +93,7 @@ public class TableBalancingService
 
             // With Threshold 1, counts 7 and 5 cause one move, reaching 6 and 6; counts 6 and 5
             // stop here.
-            if (fullest.OccupiedCount - emptiest.OccupiedCount <= rules.Threshold) break;
+            if (fullest.OccupiedCount - emptiest.OccupiedCount <= Math.Max(rules.Threshold, 1)) break;
             // Reaching this means emptiest is full, so every table is full and no move can help.
             if (emptiest.FreeSeats == 0) break;
 

@@ -108,4 +108,15 @@ public class TableTests
 
         Assert.Equal([20], plan.ClosedTableIds);
     }
+
+    [Fact]
+    public void A_zero_threshold_stops_when_no_move_can_narrow_the_gap()
+    {
+        var tables = new[] { Table(1, 1, 9, 6), Table(2, 2, 9, 5, firstId: 100) };
+
+        var planning = Task.Run(() => new TableBalancingService(new Random(1)).ComputePlan(tables, new TableBalancingRules(false, 0)));
+
+        Assert.True(planning.Wait(TimeSpan.FromSeconds(5)));
+        Assert.True(planning.Result.IsEmpty);
+    }
 }
