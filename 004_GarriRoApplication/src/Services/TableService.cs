@@ -56,7 +56,7 @@ public class TableService : ITableService
         int? toSeatNumber = null, CancellationToken ct = default)
     {
         var fromTable = await _repo.GetByIdAsync(fromTableId, ct);
-        var toTable = await _repo.GetByIdAsync(toTableId, ct);
+        var toTable = fromTableId == toTableId ? fromTable : await _repo.GetByIdAsync(toTableId, ct);
         if (fromTable == null || toTable == null) return;
 
         var fromSeat = fromTable.Seats.FirstOrDefault(s => s.PlayerId == playerId);
@@ -76,10 +76,11 @@ public class TableService : ITableService
         fromSeat.PlayerId   = null;
         fromSeat.Stack      = 0;
 
-        // Source table is saved before the target; moving within one table loads it twice and the
-        // second save writes the target instance.
+        // Source table is saved before the target; moving within one table uses one instance and
+        // saves it once.
         await _repo.SaveAsync(fromTable, ct);
-        await _repo.SaveAsync(toTable, ct);
+        if (fromTable != toTable)
+            await _repo.SaveAsync(toTable, ct);
     }
 
     /// <summary>
