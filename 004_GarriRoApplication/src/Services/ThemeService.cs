@@ -86,8 +86,8 @@ public class ThemeService : IThemeService
         try
         {
             // A stored JSON "null" deserializes to null and becomes an empty list. Any parse
-            // failure is swallowed here, and the next save then overwrites the unreadable entry
-            // with only the new theme.
+            // failure is swallowed here; saves and deletes read without this catch, so they fail
+            // instead of overwriting the unreadable entry.
             return JsonSerializer.Deserialize<List<ThemePalette>>(json, JsonOptions) ?? [];
         }
         catch
@@ -95,6 +95,15 @@ public class ThemeService : IThemeService
             // Corrupt JSON — surface as "no user themes" rather than crashing the UI.
             return Array.Empty<ThemePalette>();
         }
+    }
+
+    // Reads the stored user themes for a write; a parse failure propagates so the stored entry is kept.
+    private async Task<List<ThemePalette>> ReadUserThemesForWriteAsync(CancellationToken ct)
+    {
+        var json = await _settings.GetAsync(UserThemesKey, ct);
+        if (string.IsNullOrWhiteSpace(json))
+            return [];
+        return JsonSerializer.Deserialize<List<ThemePalette>>(json, JsonOptions) ?? [];
     }
 
     /// <summary>
@@ -118,7 +127,7 @@ public class ThemeService : IThemeService
 
         // Read-modify-write of the whole list with no lock: two saves running at once can each
         // read the old list, and the later write drops the other's theme.
-        var existing = (await GetUserThemesAsync(ct)).ToList();
+        var existing = await ReadUserThemesForWriteAsync(ct);
         // Ids are compared ordinally and case-sensitively, so "My-Theme" and "my-theme" are stored
         // as two separate themes.
         var idx = existing.FindIndex(d => d.Id == toSave.Id);
@@ -144,7 +153,7 @@ public class ThemeService : IThemeService
 
         // Deleting an id that is not stored rewrites the same list unchanged. A null or blank id
         // matches no built-in, so it gets no exception and removes only entries with that id.
-        var existing = (await GetUserThemesAsync(ct)).Where(d => d.Id != themeId).ToList();
+        var existing = (await ReadUserThemesForWriteAsync(ct)).Where(d => d.Id != themeId).ToList();
         var json = JsonSerializer.Serialize(existing, JsonOptions);
         // The list is written before the active id is checked, so if the second write fails the
         // theme is already gone; GetActiveThemeAsync still falls back to the default for an id it
