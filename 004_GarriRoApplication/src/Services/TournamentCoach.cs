@@ -252,17 +252,17 @@ public sealed class TournamentCoach : ITournamentCoach
             }
         }
 
-        var firstAnteLevel = levels.FirstOrDefault(l => !l.IsBreak && (l.Ante > 0 || l.BBAnte > 0));
-        if (firstAnteLevel is null)
+        var firstActiveLevel = levels.FirstOrDefault(l => !l.IsBreak);
+        if (firstActiveLevel is null)
         {
             alerts.Add(new CoachAlert(AlertSeverity.Info, "Pas de blind actif", "Ajoutez un premier niveau qui n’est pas une pause."));
         }
-        else if (firstAnteLevel.LevelNumber > activeLevels * 0.4 && activeLevels >= 10)
+        else if (firstActiveLevel.LevelNumber > activeLevels * 0.4 && activeLevels >= 10)
         {
             alerts.Add(new CoachAlert(
                 AlertSeverity.Info,
                 "Starting blinds très hauts",
-                $"Premier palier actif au niveau {firstAnteLevel.LevelNumber} : beaucoup de temps en early ; vérifier que c’est voulu (bounty, deep ladder)."));
+                $"Premier palier actif au niveau {firstActiveLevel.LevelNumber} : beaucoup de temps en early ; vérifier que c’est voulu (bounty, deep ladder)."));
         }
 
         var totalBreakMinutes = levels.Sum(l => l.DurationMinutes);
