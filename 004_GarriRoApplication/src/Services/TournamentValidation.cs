@@ -217,9 +217,9 @@ public class TournamentValidation
                 break;
 
             case TournamentStatus.Archived:
-                // Only a Finished tournament is refused archiving; every other status, including
-                // Running, is accepted.
-                if (tournament.Status == TournamentStatus.Finished)
+                // Only a Running tournament is refused archiving; every other status, including
+                // Finished, is accepted.
+                if (tournament.Status == TournamentStatus.Running)
                 {
                     errors.Add("Impossible d'archiver un tournoi en cours d'execution.");
                 }

@@ -19,4 +19,15 @@ public class TransitionTests
         Assert.False(CanCancel(TournamentStatus.Finished));
         Assert.False(CanCancel(TournamentStatus.Cancelled));
     }
+
+    [Fact]
+    public void A_finished_tournament_can_be_archived_but_not_a_running_one()
+    {
+        var validation = new TournamentValidation();
+        bool CanArchive(TournamentStatus from) =>
+            validation.ValidateTransition(new Tournament { Status = from }, TournamentStatus.Archived).IsSuccess;
+
+        Assert.True(CanArchive(TournamentStatus.Finished));
+        Assert.False(CanArchive(TournamentStatus.Running));
+    }
 }
