@@ -1,20 +1,30 @@
+using System.Collections.Generic;
+using System.Threading;
+using System.Threading.Tasks;
+
+using GarriRo.Domain.Entities;
+
 namespace GarriRo.Application.Interfaces;
 
-public sealed record PlayerStatsCandidate(
-    string Name,
-    string ProfileUrl,
-    string Country,
-    string CityOrState);
-
 /// <summary>
-/// Currency defaults to "USD" when not given, so LiveEarnings and BestCash are read in USD unless
-/// the source sets another code.
+/// Lookup de stats de un jugador desde una fuente externa.
+/// <see cref="SearchByNameAsync"/> busca candidatos por nombre;
+/// <see cref="FetchPlayerStatsAsync"/> obtiene las stats de un perfil o null si no hay datos.
 /// </summary>
-public sealed record PlayerExternalStats(
-    string ProfileUrl,
-    string Name,
-    decimal LiveEarnings,
-    decimal? BestCash,
-    int? CashCount,
-    string Country,
-    string Currency = "USD");
+public interface IPlayerStatsLookup
+{
+    /// <summary>
+    /// Returns candidates matching the name; may be empty.
+    /// </summary>
+    Task<IReadOnlyList<PlayerStatsCandidate>> SearchByNameAsync(
+        string firstName,
+        string lastName,
+        CancellationToken ct = default);
+
+    /// <summary>
+    /// Takes a profile URL from a candidate; returns null when there is no data.
+    /// </summary>
+    Task<PlayerExternalStats?> FetchPlayerStatsAsync(
+        string playerProfileUrl,
+        CancellationToken ct = default);
+}

@@ -1,21 +1,4 @@
-using GarriRo.Domain.Entities;
-
 namespace GarriRo.Application.Interfaces;
-
-public sealed record BlindStructureProfile(
-    BlindStructureKind Kind,
-    double AverageDurationMinutes,
-    double AverageGrowthRatio,
-    int TotalLevels,
-    int BreakCount,
-    IReadOnlyList<BlindLevelHeat> LevelHeats
-);
-
-public sealed record BlindLevelHeat(
-    int LevelNumber,
-    double GrowthRatio,
-    HeatIntensity Intensity
-);
 
 public sealed record ChipRaceEntry(
     int PlayerId,
@@ -50,22 +33,3 @@ public sealed record ChipRacePlayerResult(
     /// </summary>
     public int TotalNewChips => DirectExchangeChips + RaceChipsWon;
 }
-
-public interface IClockSnapshot
-{
-    int TournamentId { get; }
-    IReadOnlyList<BlindLevel> Levels { get; }
-    int CurrentLevelIndex { get; }
-    BlindLevel CurrentLevel { get; }
-    BlindLevel NextLevel { get; }
-    TimeSpan Remaining { get; }
-    bool IsRunning { get; }
-    bool IsPaused { get; }
-    /// <summary>
-    /// Default member: started is read as running, so a paused clock whose IsRunning is false
-    /// reports not started.
-    /// </summary>
-    bool HasStarted => IsRunning;
-}
-
-public record ChopPlayerInput(int PlayerId, long Stack);

@@ -1,0 +1,3 @@
+namespace GarriRo.Application.Interfaces;
+
+public record ChopPlayerInput(int PlayerId, long Stack);
