@@ -4,13 +4,13 @@ using System.Globalization;
 
 /// <summary>
 /// Conversão pura do output de <c>IReportService.GetMonthlyRevenueAsync</c> em pontos
-/// de uma tabela-gráfico (<c>#156</c>): cada mês vira uma barra com rótulo curto,
+/// de uma tabela-gráfico: cada mês vira uma barra com rótulo curto,
 /// rótulo longo (tooltip) e altura proporcional ao pico da série. Sem UI, sem DI —
 /// testável direto. A View só renderiza a lista já pronta.
 /// </summary>
 public static class HistoryChart
 {
-    /// <summary>Classifica a série em estado de exibição (SPEC #156 bala 1).</summary>
+    /// <summary>Classifica a série em estado de exibição.</summary>
     public static HistoryChartState StateOf(int periods) => periods switch
     {
         <= 0 => HistoryChartState.NoData,

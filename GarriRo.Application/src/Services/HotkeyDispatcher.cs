@@ -6,7 +6,7 @@ using GarriRo.Domain.ValueObjects;
 /// <summary>
 /// Conversão pura do chord de teclado (<see cref="HotkeyBinding"/>) para a
 /// AÇÃO do timer correspondente — testável sem WPF, handler de evento nem
-/// estado de janela (#65, TDD em implementação; roadmap v12 §9.3).
+/// estado de janela.
 ///
 /// Duas superfícies:
 ///  - <see cref="FindAction"/>: resolve o chord já montado contra o mapa de

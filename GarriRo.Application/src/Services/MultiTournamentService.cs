@@ -6,7 +6,7 @@ using GarriRo.Domain.Enums;
 namespace GarriRo.Application.Services;
 
 /// <summary>
-/// In-memory registry of running tournaments (feature #10 / #10a).
+/// In-memory registry of running tournaments.
 ///
 /// The GarriRo runtime originally modelled a single global tournament — every SignalR
 /// broadcast, every API read, the installed engine and the RebuyScheduler all assumed
@@ -54,8 +54,7 @@ public class MultiTournamentService
     /// Registered tournaments ordered for stable, deterministic iteration/selection by
     /// start time (oldest first), then by id. Callers that pick a
     /// "next"/"default" display tournament should use this rather than <see cref="Active"/>
-    /// (ConcurrentDictionary enumeration order is unspecified) so the choice is reproducible
-    /// — see GH #129.
+    /// (ConcurrentDictionary enumeration order is unspecified) so the choice is reproducible.
     /// </summary>
     public IReadOnlyList<Tournament> ActiveOrderedByStart =>
         _tournaments.Values
@@ -133,7 +132,7 @@ public class MultiTournamentService
     /// </summary>
     public bool SwitchNext()
     {
-        // Iterate in a stable, deterministic order (by id) — GH #129 — so cycling order
+        // Iterate in a stable, deterministic order (by id) so cycling order
         // is reproducible rather than ConcurrentDictionary-hash-dependent.
         var ids = _tournaments.Keys.OrderBy(k => k).ToList();
         if (ids.Count == 0) return false;

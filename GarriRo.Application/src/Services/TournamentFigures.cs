@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace GarriRo.Application.Services;
 
 /// <summary>
-/// The Statistics panel's figures «как есть» (§4.2): the saved data and the settled computed results.
+/// The Statistics panel's figures «как есть»: the saved data and the settled computed results.
 /// Where a value the raw data does not settle is missing, the record holds <c>null</c> rather than
 /// inventing a number.
 /// </summary>
@@ -23,7 +23,7 @@ public sealed record TournamentFigures(
     IReadOnlyList<ProgressionPoint> Progression)
 {
     /// <summary>
-    /// The average stack re-read in the current blinds (§4.2): how deep the average stack plays
+    /// The average stack re-read in the current blinds: how deep the average stack plays
     /// right now. <c>null</c> when there is no average stack, no clock, or no big blind above zero.
     /// </summary>
     public int? AverageStackInBigBlinds =>

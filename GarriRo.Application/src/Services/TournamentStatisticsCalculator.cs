@@ -7,14 +7,14 @@ using System.Linq;
 namespace GarriRo.Application.Services;
 
 /// <summary>
-/// Computes figures settled from saved data — the statistics panel (§4.2) and its player
-/// progression (§4.9). Pure: everything it reads comes in as a parameter, nothing touches the
+/// Computes figures settled from saved data — the statistics panel and its player
+/// progression. Pure: everything it reads comes in as a parameter, nothing touches the
 /// database or the running clock.
 /// </summary>
 public static class TournamentStatisticsCalculator
 {
     /// <summary>
-    /// The statistics figures «как есть» (§4.2). Everything <c>TournamentFigures</c> carries that
+    /// The statistics figures «как есть». Everything <c>TournamentFigures</c> carries that
     /// the raw data settles is resolved here.
     /// </summary>
     public static TournamentFigures Compute(

@@ -3,12 +3,12 @@ using GarriRo.Domain.Enums;
 namespace GarriRo.Application.Services;
 
 /// <summary>
-/// Maps <see cref="TournamentStatus"/> to its dictionary key (§6.1) and refines a persisted
+/// Maps <see cref="TournamentStatus"/> to its dictionary key and refines a persisted
 /// status by the clock's flags.
 /// </summary>
 public static class TournamentStatusLabels
 {
-    /// <summary>Dictionary key (§6.1) for display.</summary>
+    /// <summary>Dictionary key for display.</summary>
     public static string Key(TournamentStatus status) => status switch
     {
         TournamentStatus.Running => "TournamentStatus.Running",
@@ -19,7 +19,7 @@ public static class TournamentStatusLabels
     };
 
     /// <summary>
-    /// The live status (§6.2): the persisted <paramref name="persisted"/> status refined by the
+    /// The live status: the persisted <paramref name="persisted"/> status refined by the
     /// clock flags — <see cref="TournamentStatus.Paused"/> while the clock is paused,
     /// <see cref="TournamentStatus.Running"/> while it ticks, otherwise the stored status.
     /// </summary>

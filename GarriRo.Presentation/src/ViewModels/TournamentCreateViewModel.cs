@@ -22,7 +22,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     /// </summary>
     private int _originalMaxPlayers;   // for edit mode: don't flag existing tournaments as over-cap
 
-    // ---------- Récompenses, étape dédiée (DESIGN CARTE-5) ----------
+    // ---------- Récompenses, étape dédiée ----------
     // Mirrors the source APP "Classement" tab: Money/Points → SubTabLayout
     // (paid places + payout structure), Points → SubPointsLayout (pool),
     // Fixed → Custom{Points,Percent}AwardLayout (editable per-place grid).
@@ -43,7 +43,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     // SubTab.radioGroup2 — fewCol ("Joueurs payés") / fewPourCol ("Pourcentage")
     // APP: the percent side's radio is HIDDEN when the distribution type forces
     // percent ("Places payées"), and the fewCol side is repurposed as the
-    // low-buy-in (<10×bi) marker — see DESIGN CARTE-5.
+    // low-buy-in (<10×bi) marker.
     public bool PaidPlacesIsCount
     {
         // Any value other than "Fixed" (case-insensitive), including null, reads as percent.
@@ -93,7 +93,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
         set { Tournament.PointsPool = Math.Max(0, value); NotifyRewardChanged(); }
     }
 
-    // ---------- Panel visibility (frame child swap, DESIGN §3.3.6) ----------
+    // ---------- Panel visibility (frame child swap) ----------
     public Visibility MoneyPanelVisibility => RewardIsMoney ? Visibility.Visible : Visibility.Collapsed;
     public Visibility PointsPanelVisibility => RewardIsPoints ? Visibility.Visible : Visibility.Collapsed;
 
@@ -109,7 +109,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     /// <summary>Must equal 100 before the user may proceed — SubPercentLayout.inTotOK.</summary>
     public bool PercentTotalIsValid => PercentTotal == 100m;
 
-    /// <summary>Read-only preview of the resulting award — DESIGN §3.5.
+    /// <summary>Read-only preview of the resulting award.
     /// Uses the SAME PrizeDistributionCalculator as the tournament screen and
     /// table bottom pane, so preview === tournament result (S4.1 unitary test).</summary>
     public IReadOnlyList<string> RewardPreviewLines
@@ -192,7 +192,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     }
 
     /// <summary>Add-a-row control. Rows are edited inline and serialized on
-    /// Save — APP behaviour (no literal add/remove button existed; DESIGN CARTE-5.4).</summary>
+    /// Save — APP behaviour (no literal add/remove button existed).</summary>
     public void AddPointsRow()
     {
         AddRow(PointsRows, new PointsRow { Place = PointsRows.Count + 1, Points = 0 });
@@ -288,10 +288,10 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     public ObservableCollection<TournamentPreset> AvailablePresets { get; } = new();
 
     /// <summary>Custom Points-mode rows — JsonPointRow{place,points} equivalent
-    /// (DESIGN CARTE-5.4). Bound to the points data grid in the later clone pass.</summary>
+    /// Bound to the points data grid.</summary>
     public ObservableCollection<PointsRow> PointsRows { get; } = new();
     /// <summary>Custom Percent-mode rows — APP SubPercentLayout equivalent
-    /// (DESIGN CARTE-5.4 / §14). Must sum to 100 before proceeding.</summary>
+    /// Must sum to 100 before proceeding.</summary>
     public ObservableCollection<PercentRow> PercentRows { get; } = new();
 
     public sealed class PointsRow : INotifyPropertyChanged
