@@ -37,7 +37,7 @@ public static class ApplicationServiceExtensions
         services.AddScoped<TableAssignmentService>();
         services.AddScoped<SeasonStandingsService>();
         // The interface resolves to the same scoped instance as the concrete registration.
-        services.AddScoped<ISeasonStandingsService>(b => b.GetRequiredService<SeasonStandingsService>());
+        services.AddScoped<ISeasonStandingsService>(sp => sp.GetRequiredService<SeasonStandingsService>());
         // Registered only as a concrete type, so consumers must ask for the class itself.
         services.AddScoped<TableBalancingService>();
         services.AddSingleton<HandForHandService>();

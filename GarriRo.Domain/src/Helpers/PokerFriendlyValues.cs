@@ -11,7 +11,7 @@ public static class PokerFriendlyValues
     /// <summary>
     /// Standard poker-friendly chip values (rounded to nearest)
     /// </summary>
-    private static readonly int[] PokerFriendlyValues_ =
+    private static readonly int[] StandardValues =
     {
         25, 50, 75, 100, 150, 200, 300, 400, 500, 600, 800, 1000,
         1200, 1500, 2000, 2500, 3000, 4000, 5000, 6000, 8000,
@@ -28,10 +28,10 @@ public static class PokerFriendlyValues
         // 300000 the nearest entry is always 300000, so large inputs are clamped. On a tie MinBy
         // keeps the first, smaller value, e.g. 125 is 25 away from both 100 and 150 and becomes
         // 100.
-        if (value <= PokerFriendlyValues_[0])
-            return PokerFriendlyValues_[0];
+        if (value <= StandardValues[0])
+            return StandardValues[0];
 
         // Find the closest poker-friendly value
-        return PokerFriendlyValues_.MinBy(v => Math.Abs(v - value));
+        return StandardValues.MinBy(v => Math.Abs(v - value));
     }
 }

@@ -45,13 +45,13 @@ internal static partial class DbErrorClassifier
                 // Snapshot the pending entries while automatic change detection is still on, so
                 // edits not yet detected are included. Detection is then switched off so the
                 // realignment below does not trigger it again.
-                var attachedEntries = tracker.Entries()
+                var pendingEntries = tracker.Entries()
                     .Where(e => e.State is EntityState.Added or EntityState.Modified or EntityState.Deleted)
                     .ToList();
                 tracker.AutoDetectChangesEnabled = false;
 
-                ClassifyTag(ex, attachedEntries);
-                RealignPostFailureState(tracker, ex, attachedEntries);
+                ClassifyTag(ex, pendingEntries);
+                RealignPostFailureState(tracker, ex, pendingEntries);
             }
             finally
             {
@@ -67,7 +67,7 @@ internal static partial class DbErrorClassifier
 
     /// <summary>Writes the recognised <see cref="DataStoreErrorKind"/> onto <paramref name="ex"/>
     /// via <see cref="DataStoreError.Tag"/>, unless one is already present.</summary>
-    private static void ClassifyTag(Exception ex, List<EntityEntry> attachedEntries)
+    private static void ClassifyTag(Exception ex, List<EntityEntry> pendingEntries)
     {
         // An existing tag wins, so classifying the same exception twice keeps the first kind.
         if (DataStoreError.KindOf(ex) is not null) { return; }
@@ -78,7 +78,7 @@ internal static partial class DbErrorClassifier
             return;
         }
 
-        var hasDeletion = attachedEntries.Any(e => e.State == EntityState.Deleted);
+        var hasDeletion = pendingEntries.Any(e => e.State == EntityState.Deleted);
         var sqlite = FindSqliteException(ex);
         if (sqlite is null)
         {
@@ -155,7 +155,7 @@ internal static partial class DbErrorClassifier
 
     /// <summary>Detaches added entries and reverts modified / deleted ones to their original values;
     /// entries reported by a concurrency failure are detached instead.</summary>
-    private static void RealignPostFailureState(ChangeTracker tracker, Exception ex, List<EntityEntry> attachedEntries)
+    private static void RealignPostFailureState(ChangeTracker tracker, Exception ex, List<EntityEntry> pendingEntries)
     {
         // Reference equality keeps entities that override Equals from matching other instances.
         var conflictingEntities = ex is DbUpdateConcurrencyException concurrency
@@ -163,12 +163,12 @@ internal static partial class DbErrorClassifier
             : null;
 
         // Added entries have no stored row to revert to, so they are only detached.
-        foreach (var entry in attachedEntries.Where(e => e.State == EntityState.Added))
+        foreach (var entry in pendingEntries.Where(e => e.State == EntityState.Added))
         {
             DetachFromPrincipals(tracker, entry);
         }
 
-        foreach (var entry in attachedEntries.Where(e => e.State is EntityState.Deleted or EntityState.Modified))
+        foreach (var entry in pendingEntries.Where(e => e.State is EntityState.Deleted or EntityState.Modified))
         {
             // Entries named by the concurrency failure are detached rather than reverted to their
             // original values.

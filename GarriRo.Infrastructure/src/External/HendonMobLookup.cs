@@ -98,11 +98,11 @@ public sealed class HendonMobLookup : IPlayerStatsLookup
         var results = new List<PlayerStatsCandidate>();
         foreach (Match m in anchorRe.Matches(html))
         {
-            var guid = m.Groups[1].Value;
-            if (!seen.Add(guid)) continue;
+            var profilePath = m.Groups[1].Value;
+            if (!seen.Add(profilePath)) continue;
             var displayName = WebUtility.HtmlDecode(m.Groups[2].Value).Trim();
             if (string.IsNullOrWhiteSpace(displayName)) continue;
-            results.Add(new PlayerStatsCandidate(displayName, BaseUrl + guid, null, null));
+            results.Add(new PlayerStatsCandidate(displayName, BaseUrl + profilePath, null, null));
             // Stops after 20 candidates, even if the page has more matches.
             if (results.Count >= 20) break;
         }

@@ -163,12 +163,12 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
             // croupier client from spamming eliminate/rebuy.
             options.AddPolicy(ActionsRateLimitPolicy, httpContext =>
             {
-                var cookieValue = httpContext.Request.Cookies.TryGetValue(CroupierCookieName, out var sid)
+                var partitionKey = httpContext.Request.Cookies.TryGetValue(CroupierCookieName, out var sid)
                                   && !string.IsNullOrEmpty(sid)
                     ? "sid:" + sid
                     : "ip:" + (httpContext.Connection.RemoteIpAddress?.ToString() ?? "unknown");
                 return RateLimitPartition.GetFixedWindowLimiter(
-                    partitionKey: cookieValue,
+                    partitionKey: partitionKey,
                     factory: _ => new FixedWindowRateLimiterOptions
                     {
                         PermitLimit = 60,
@@ -508,8 +508,8 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
         Dealer = _app.Services.GetRequiredService<DealerBroadcaster>();
 
         var server = _app.Services.GetRequiredService<IServer>();
-        var addresses = server.Features.Get<IServerAddressesFeature>()?.Addresses.FirstOrDefault();
-        if (addresses is not null && Uri.TryCreate(addresses, UriKind.Absolute, out var resolved))
+        var address = server.Features.Get<IServerAddressesFeature>()?.Addresses.FirstOrDefault();
+        if (address is not null && Uri.TryCreate(address, UriKind.Absolute, out var resolved))
         {
             // Kestrel reports `0.0.0.0` / `::` when the bind host is a wildcard.
             // Browsers can't navigate to a wildcard address ("This site can't be

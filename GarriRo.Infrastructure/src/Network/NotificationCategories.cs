@@ -9,5 +9,5 @@ public static class NotificationCategories
     public const string Sala = "sala";
 
     /// <summary>Level changes.</summary>
-    public const string Nivles = "niveles";
+    public const string Niveles = "niveles";
 }

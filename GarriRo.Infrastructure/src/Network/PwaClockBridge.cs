@@ -122,7 +122,7 @@ public class PwaClockBridge : IDisposable
                 await _pwa.BroadcastNotificationAsync(id,
                     Strings.TournamentLevelChangedTitleFormat(lvl.LevelNumber),
                     Strings.TournamentNewBlindsFormat(blindsText) + prev,
-                    NotificationCategories.Nivles);
+                    NotificationCategories.Niveles);
             }
         }
         catch { }

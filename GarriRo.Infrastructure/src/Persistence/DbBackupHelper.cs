@@ -84,7 +84,7 @@ public static class DbBackupHelper
 
         return new DirectoryInfo(path: dir)
             .EnumerateFiles(searchPattern: pattern)
-            .OrderByDescending(creationTime => creationTime.CreationTime)
+            .OrderByDescending(file => file.CreationTime)
             .ToArray();
     }
 

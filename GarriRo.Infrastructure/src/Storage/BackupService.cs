@@ -33,7 +33,7 @@ public class BackupService
     {
         string? localPath = null;
         bool localSaved = false;
-        string? drivePath = null;
+        string? driveFileId = null;
         bool driveUploaded = false;
         string? error = null;
 
@@ -61,7 +61,7 @@ public class BackupService
         {
             try
             {
-                drivePath = await _drive.UploadAsync(content, fileName, mimeType, ct);
+                driveFileId = await _drive.UploadAsync(content, fileName, mimeType, ct);
                 driveUploaded = true;
             }
             catch (Exception ex)
@@ -72,6 +72,6 @@ public class BackupService
             }
         }
 
-        return new BackupResult(localSaved, localPath, driveUploaded, drivePath, error);
+        return new BackupResult(localSaved, localPath, driveUploaded, driveFileId, error);
     }
 }

@@ -55,7 +55,7 @@ public class ChipService : IChipService
         File.Copy(sourceImagePath, destPath, overwrite: false);
 
         // Default DisplayOrder to append at the end of the list
-        var maxOrder = await _db.ChipDenominations.AnyAsync(ct)
+        var nextOrder = await _db.ChipDenominations.AnyAsync(ct)
             ? await _db.ChipDenominations.MaxAsync(c => c.DisplayOrder, ct) + 1
             : 0;
 
@@ -63,7 +63,7 @@ public class ChipService : IChipService
         {
             Value = value,
             ImagePath = destPath,
-            DisplayOrder = maxOrder,
+            DisplayOrder = nextOrder,
             CreatedAt = DateTime.UtcNow,
             UpdatedAt = DateTime.UtcNow
         };

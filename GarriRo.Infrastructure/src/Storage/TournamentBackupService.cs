@@ -53,17 +53,17 @@ public class TournamentBackupService
             .ThenByDescending(s => s.Timestamp)
             .FirstOrDefault();
 
-        byte[] encryptedBytes;
-        string archiveName;
+        byte[] contentBytes;
+        string backupFileName;
         string mimeType;
 
         if (latest is not null)
         {
             // The snapshot Data string is uploaded as its UTF-8 bytes with no further
             // transformation here.
-            encryptedBytes = Encoding.UTF8.GetBytes(latest.Data);
+            contentBytes = Encoding.UTF8.GetBytes(latest.Data);
             // The file is named after the enum value of the chosen type, for example Finalize.enc.
-            archiveName = $"tournaments/{Sanitize(tournament.Name)}/{latest.Type}.enc";
+            backupFileName = $"tournaments/{Sanitize(tournament.Name)}/{latest.Type}.enc";
             mimeType = "application/octet-stream";
         }
         else
@@ -77,14 +77,14 @@ public class TournamentBackupService
                 $"Игроков: {tournament.TournamentPlayers.Count}\n" +
                 $"Выбыло: {eliminated}\n" +
                 $"Бай-ин: {tournament.BuyInAmount}\n";
-            encryptedBytes = Encoding.UTF8.GetBytes(summary);
-            archiveName = "tournaments/" + Sanitize(tournament.Name) + "/summary.txt";
+            contentBytes = Encoding.UTF8.GetBytes(summary);
+            backupFileName = "tournaments/" + Sanitize(tournament.Name) + "/summary.txt";
             mimeType = "text/plain";
         }
 
         return await _backup.BackupAsync(
-            encryptedBytes,
-            archiveName,
+            contentBytes,
+            backupFileName,
             mimeType,
             ct);
     }

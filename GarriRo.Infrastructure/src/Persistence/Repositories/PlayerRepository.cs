@@ -39,10 +39,10 @@ public class PlayerRepository : IPlayerRepository
     {
         // Note: `StringComparison.OrdinalIgnoreCase` on a SQL `.Where(p => p.Email == value)` predicate is
         // client-evaluated (EF Core 3+ throws), so case-insensitive lookup is done in memory.
-        var emailLength = SortingKeyLength(email);
+        var emailLength = CodePointLength(email);
 
-        // SQLite's length() counts code points, as SortingKeyLength does, so this pre-filter keeps
-        // every case variant of the address. A null email throws in SortingKeyLength.
+        // SQLite's length() counts code points, as CodePointLength does, so this pre-filter keeps
+        // every case variant of the address. A null email throws in CodePointLength.
         var players = await _context.Players
             .Where(p => p.Email != null && p.Email.Length == emailLength) // cheap pre-filter; ignores nulls
             .ToListAsync(cancellationToken);
@@ -83,8 +83,8 @@ public class PlayerRepository : IPlayerRepository
                 string.IsNullOrWhiteSpace(p.FirstName) && string.IsNullOrWhiteSpace(p.LastName));
         }
 
-        var firstLength = SortingKeyLength(first);
-        var lastLength = SortingKeyLength(last);
+        var firstLength = CodePointLength(first);
+        var lastLength = CodePointLength(last);
 
         // Rows whose FirstName or LastName is null get a null length in SQL and drop out here.
         // Stored empty strings still match a blank input part.
@@ -97,7 +97,7 @@ public class PlayerRepository : IPlayerRepository
             string.Equals(p.LastName, last, StringComparison.OrdinalIgnoreCase));
     }
 
-    private static int SortingKeyLength(string value) =>
+    private static int CodePointLength(string value) =>
         value.EnumerateRunes().Count();
 
     public async Task AddAsync(Player player, CancellationToken cancellationToken = default)
