@@ -306,8 +306,7 @@ public class EmbeddedWebServer : IAsyncDisposable, IDisposable
         _app.MapGet("/api/open-tournaments", async () =>
         {
             if (_openTournamentsProvider is null) return Results.StatusCode(StatusCodes.Status503ServiceUnavailable);
-            var list = await _openTournamentsProvider();
-            return Results.Ok(list);
+            return Results.Ok(await _openTournamentsProvider());
         })
             .WithName("GetOpenTournaments")
             .WithTags("Registration")

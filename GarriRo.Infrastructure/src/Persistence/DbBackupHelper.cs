@@ -95,8 +95,7 @@ public static class DbBackupHelper
 
         // With seven backups, the two oldest are deleted; a file that cannot be deleted is left
         // and retried on a later run.
-        var toDelete = backups.Skip(count: MaxBackupsToKeep);
-        foreach (var file in toDelete)
+        foreach (var file in backups.Skip(MaxBackupsToKeep))
         {
             try { file.Delete(); } catch { /* best effort */ }
         }
