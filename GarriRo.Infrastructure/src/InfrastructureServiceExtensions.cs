@@ -1,4 +1,5 @@
 using App.Tournaments;
+using GarriRo.Application.Constants;
 using GarriRo.Application.Interfaces;
 using GarriRo.Application.Licensing;
 using GarriRo.Application.Services;
@@ -54,7 +55,7 @@ public static class InfrastructureServiceExtensions
         // but every call goes through the authentication handler.
         services.AddSingleton<RemoteApiOptions>(_ => new RemoteApiOptions
         {
-            BaseUrl = Environment.GetEnvironmentVariable("GARRIRO_API_BASE_URL") ?? "https://api.garriro.com"
+            BaseUrl = Environment.GetEnvironmentVariable("GARRIRO_API_BASE_URL") ?? ApiConstants.DefaultApiBaseUrl
         });
         services.AddSingleton<IApiAuthState, ApiAuthState>();
         // Transient because the HTTP client factory builds a fresh handler chain per pipeline and
