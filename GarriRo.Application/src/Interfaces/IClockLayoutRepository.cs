@@ -3,7 +3,7 @@ using GarriRo.Domain.Entities;
 namespace GarriRo.Application.Interfaces;
 
 /// <summary>
-/// Persistí—“AdŒ‚A‘fTREY—pR[h	iADgˆAOAî‚ÍŽžv¤p)
+/// Stores the clock display layouts with their cells; built-in templates cannot be deleted.
 /// </summary>
 public interface IClockLayoutRepository
 {
