@@ -821,11 +821,11 @@ public partial class ClockLayoutEditorView : UserControl
         // LevelTime : chercher le TextBlock le plus profond, retirer son binding et y mettre une valeur fixe
         if (dt == ClockDataType.Timer)
         {
-            var sizeRef = FindDeepestTextBlock(element);
-            if (sizeRef != null)
+            var timerText = FindDeepestTextBlock(element);
+            if (timerText != null)
             {
-                System.Windows.Data.BindingOperations.ClearBinding(sizeRef, System.Windows.Controls.TextBlock.TextProperty);
-                sizeRef.Text = "47:23";
+                System.Windows.Data.BindingOperations.ClearBinding(timerText, System.Windows.Controls.TextBlock.TextProperty);
+                timerText.Text = "47:23";
             }
             return;
         }

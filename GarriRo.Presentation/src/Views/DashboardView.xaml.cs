@@ -456,11 +456,10 @@ public partial class DashboardView : UserControl
         var allTournaments = tournaments != null ? await tournaments.GetAllAsync() : new List<GarriRo.Domain.Entities.Tournament>();
         var active = ctx?.Current;
         var activeRegistered = active?.TournamentPlayers.Count ?? 0;
-        var tables = 0;
+        var tableCount = 0;
         if (active != null && tableSvc != null)
         {
-            var t = await tableSvc.GetTablesAsync(active.Id);
-            tables = t.Count;
+            tableCount = (await tableSvc.GetTablesAsync(active.Id)).Count;
         }
         var clockRunning = clock?.IsRunning ?? false;
 
@@ -483,8 +482,8 @@ public partial class DashboardView : UserControl
                 active != null && activeRegistered > 0,
                 "TournamentListView"),
             new(ChecklistStep.TablesGenerated,
-                _loc.T("dashboard.check.tables", tables),
-                active != null && tables > 0,
+                _loc.T("dashboard.check.tables", tableCount),
+                active != null && tableCount > 0,
                 "TableManagementView"),
             new(ChecklistStep.ClockStarted,
                 _loc.T("dashboard.check.clock"),

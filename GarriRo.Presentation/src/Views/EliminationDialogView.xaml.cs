@@ -271,10 +271,10 @@ public partial class EliminationDialogView : Window
 
         // Progressive KO: the split of the eliminated player's bounty between cash and the
         // eliminator's bounty is delegated to the PKO service.
-        var fmt = _pko.CalculateElimination(eliminated.CurrentBounty, eliminator!.CurrentBounty);
-        CashPreviewLabel.Text = fmt.CashAwarded.ToString("C", culture);
-        BountyAddedPreviewLabel.Text = fmt.BountyAdded.ToString("C", culture);
-        NewBountyPreviewLabel.Text = fmt.EliminatorNewBounty.ToString("C", culture);
+        var split = _pko.CalculateElimination(eliminated.CurrentBounty, eliminator!.CurrentBounty);
+        CashPreviewLabel.Text = split.CashAwarded.ToString("C", culture);
+        BountyAddedPreviewLabel.Text = split.BountyAdded.ToString("C", culture);
+        NewBountyPreviewLabel.Text = split.EliminatorNewBounty.ToString("C", culture);
         BountyPreview.Visibility = Visibility.Visible;
     }
 
@@ -545,15 +545,15 @@ public partial class EliminationDialogView : Window
             {
                 // Example: table 3, seat 5, bounty 495 gives "Nom  ·  T3 · S5   —   495,00 €"; a
                 // zero bounty omits the amount part.
-                var loc =
+                var seatSuffix =
                     (TableNumber.HasValue
                         ? SeatNumber.HasValue
                             ? $"  ·  T{TableNumber.Value} · S{SeatNumber.Value}"
                             : $"  ·  T{TableNumber.Value}"
                         : "");
                 return CurrentBounty > 0
-                    ? $"{Name}{loc}   —   " + CurrentBounty.ToString("C", CultureInfo.GetCultureInfo("fr-FR"))
-                    : $"{Name}{loc}";
+                    ? $"{Name}{seatSuffix}   —   " + CurrentBounty.ToString("C", CultureInfo.GetCultureInfo("fr-FR"))
+                    : $"{Name}{seatSuffix}";
             }
         }
     }

@@ -77,11 +77,11 @@ public partial class PlayerFormWindow : Window
     {
         HendonMobUrlTextBox.Text = Player.HendonMobUrl ?? string.Empty;
 
-        var inv = System.Globalization.CultureInfo.GetCultureInfo("en-US");
+        var enUs = System.Globalization.CultureInfo.GetCultureInfo("en-US");
         HendonMobEarningsText.Text = Player.HendonMobLiveEarnings.HasValue
-            ? "$" + Player.HendonMobLiveEarnings.Value.ToString("N0", inv) : "—";
+            ? "$" + Player.HendonMobLiveEarnings.Value.ToString("N0", enUs) : "—";
         HendonMobBestCashText.Text = Player.HendonMobBestCash.HasValue
-            ? "$" + Player.HendonMobBestCash.Value.ToString("N0", inv) : "—";
+            ? "$" + Player.HendonMobBestCash.Value.ToString("N0", enUs) : "—";
         HendonMobCashCountText.Text = Player.HendonMobCashCount?.ToString() ?? "—";
 
         if (Player.HendonMobLastUpdatedAt is { } ts)

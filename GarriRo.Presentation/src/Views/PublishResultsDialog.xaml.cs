@@ -91,8 +91,8 @@ public partial class PublishResultsDialog : Window
 
         // Only rows that survive the empty-row filter are checked, so a blank spare sharing a
         // position with a filled row does not block publishing.
-        var dupes = entries.Select(g => g.Position).ToList();
-        if (dupes.Distinct().Count() != dupes.Count)
+        var positions = entries.Select(g => g.Position).ToList();
+        if (positions.Distinct().Count() != positions.Count)
         {
             StatusText.Text = "Deux entrées ont la même position. Corrige avant de publier.";
             return;

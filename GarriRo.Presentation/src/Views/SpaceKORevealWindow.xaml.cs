@@ -128,11 +128,11 @@ namespace GarriRo.Presentation.Views
 
             // Line 2 starts 300 ms after line 1 and holds its final opacity, so the second text
             // follows the first.
-            var scaleInAnim = new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(500), FillBehavior.HoldEnd)
+            var fadeInLine2 = new DoubleAnimation(0, 1, TimeSpan.FromMilliseconds(500), FillBehavior.HoldEnd)
             {
                 BeginTime = TimeSpan.FromMilliseconds(300)
             };
-            SuspenseLine2.BeginAnimation(OpacityProperty, scaleInAnim);
+            SuspenseLine2.BeginAnimation(OpacityProperty, fadeInLine2);
 
             var scaleAnim = new DoubleAnimation(0.8, 1, TimeSpan.FromMilliseconds(700), FillBehavior.HoldEnd)
             {

@@ -212,19 +212,19 @@ public partial class SpaceKoMediaManagerView : UserControl
             Grid.SetColumn(nameStack, 0);
             grid.Children.Add(nameStack);
             var btnStyle = (Style)FindResource("SecondaryButtonStyle");
-            var iconMargin = new Thickness(0);
+            var iconPadding = new Thickness(0);
 
-            var preview = new Button { Content = "▶", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconMargin, FontSize = 14, ToolTip = _loc.T("spaceKoMedia.tooltip.preview") };
+            var preview = new Button { Content = "▶", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconPadding, FontSize = 14, ToolTip = _loc.T("spaceKoMedia.tooltip.preview") };
             preview.Click += PreviewVideo_Click;
             Grid.SetColumn(preview, 1);
             grid.Children.Add(preview);
 
-            var replace = new Button { Content = "↻", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconMargin, FontSize = 14, ToolTip = _loc.T("spaceKoMedia.tooltip.replace") };
+            var replace = new Button { Content = "↻", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconPadding, FontSize = 14, ToolTip = _loc.T("spaceKoMedia.tooltip.replace") };
             replace.Click += ReplaceVideo_Click;
             Grid.SetColumn(replace, 2);
             grid.Children.Add(replace);
 
-            var delete = new Button { Content = "✕", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconMargin, FontSize = 14, Foreground = ThemeBrushes.DangerText, ToolTip = _loc.T("spaceKoMedia.tooltip.delete") };
+            var delete = new Button { Content = "✕", Width = 38, Height = 38, Tag = file, Margin = new Thickness(4, 0, 0, 0), Style = btnStyle, Padding = iconPadding, FontSize = 14, Foreground = ThemeBrushes.DangerText, ToolTip = _loc.T("spaceKoMedia.tooltip.delete") };
             delete.Click += DeleteVideo_Click;
             Grid.SetColumn(delete, 3);
             grid.Children.Add(delete);

@@ -177,9 +177,9 @@ public partial class TableManagementView : UserControl
         // is a TableSeat. A click outside any row finds none, and no menu opens.
         while (fe is not null && fe.DataContext is not TableSeat)
             fe = System.Windows.Media.VisualTreeHelper.GetParent(fe) as FrameworkElement;
-        if (fe?.DataContext is TableSeat summary)
+        if (fe?.DataContext is TableSeat rowSeat)
         {
-            OpenSeatMenuFor(summary);
+            OpenSeatMenuFor(rowSeat);
             e.Handled = true;
         }
     }
@@ -195,20 +195,20 @@ public partial class TableManagementView : UserControl
              System.Windows.Input.Keyboard.Modifiers.HasFlag(System.Windows.Input.ModifierKeys.Shift)))
         {
             if (sender is System.Windows.Controls.DataGrid grid &&
-                grid.SelectedItem is TableSeat summary)
+                grid.SelectedItem is TableSeat rowSeat)
             {
-                OpenSeatMenuFor(summary);
+                OpenSeatMenuFor(rowSeat);
                 e.Handled = true;
             }
         }
     }
 
-    private void OpenSeatMenuFor(TableSeat summary)
+    private void OpenSeatMenuFor(TableSeat rowSeat)
     {
         // The row's seat is only a key. It is resolved back to the live table and seat by TableId
         // and SeatNumber, and if either is gone after a reload, nothing happens.
-        var table = _vm.Tables.FirstOrDefault(t => t.Id == summary.TableId);
-        var seat = table?.Seats.FirstOrDefault(s => s.SeatNumber == summary.SeatNumber);
+        var table = _vm.Tables.FirstOrDefault(t => t.Id == rowSeat.TableId);
+        var seat = table?.Seats.FirstOrDefault(s => s.SeatNumber == rowSeat.SeatNumber);
         if (table is not null && seat is not null)
             _ = ShowSeatMenuAsync(table, seat);
     }
