@@ -307,8 +307,7 @@ public partial class ClockLayoutEditorView : UserControl
             return;
         try
         {
-            int deletedId = _current.Id;
-            await _repo.DeleteAsync(deletedId);
+            await _repo.DeleteAsync(_current.Id);
             _current = null;
             await LoadAsync();
             StatusText.Text = _loc.T("layoutEditor.status.deleted");
@@ -645,8 +644,7 @@ public partial class ClockLayoutEditorView : UserControl
         try
         {
             _current.Name = LayoutNameTextBox.Text.Trim();
-            var saved = await _repo.SaveAsync(_current);
-            _current = saved;
+            _current = await _repo.SaveAsync(_current);
             await LoadAsync();
 
             // Re-sélectionner le layout sauvegardé

@@ -158,8 +158,7 @@ public partial class CompanionSettingsView : UserControl
 
     private void RefreshSessionsDisplay()
     {
-        var count = _sessions.Count;
-        ActiveSessionsText.Text = _loc.T("settings.companion.activeSessions", count);
+        ActiveSessionsText.Text = _loc.T("settings.companion.activeSessions", _sessions.Count);
     }
 
     private async void AutoLockToggle_Changed(object sender, RoutedEventArgs e)

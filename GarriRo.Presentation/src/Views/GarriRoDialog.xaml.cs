@@ -35,8 +35,7 @@ public partial class GarriRoDialog : Window
     {
         get
         {
-            var sp = App.ServiceProvider;
-            return sp?.GetService<ILocalizationService>();
+            return App.ServiceProvider?.GetService<ILocalizationService>();
         }
     }
 

@@ -46,7 +46,7 @@ public partial class MultiFlightWindow : Window
 
             // Season is the current local year. Week, format, distribution and Day 2 table count
             // are fixed here, not taken from the form.
-            var p = await _service.CreateParentAsync(new MultiFlightParentRequest(
+            _parent = await _service.CreateParentAsync(new MultiFlightParentRequest(
                 Name: name,
                 Season: System.DateTime.Now.Year.ToString(),
                 EditionNumber: 1,
@@ -56,7 +56,6 @@ public partial class MultiFlightWindow : Window
                 StartingStack: stack,
                 PlayersPerTable: 9));
             // _parent must be set before EnterParentMode, which reads it to fill the header.
-            _parent = p;
             EnterParentMode();
             Status($"✓ Parent créé : {_parent.Name}");
         }

@@ -163,8 +163,7 @@ public partial class NetworkSettingsView : UserControl
 
     private void UpdateStatus()
     {
-        var running = _server.IsRunning;
-        if (running)
+        if (_server.IsRunning)
         {
             StatusText.Text = _loc.T("settings.network.status.running");
             StatusText.Foreground = ThemeBrushes.SuccessText;

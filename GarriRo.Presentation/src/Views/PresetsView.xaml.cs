@@ -82,8 +82,7 @@ public partial class PresetsView : UserControl
             // BlindTemplateId against the combo items.
             BlindTemplateCombo.ItemsSource = templates;
 
-            var items = await _service.GetAllAsync();
-            _all = items;
+            _all = await _service.GetAllAsync();
             PresetsListBox.ItemsSource = _all;
         }
         catch (Exception ex) { StatusText.Text = $"✗ {ex.Message}"; }

@@ -307,10 +307,7 @@ public partial class SpaceKoMediaManagerView : UserControl
     {
         if (sender is not Button { Tag: string path }) return;
 
-        var confirm = GarriRoDialog.ShowQuestion(_loc.T("spaceKoMedia.delete.confirm", Path.GetFileName(path)), _loc.T("common.confirm"))
-            ? System.Windows.MessageBoxResult.Yes
-            : System.Windows.MessageBoxResult.No;
-        if (confirm != System.Windows.MessageBoxResult.Yes) return;
+        if (!GarriRoDialog.ShowQuestion(_loc.T("spaceKoMedia.delete.confirm", Path.GetFileName(path)), _loc.T("common.confirm"))) return;
 
         try
         {

@@ -292,8 +292,7 @@ public partial class TableManagementView : UserControl
         }
 
         // ViewportWidth já desconta barras e padding — é o que interessa
-        var usable = scroll.ViewportWidth > 0 ? scroll.ViewportWidth : e.NewSize.Width;
-        _vm.AvailableWidth = usable;
+        _vm.AvailableWidth = scroll.ViewportWidth > 0 ? scroll.ViewportWidth : e.NewSize.Width;
     }
 
     private void LocalizationProxy_PropertyChanged(object? sender, System.ComponentModel.PropertyChangedEventArgs e)

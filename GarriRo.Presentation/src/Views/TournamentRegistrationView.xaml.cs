@@ -85,8 +85,7 @@ public partial class TournamentRegistrationView : Window
         if (_vm.AnyBlacklistedSelected)
         {
             // Ask before registering entries that are on the tournament blacklist
-            var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.blacklisted.body"), _loc.T("tournamentReg.dlg.blacklisted.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
-            if (result != MessageBoxResult.Yes) return;
+            if (!GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.blacklisted.body"), _loc.T("tournamentReg.dlg.blacklisted.title"))) return;
             await _vm.RegisterSelectedAsync(true);
             return;
         }
@@ -99,8 +98,7 @@ public partial class TournamentRegistrationView : Window
         // Tournament still null before loading, the removal goes ahead without a prompt.
         if (_vm.Tournament?.Status == TournamentStatus.Running)
         {
-            var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
-            if (result != MessageBoxResult.Yes) return;
+            if (!GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title"))) return;
         }
         await _vm.UnregisterSelectedAsync();
     }
@@ -114,8 +112,7 @@ public partial class TournamentRegistrationView : Window
         if (sender is not Button btn || btn.Tag is not int playerId) return;
         if (_vm.Tournament?.Status == TournamentStatus.Running)
         {
-            var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
-            if (result != MessageBoxResult.Yes) return;
+            if (!GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.running.body"), _loc.T("tournamentReg.dlg.running.title"))) return;
         }
         // Select only this row and unregister it
         foreach (var row in _vm.Registered)
@@ -231,8 +228,7 @@ public partial class TournamentRegistrationView : Window
         // registered, with false passed instead of true.
         if (_vm.AnyBlacklistedSelected)
         {
-            var result = GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.blacklistedDrop.body"), _loc.T("tournamentReg.dlg.blacklistedDrop.title")) ? MessageBoxResult.Yes : MessageBoxResult.No;
-            await _vm.RegisterSelectedAsync(result == MessageBoxResult.Yes);
+            await _vm.RegisterSelectedAsync(GarriRoDialog.ShowQuestion(_loc.T("tournamentReg.dlg.blacklistedDrop.body"), _loc.T("tournamentReg.dlg.blacklistedDrop.title")));
         }
         else
         {
