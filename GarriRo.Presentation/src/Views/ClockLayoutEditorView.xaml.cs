@@ -118,9 +118,9 @@ public partial class ClockLayoutEditorView : UserControl
         EditorGrid.RowDefinitions.Clear();
         EditorGrid.ColumnDefinitions.Clear();
         EditorGrid.Children.Clear();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < ClockLayoutValidationService.MaxRows; i++)
             EditorGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < ClockLayoutValidationService.MaxCols; i++)
             EditorGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
         if (_current == null) return;
@@ -146,8 +146,8 @@ public partial class ClockLayoutEditorView : UserControl
         }
 
         // Cells vides pour les cases non comblées
-        for (int col = 1; col <= 6; col++)
-            for (int row = 1; row <= 4; row++)
+        for (int col = 1; col <= ClockLayoutValidationService.MaxCols; col++)
+            for (int row = 1; row <= ClockLayoutValidationService.MaxRows; row++)
             {
                 if (filled.Contains((col, row))) continue;
 
@@ -259,8 +259,8 @@ public partial class ClockLayoutEditorView : UserControl
             BackgroundMode = BackgroundImageMode.None,
             BackgroundOpacity = 1.0,
         };
-        for (int col = 1; col <= 6; col++)
-            for (int row = 1; row <= 4; row++)
+        for (int col = 1; col <= ClockLayoutValidationService.MaxCols; col++)
+            for (int row = 1; row <= ClockLayoutValidationService.MaxRows; row++)
                 newLayout.Cells.Add(new ClockLayoutCell
                 {
                     ColStart = col, ColEnd = col,
@@ -725,9 +725,9 @@ public partial class ClockLayoutEditorView : UserControl
         if (_current == null)
             return;
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < ClockLayoutValidationService.MaxRows; i++)
             PreviewGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-        for (int i = 0; i < 6; i++)
+        for (int i = 0; i < ClockLayoutValidationService.MaxCols; i++)
             PreviewGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
         foreach (var cell in _current.Cells)

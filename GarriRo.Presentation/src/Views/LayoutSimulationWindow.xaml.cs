@@ -2,6 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Input;
+using GarriRo.Application.Services;
 using GarriRo.Domain.Entities;
 using GarriRo.Domain.Enums;
 using GarriRo.Presentation.Services;
@@ -32,7 +33,7 @@ public partial class LayoutSimulationWindow : Window
     /// Starts equal to LevelDurationSeconds so the first level runs a full 12 minutes like the
     /// following ones.
     /// </summary>
-    private TimeSpan _remaining = TimeSpan.FromMinutes(12);
+    private TimeSpan _remaining = TimeSpan.FromSeconds(LevelDurationSeconds);
     private const int LevelDurationSeconds = 12 * 60; // durée d'un niveau (12 min)
 
     public LayoutSimulationWindow(ClockLayout layout)
@@ -136,9 +137,9 @@ public partial class LayoutSimulationWindow : Window
         ClockGrid.Children.Clear();
 
         // Grille de 4 lignes × 6 colonnes de tailles égales (stretch)
-        for (var r = 0; r < 4; r++)
+        for (var r = 0; r < ClockLayoutValidationService.MaxRows; r++)
             ClockGrid.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
-        for (var c = 0; c < 6; c++)
+        for (var c = 0; c < ClockLayoutValidationService.MaxCols; c++)
             ClockGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
 
         foreach (var cell in _layout.Cells)

@@ -134,7 +134,7 @@ public partial class NetworkSettingsView : UserControl
             // StartAsync throws.
             _server.Options.Port = port;
             var settings = App.ServiceProvider?.GetService<ISettingsService>();
-            if (settings is not null) await settings.SetAsync("network.server.port", port);
+            if (settings is not null) await settings.SetAsync(NetworkSettingKeys.ServerPort, port);
 
             await _server.StartAsync();
             UpdateStatus();
@@ -198,8 +198,8 @@ public partial class NetworkSettingsView : UserControl
         PlayerUrlText.Text = playerUrl;
         DealerUrlText.Text = dealerUrl;
 
-        PlayerQrImage.Source = ToImage(_qr.GeneratePngBytes(playerUrl, 10));
-        DealerQrImage.Source = ToImage(_qr.GeneratePngBytes(dealerUrl, 10));
+        PlayerQrImage.Source = ToImage(_qr.GeneratePngBytes(playerUrl, QRCodeGeneratorService.DefaultPixelsPerModule));
+        DealerQrImage.Source = ToImage(_qr.GeneratePngBytes(dealerUrl, QRCodeGeneratorService.DefaultPixelsPerModule));
     }
 
     private static BitmapImage ToImage(byte[] png)
