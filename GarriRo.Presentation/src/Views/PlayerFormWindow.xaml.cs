@@ -270,7 +270,7 @@ public partial class PlayerFormWindow : Window
             Player.TotalWinnings = tw;
         else
             Player.TotalWinnings = 0m;
-        // Any selection other than the Guest tag, including no selection, maps to Student.
+        // Any selection other than the Guest tag, including no selection, maps to Member.
         Player.MembershipType     = (MembershipTypeComboBox.SelectedItem as ComboBoxItem)?.Tag as string == "Guest"
                                     ? MembershipType.Guest
                                     : MembershipType.Member;
