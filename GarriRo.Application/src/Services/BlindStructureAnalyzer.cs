@@ -17,7 +17,7 @@ public sealed class BlindStructureAnalyzer : IBlindStructureAnalyzer
 
         var perLevelHeat = new List <BlindLevelHeat> (levels.Count);
 
-        BlindLevel? current = null;
+        BlindLevel? previous = null;
         foreach (var level in levels)
         {
             if (level.IsBreak)
@@ -27,18 +27,18 @@ public sealed class BlindStructureAnalyzer : IBlindStructureAnalyzer
             }
 
             // The first blind level, or one following a zero big blind, gets ratio 1 with
-            // intensity None. This keeps it out of the mean. Breaks do not reset current, so
+            // intensity None. This keeps it out of the mean. Breaks do not reset previous, so
             // growth is measured across a break.
-            if (current is null || current.BigBlind == 0)
+            if (previous is null || previous.BigBlind == 0)
             {
                 perLevelHeat.Add(new BlindLevelHeat(level.LevelNumber, 1d, HeatIntensity.None));
             }
             else
             {
-                var ratio = (double)level.BigBlind / current.BigBlind;
+                var ratio = (double)level.BigBlind / previous.BigBlind;
                 perLevelHeat.Add(new BlindLevelHeat(level.LevelNumber, ratio, Classify(ratio)));
             }
-            current = level;
+            previous = level;
         }
 
         var averageMinutes = blindLevels.Count > 0

@@ -97,16 +97,16 @@ public sealed class ChipRaceCalculator : IChipRaceCalculator
         var playerResults = perPlayer
             .Select(p =>
             {
-                // Players with no race entries are missing from the dictionary, so rr falls back
+                // Players with no race entries are missing from the dictionary, so roundRobinChips falls back
                 // to 0.
-                roundRobinShare.TryGetValue(p.Entry.PlayerId, out var rr);
+                roundRobinShare.TryGetValue(p.Entry.PlayerId, out var roundRobinChips);
                 return new ChipRacePlayerResult(
                     p.Entry.PlayerId,
                     p.Entry.PlayerName,
                     p.Entry.RemovedChipCount,
                     p.Direct,
                     p.RaceEntries,
-                    rr);
+                    roundRobinChips);
             })
             .ToList();
 

@@ -628,13 +628,13 @@ public class ClockService : IClockService, IDisposable
     /// Döngüden bir tetiklenme — TIMER YOKKEN (constructor) TEST'ten manuel çağrılır.
     internal void TickOnce()
     {
-        List<TournamentTimerState> running;
+        List<TournamentTimerState> states;
         lock (_statesLock)
-            running = [.. _states.Values];
+            states = [.. _states.Values];
 
         // Every known state is visited; AdvanceIfRunning skips the idle ones, so tournaments that
         // are not on screen keep counting.
-        foreach (var state in running)
+        foreach (var state in states)
         {
             TickResult result;
             lock (state.Lock)

@@ -88,10 +88,10 @@ public class ICMChopCalculator : IChopService
         {
             // Recomputes the same unrounded sum as playerValues, so each share carries both its
             // exact and its rounded, drift-adjusted value.
-            double fe = 0;
+            double equity = 0;
             for (int r = 0; r < numPlaces; r++)
-                fe += placeProb[i, r] * (double)payouts[r];
-            shares.Add(new ChopShare(players[i].PlayerId, (decimal)fe, playerValues[i]));
+                equity += placeProb[i, r] * (double)payouts[r];
+            shares.Add(new ChopShare(players[i].PlayerId, (decimal)equity, playerValues[i]));
         }
 
         // The total excludes the reserved amount, which is reported separately.

@@ -74,15 +74,15 @@ public class MysteryBountyService : IMysteryBountyService
 
         var nonJackpot = count - 1;
         // The 4-weight group always gets at least one envelope. The 2-weight group is capped so
-        // the two groups never exceed nonJackpot, which keeps dollarCount from going negative.
-        var jackpotBase = Math.Max(1, (int)Math.Round(nonJackpot * 0.10, MidpointRounding.AwayFromZero));
-        var bigBase = Math.Min(nonJackpot - jackpotBase,
-            Math.Max(nonJackpot > jackpotBase ? 1 : 0,
+        // the two groups never exceed nonJackpot, which keeps weight1Count from going negative.
+        var weight4Count = Math.Max(1, (int)Math.Round(nonJackpot * 0.10, MidpointRounding.AwayFromZero));
+        var weight2Count = Math.Min(nonJackpot - weight4Count,
+            Math.Max(nonJackpot > weight4Count ? 1 : 0,
                 (int)Math.Round(nonJackpot * 0.20, MidpointRounding.AwayFromZero)));
-        var dollarCount = nonJackpot - jackpotBase - bigBase;
-        var bases = Enumerable.Repeat(4m, jackpotBase)
-            .Concat(Enumerable.Repeat(2m, bigBase))
-            .Concat(Enumerable.Repeat(1m, dollarCount)).ToList();
+        var weight1Count = nonJackpot - weight4Count - weight2Count;
+        var bases = Enumerable.Repeat(4m, weight4Count)
+            .Concat(Enumerable.Repeat(2m, weight2Count))
+            .Concat(Enumerable.Repeat(1m, weight1Count)).ToList();
 
         var weightSum = bases.Sum();
         // The jackpot gets at least 20% of the pool and more when there are few envelopes. For
@@ -93,16 +93,16 @@ public class MysteryBountyService : IMysteryBountyService
         var ordinaryBudget = pool * (1m - jackpotShare);
         // Whole units from 5 per envelope upward, cents below.
         var step = pool / count >= 5m ? 1m : 0.01m;
-        var minusLines = bases.Select(b =>
+        var ordinaryAmounts = bases.Select(b =>
                 Math.Floor(ordinaryBudget * b / weightSum / step) * step)
             .ToList();
 
-        var ordinaries = minusLines
+        var ordinaries = ordinaryAmounts
             .OrderByDescending(a => a)
             .Select((a, i) => new MysteryEnvelope(i + 2, a, IsJackpot: false));
         // Flooring only ever rounds the ordinaries down, so the jackpot absorbs the remainder and
         // the list always sums to the rounded pool.
-        var jackpot = pool - minusLines.Sum();
+        var jackpot = pool - ordinaryAmounts.Sum();
         return new List<MysteryEnvelope>
             {
                 new(1, jackpot, IsJackpot: true),
@@ -242,16 +242,16 @@ public class MysteryBountyService : IMysteryBountyService
             prize = Map(draw);
         }
 
-        var breakEven = new List<MysteryEnvelope>();
-        int? breakEvenWinnerId = null;
+        var leftToWinner = new List<MysteryEnvelope>();
+        int? winnerPlayerId = null;
         if (isDealFlight)
         {
-            breakEvenWinnerId = live[0].PlayerId;
+            winnerPlayerId = live[0].PlayerId;
             foreach (var b in undrawn)
             {
                 b.DrawnAt = now;
-                b.WonByPlayerId = breakEvenWinnerId;
-                breakEven.Add(Map(b));
+                b.WonByPlayerId = winnerPlayerId;
+                leftToWinner.Add(Map(b));
             }
         }
 
@@ -259,7 +259,7 @@ public class MysteryBountyService : IMysteryBountyService
         // are made.
         await _envelopes.SaveChangesAsync(ct);
 
-        return new MysteryBountyDraw(mysteryPhase, prize, breakEven, breakEvenWinnerId);
+        return new MysteryBountyDraw(mysteryPhase, prize, leftToWinner, winnerPlayerId);
     }
 
     private async Task<Tournament> RequireMysteryTournamentAsync(int tournamentId, CancellationToken ct)

@@ -17,11 +17,11 @@ public class PKOService : IPKOService
 
         // Example: 10.01 gives 5.01 paid now (midpoint away from zero), and the 5.00 left is
         // added.
-        var player50 = Math.Round(eliminatedBounty / 2m, 2, MidpointRounding.AwayFromZero);
-        var split = eliminatedBounty - player50;
-        var newBounty = eliminatorBounty + split;
+        var cashAwarded = Math.Round(eliminatedBounty / 2m, 2, MidpointRounding.AwayFromZero);
+        var bountyAdded = eliminatedBounty - cashAwarded;
+        var newBounty = eliminatorBounty + bountyAdded;
 
-        return new PKOResult(player50, split, newBounty);
+        return new PKOResult(cashAwarded, bountyAdded, newBounty);
     }
 
     public PKOResult[] SplitElimination(decimal eliminatedBounty, 

@@ -31,14 +31,14 @@ public class RebuyService : IRebuyService
         }
 
         // Rebuys are allowed only when the format has the Rebuy or ReEntry flag.
-        var isElim = t.Format.HasFlag(TournamentFormat.Rebuy) ||
+        var formatAllowsRebuy = t.Format.HasFlag(TournamentFormat.Rebuy) ||
                      t.Format.HasFlag(TournamentFormat.ReEntry);
         // A paused tournament still counts as in progress.
         var inProgress = t.Status is TournamentStatus.Running or TournamentStatus.Paused;
         var player = t.TournamentPlayers.FirstOrDefault(p => p.PlayerId == playerId);
         if (player is null)
         {
-            return new RebuyEligibility(false, isElim, inProgress, false, false, 0,
+            return new RebuyEligibility(false, formatAllowsRebuy, inProgress, false, false, 0,
                 t.MaxRebuys, false, "Player is not in this tournament.");
         }
 
@@ -50,13 +50,13 @@ public class RebuyService : IRebuyService
         var tables = await _tableRepo.GetByTournamentAsync(tournamentId, ct);
         var seatAvailable = tables.Any(static c => c.Status == TableStatus.Open && c.Seats.Any(static s => s.PlayerId is null));
 
-        var ok = isElim && inProgress && isOut && underMax && seatAvailable;
+        var ok = formatAllowsRebuy && inProgress && isOut && underMax && seatAvailable;
         string? reason = null;
         if (!ok)
         {
             // Only the first failing condition becomes the reason, checked in this fixed order;
             // the flags in the result report all of them.
-            if (!isElim)
+            if (!formatAllowsRebuy)
             {
                 reason = "Tournament format does not allow rebuys.";
             }
@@ -78,7 +78,7 @@ public class RebuyService : IRebuyService
             }
         }
 
-        return new RebuyEligibility(ok, isElim, inProgress, isOut, underMax,
+        return new RebuyEligibility(ok, formatAllowsRebuy, inProgress, isOut, underMax,
             player.RebuyCount, t.MaxRebuys, seatAvailable, reason);
     }
 

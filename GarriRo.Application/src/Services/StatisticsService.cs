@@ -73,14 +73,14 @@ public class StatisticsService : IStatisticsService
 
         // Groups by calendar year and month of the start time and orders them chronologically;
         // months with no finished tournament get no entry at all.
-        var monthlyClasses = finished
+        var monthly = finished
             .GroupBy(d => new { d.StartDateTime.Year, d.StartDateTime.Month })
             .Select(d => new MonthlyStat(
                 d.Key.Year,
                 d.Key.Month,
                 d.Count(),
                 d.Sum(t => t.TournamentPlayers?.Count(p => p.RegistrationStatus == RegistrationStatus.Confirmed) ?? 0),
-                d.Sum(HousePot)))
+                d.Sum(PrizePoolOf)))
             .OrderBy(d => d.Year)
             .ThenBy(d => d.Month)
             .ToList();
@@ -93,7 +93,7 @@ public class StatisticsService : IStatisticsService
 
         // Non-cash and day-2 tournaments add zero here, so they still count toward tournamentCount
         // but not the prize total.
-        var houseTotal = finished.Sum(HousePot);
+        var totalPrizePool = finished.Sum(PrizePoolOf);
         var tournamentCount = finished.Count;
 
         // Distinct players that registered in any tournament.
@@ -105,9 +105,9 @@ public class StatisticsService : IStatisticsService
             .Count();
 
         return new TournamentStats(
-            monthlyClasses,
+            monthly,
             formatMix,
-            houseTotal,
+            totalPrizePool,
             tournamentCount,
             uniquePlayers);
     }
@@ -116,7 +116,7 @@ public class StatisticsService : IStatisticsService
     /// Prize pool of a cash-reward tournament; zero for other reward
     /// types and for day-2 events.
     /// </summary>
-    private static decimal HousePot(Tournament tournament)
+    private static decimal PrizePoolOf(Tournament tournament)
     {
         // Day-2 events are excluded, as the summary says, so the same prize money is not counted a
         // second time. A missing prize pool is counted as zero.

@@ -48,10 +48,10 @@ public class TableBalancingService
             // Chiude i tavoli con numero più alto finché gli altri possono ospitare tutti i giocatori.
             while (workingCopies.Count > 1)
             {
-                var small = workingCopies[^1];
+                var lastTable = workingCopies[^1];
                 var totalOccupied = workingCopies.Sum(t => t.OccupiedCount);
                 var remainingCapacity = workingCopies
-                    .Where(t => t.Id != small.Id)
+                    .Where(t => t.Id != lastTable.Id)
                     .Sum(t => t.MaxSeats);
 
                 // Merging stops at the first table that cannot be absorbed; lower-numbered tables
@@ -62,24 +62,24 @@ public class TableBalancingService
 
                 // Seats are snapshotted before moving, because MovePlayer clears each source seat
                 // while the loop runs.
-                foreach (var seat in small.Seats.Where(s => s.IsOccupied).OrderBy(s => s.SeatNumber).ToList())
+                foreach (var seat in lastTable.Seats.Where(s => s.IsOccupied).OrderBy(s => s.SeatNumber).ToList())
                 {
-                    var candidate = workingCopies.Where(t => t.Id != small.Id && t.FreeSeats > 0).ToList();
+                    var candidates = workingCopies.Where(t => t.Id != lastTable.Id && t.FreeSeats > 0).ToList();
                     // Cannot happen after the capacity check passed, but stops the loop instead of
                     // indexing an empty list.
-                    if (candidate.Count == 0) break;
+                    if (candidates.Count == 0) break;
 
-                    var target = PickByOccupancy(candidate);
+                    var target = PickByOccupancy(candidates);
                     var free = target.Seats.Where(s => !s.IsOccupied).ToList();
                     var newSeat = free[_rng.Next(free.Count)];
 
-                    MovePlayer(seat, target, newSeat, small.Id, moves);
+                    MovePlayer(seat, target, newSeat, lastTable.Id, moves);
                 }
 
                 // The emptied table goes into the plan even though its seats in the working copy
                 // are now all free.
-                closed.Add(small.Id);
-                workingCopies.Remove(small);
+                closed.Add(lastTable.Id);
+                workingCopies.Remove(lastTable);
             }
         }
 

@@ -59,8 +59,8 @@ public sealed class TournamentCoach : ITournamentCoach
             // Each point measures the starting stack against this level's big blind, not a running
             // chip count. The double cast keeps fractions: 20000 / 600 gives 33.3 BB rather than
             // 33.
-            var bb = (double)input.StartingStack / lvl.BigBlind;
-            list.Add(new StackEvolutionPoint(lvl.LevelNumber, lvl.BigBlind, bb, ClassifyStackPhase(bb)));
+            var stackInBigBlinds = (double)input.StartingStack / lvl.BigBlind;
+            list.Add(new StackEvolutionPoint(lvl.LevelNumber, lvl.BigBlind, stackInBigBlinds, ClassifyStackPhase(stackInBigBlinds)));
         }
 
         return list;
@@ -265,13 +265,13 @@ public sealed class TournamentCoach : ITournamentCoach
                 $"Premier palier actif au niveau {firstActiveLevel.LevelNumber} : beaucoup de temps en early ; vérifier que c’est voulu (bounty, deep ladder)."));
         }
 
-        var totalBreakMinutes = levels.Sum(l => l.DurationMinutes);
-        if (profile.BreakCount == 0 && totalBreakMinutes > 120)
+        var totalMinutes = levels.Sum(l => l.DurationMinutes);
+        if (profile.BreakCount == 0 && totalMinutes > 120)
         {
             alerts.Add(new CoachAlert(
                 AlertSeverity.Warning,
                 "Aucune pause map",
-                $"Durée ligne hors pauses : ~{totalBreakMinutes} min — ajoutez des breaks synchronisés pour réduire la fatigue jurisprudence TDA/WSOP (min toutes 1–2 h)."));
+                $"Durée ligne hors pauses : ~{totalMinutes} min — ajoutez des breaks synchronisés pour réduire la fatigue jurisprudence TDA/WSOP (min toutes 1–2 h)."));
         }
 
         // The first curve point is the first playing level with a positive big blind. It is null

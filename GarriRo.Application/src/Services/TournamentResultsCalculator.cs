@@ -47,7 +47,7 @@ public static class TournamentResultsCalculator
             placeOf[alive[0].PlayerId] = 1;
         }
 
-        var sharing = PrizeDistributionCalculator.ForTournament(t, headcount.Registered, headcount.PrizePool(t) ?? 0m);
+        var distribution = PrizeDistributionCalculator.ForTournament(t, headcount.Registered, headcount.PrizePool(t) ?? 0m);
         var knockout = t.Format.HasFlag(TournamentFormat.FixedKO) || t.Format.HasFlag(TournamentFormat.PKO);
         var hasBounties = t.Format.HasFlag(TournamentFormat.Mystery) || knockout;
         // The amounts each heir holds: an envelope's money for the mystery, the head money an eliminator kept for a knockout.
@@ -74,7 +74,7 @@ public static class TournamentResultsCalculator
         }
 
         // The price of a single entry.
-        var entry = TournamentFinances.For(t, 1).Collected;
+        var entryPrice = TournamentFinances.For(t, 1).Collected;
 
         var results = new List<PlayerResult>();
         foreach (var c in registered)
@@ -82,17 +82,17 @@ public static class TournamentResultsCalculator
             var place = placeOf.TryGetValue(c.PlayerId, out var p) ? (int?)p : null;
             // A negative rebuy count is treated as none, so entries is at least 1.
             var entries = 1 + Math.Max(0, c.RebuyCount);
-            var cash = t.RewardType == RewardType.Money && place is { } shared ? sharing.AmountFor(shared) ?? 0m : 0m;
+            var cash = t.RewardType == RewardType.Money && place is { } paidPlace ? distribution.AmountFor(paidPlace) ?? 0m : 0m;
             // Once the tournament is completed, a finished player's stored points take precedence
             // over points derived from the prize sharing, which are truncated to whole points.
-            var tickets = RewardType.Points == t.RewardType
+            var points = RewardType.Points == t.RewardType
                           ? t.Status == TournamentStatus.Finished && c.FinishPosition is not null
                             ? c.PointsEarned
-                            : place is { } shared2 ? (int)(sharing.AmountFor(shared2) ?? 0m) : 0
+                            : place is { } pointsPlace ? (int)(distribution.AmountFor(pointsPlace) ?? 0m) : 0
                           : 0;
             // Only the winner of a completed knockout keeps the bounty on their own head; everyone
             // else's own bounty is zero.
-            var heldHead = completed && knockout && place == 1 ? Math.Max(0m, c.CurrentBounty) : 0m;
+            var ownBounty = completed && knockout && place == 1 ? Math.Max(0m, c.CurrentBounty) : 0m;
             results.Add(new PlayerResult(
                 c.PlayerId,
                 nameOf(c.PlayerId),
@@ -101,21 +101,21 @@ public static class TournamentResultsCalculator
                 entries,
                 cash,
                 heirs.GetValueOrDefault(c.PlayerId),
-                heldHead,
+                ownBounty,
                 c.IsEliminated ? 0m : Math.Max(0m, c.CurrentBounty),
-                entry * entries,
-                tickets));
+                entryPrice * entries,
+                points));
         }
 
         // The bounty money still in play.
         var bountiesInPlay = 0m;
         if (t.Format.HasFlag(TournamentFormat.Mystery))
         {
-            var drawn = envelopes ?? [];
+            var allEnvelopes = envelopes ?? [];
             // With no envelopes, the pool less the envelope money already won is taken as still in
             // play; for example, a pool of 500 with 200 won leaves 300.
-            bountiesInPlay = drawn.Count > 0
-                ? drawn.Where(c => !c.DrawnAt.HasValue).Sum(c => c.Amount)
+            bountiesInPlay = allEnvelopes.Count > 0
+                ? allEnvelopes.Where(c => !c.DrawnAt.HasValue).Sum(c => c.Amount)
                 : Math.Max(0, finances.BountyPool - results.Sum(c => c.BountyCash));
         }
         else if (knockout && !completed)

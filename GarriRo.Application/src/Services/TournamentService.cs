@@ -273,15 +273,15 @@ public class TournamentService : ITournamentService
     {
         // Reason texts are not needed here, because only Won, Paid and Place are read from the
         // results.
-        Func<int, string> localize = reasonId => string.Empty;
+        Func<int, string> nameOf = playerId => string.Empty;
         // Mystery bounty draws are loaded only when the repository was supplied and the format
         // flag is set. Otherwise an empty list goes to the calculator.
         bool hasMystery = _mysteryBounties is not null
             && ((TournamentFormat)tournament.Format).HasFlag(TournamentFormat.Mystery);
-        IReadOnlyList<MysteryBounty> draws = hasMystery
+        IReadOnlyList<MysteryBounty> envelopes = hasMystery
             ? await _mysteryBounties!.GetByTournamentAsync(tournament.Id, ct)
             : Array.Empty<MysteryBounty>();
-        var results = TournamentResultsCalculator.Compute(tournament, eliminations, draws, localize);
+        var results = TournamentResultsCalculator.Compute(tournament, eliminations, envelopes, nameOf);
 
         foreach (PlayerResult pr in results.Players)
         {
