@@ -71,8 +71,7 @@ public class AudioService : IAudioService
 
         // Direct speech and file playback ignore the per-type volumes and the priority argument,
         // and apply only the boosted master volume.
-        var effective = MasterVolume;
-        await _player.SpeakAsync(text, ApplyVolume(effective), ct);
+        await _player.SpeakAsync(text, ApplyVolume(MasterVolume), ct);
     }
 
     public async Task PlayWavAsync(string filePath, AudioPriority priority = AudioPriority.Low, CancellationToken ct = default)

@@ -262,8 +262,7 @@ public static class Mp4Faststart
                     return;
                 }
 
-                var size64 = BinaryPrimitives.ReadUInt64BigEndian(buffer.AsSpan(pos + 8, 8));
-                boxSize = (long)size64;
+                boxSize = (long)BinaryPrimitives.ReadUInt64BigEndian(buffer.AsSpan(pos + 8, 8));
                 header = 16;
             }
 

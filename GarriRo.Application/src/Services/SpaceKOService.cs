@@ -57,9 +57,8 @@ public class SpaceKOService : ISpaceKOService
             byRarity[r] = gifts;
         }
 
-        var weights = DefaultWeights;
         // Null means every rarity has either zero weight or an empty pool, so no gift is drawn.
-        var rarity = PickRarity(weights, byRarity);
+        var rarity = PickRarity(DefaultWeights, byRarity);
         if (rarity is null)
             return null;
 

@@ -72,9 +72,8 @@ public class TournamentService : ITournamentService
 
     private async Task<Tournament> GetRequiredAsync(int id, CancellationToken cancellationToken)
     {
-        var tournament = await _repository.GetByIdAsync(id, cancellationToken)
+        return await _repository.GetByIdAsync(id, cancellationToken)
             ?? throw new InvalidOperationException(Loc.TournamentNotFound);
-        return tournament;
     }
 
     public async Task<Tournament> CreateAsync(Tournament tournament, CancellationToken cancellationToken = default)
@@ -277,7 +276,7 @@ public class TournamentService : ITournamentService
         // Mystery bounty draws are loaded only when the repository was supplied and the format
         // flag is set. Otherwise an empty list goes to the calculator.
         bool hasMystery = _mysteryBounties is not null
-            && ((TournamentFormat)tournament.Format).HasFlag(TournamentFormat.Mystery);
+            && tournament.Format.HasFlag(TournamentFormat.Mystery);
         IReadOnlyList<MysteryBounty> envelopes = hasMystery
             ? await _mysteryBounties!.GetByTournamentAsync(tournament.Id, ct)
             : Array.Empty<MysteryBounty>();
