@@ -89,7 +89,7 @@ public class MysteryBountyService : IMysteryBountyService
         // example, pool 1000 and count 11 gives weights 4, 2, 2 and seven 1s, a weight sum of 15,
         // and a share of 6/21. Each ordinary is floored, so here 190, 95 twice and 47 seven times
         // make 709. The jackpot takes the rest, which is 291.
-        var jackpotShare = Math.Max(0.20m, 6m / (weightSum + 6m));
+        var jackpotShare = Math.Max(JackpotShare, 6m / (weightSum + 6m));
         var ordinaryBudget = pool * (1m - jackpotShare);
         // Whole units from 5 per envelope upward, cents below.
         var step = pool / count >= 5m ? 1m : 0.01m;
