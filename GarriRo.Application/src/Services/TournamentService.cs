@@ -270,8 +270,8 @@ public class TournamentService : ITournamentService
     private async Task ApplyResultsToPlayersAsync(
         Tournament tournament, IReadOnlyList<Elimination> eliminations, CancellationToken ct)
     {
-        // Reason texts are not needed here, because only Won, Paid and Place are read from the
-        // results.
+        // The calculator's nameOf maps a player id to a name. Names are not needed here, because
+        // only PlayerId, Won, Paid and Place are read from the results, so every name is empty.
         Func<int, string> nameOf = playerId => string.Empty;
         // Mystery bounty draws are loaded only when the repository was supplied and the format
         // flag is set. Otherwise an empty list goes to the calculator.
