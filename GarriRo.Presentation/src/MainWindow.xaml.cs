@@ -80,8 +80,8 @@ namespace GarriRo.Presentation
                 _navigationService = new NavigationService(ContentFrame, sp);
                 _loc = sp.GetService<GarriRo.Application.Services.ILocalizationService>();
 
-                var asm = Assembly.GetExecutingAssembly().GetName().Version;
-                VersionTextBlock.Text = asm is null ? "v?" : $"v{asm.Major}.{asm.Minor}.{asm.Build}";
+                var version = Assembly.GetExecutingAssembly().GetName().Version;
+                VersionTextBlock.Text = version is null ? "v?" : $"v{version.Major}.{version.Minor}.{version.Build}";
 
                 // Resume tournaments that were live when the app last ran
                 try
@@ -460,7 +460,7 @@ namespace GarriRo.Presentation
 
                     var shown = loc.T(label);
                     if (!string.IsNullOrEmpty(blockedReason)) shown += "  " + blockedReason;
-                    var text1 = new TextBlock
+                    var stepText = new TextBlock
                     {
                         Text = shown,
                         FontSize = 11.5,
@@ -469,10 +469,10 @@ namespace GarriRo.Presentation
                         FontWeight = isCurrent ? FontWeights.SemiBold : FontWeights.Normal,
                         VerticalAlignment = VerticalAlignment.Center
                     };
-                    Grid.SetColumn(text1, 1);
+                    Grid.SetColumn(stepText, 1);
 
                     row.Children.Add(mark);
-                    row.Children.Add(text1);
+                    row.Children.Add(stepText);
                     // Each row gets its own copy of the step action, so the handler runs that
                     // row's action and not the one from the last loop pass.
                     var click = onClick;

@@ -480,13 +480,13 @@ public static class ClockCellFactory
         {
             if (dots.Count != BarLedCount || canvas.DataContext is not ClockDisplayViewModel vm) return;
             var remaining = vm.RemainingSeconds;
-            var filling = remaining <= 5 && remaining > 0;
+            var lastFiveSeconds = remaining <= 5 && remaining > 0;
             // Secondes écoulées dans la minute courante (tout allumé quand le temps est écoulé).
             var secondsInMinute = remaining % BarLedCount;
             var filledCount = secondsInMinute == 0
                 ? (remaining > 0 ? 0 : BarLedCount)
                 : BarLedCount - secondsInMinute;
-            var active = filling ? redBrush : greenBrush;
+            var active = lastFiveSeconds ? redBrush : greenBrush;
             for (int i = 0; i < BarLedCount; i++)
             {
                 dots[i].Fill = i < filledCount ? active : dimBrush;
@@ -573,18 +573,18 @@ public static class ClockCellFactory
         canvas.Loaded += (_, _) =>
         {
             BuildDots();
-            if (canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (canvas.DataContext is INotifyPropertyChanged source)
             {
                 handler = OnCtx;
-                _ctx.PropertyChanged += handler;
+                source.PropertyChanged += handler;
             }
         };
 
         canvas.Unloaded += (_, _) =>
         {
-            if (handler is not null && canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (handler is not null && canvas.DataContext is INotifyPropertyChanged source)
             {
-                _ctx.PropertyChanged -= handler;
+                source.PropertyChanged -= handler;
                 handler = null;
             }
         };
@@ -712,18 +712,18 @@ public static class ClockCellFactory
         canvas.Loaded += (_, _) =>
         {
             BuildDots();
-            if (canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (canvas.DataContext is INotifyPropertyChanged source)
             {
                 handler = OnCtx;
-                _ctx.PropertyChanged += handler;
+                source.PropertyChanged += handler;
             }
         };
 
         canvas.Unloaded += (_, _) =>
         {
-            if (handler is not null && canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (handler is not null && canvas.DataContext is INotifyPropertyChanged source)
             {
-                _ctx.PropertyChanged -= handler;
+                source.PropertyChanged -= handler;
                 handler = null;
             }
         };
@@ -1041,18 +1041,18 @@ public static class ClockCellFactory
         canvas.Loaded += (_, _) =>
         {
             BuildDots();
-            if (canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (canvas.DataContext is INotifyPropertyChanged source)
             {
                 handler = OnCtx;
-                _ctx.PropertyChanged += handler;
+                source.PropertyChanged += handler;
             }
         };
 
         canvas.Unloaded += (_, _) =>
         {
-            if (handler is not null && canvas.DataContext is INotifyPropertyChanged _ctx)
+            if (handler is not null && canvas.DataContext is INotifyPropertyChanged source)
             {
-                _ctx.PropertyChanged -= handler;
+                source.PropertyChanged -= handler;
                 handler = null;
             }
         };

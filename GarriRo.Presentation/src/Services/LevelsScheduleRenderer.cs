@@ -127,23 +127,23 @@ internal static class LevelsScheduleRenderer
 
         // Per-cell size override beats the derived size entirely; otherwise the size is the
         // height-driven row height scaled by the percentage, with a floor of 9.
-        double rowHeight;
+        double glyphSize;
         if (style.SizePoints is { } points && points > 0)
         {
-            rowHeight = points;
+            glyphSize = points;
         }
         else
         {
             var percent = Math.Clamp(style.SizePercent, 50, 200);
             // Example: height 380 at 100% gives 380 / 9.5 / 1.9 = 21.05 for the glyph size, so a
             // row is 40 high.
-            rowHeight = height / RowsPerCell / RowHeightRatio * percent / 100.0;
+            glyphSize = height / RowsPerCell / RowHeightRatio * percent / 100.0;
         }
 
         // The floor of 9 also applies to a points override, so a value such as 6 still renders at
         // 9.
-        var fontSize = Math.Max(9, rowHeight);
-        var columnsHeight = fontSize * RowHeightRatio;
+        var fontSize = Math.Max(9, glyphSize);
+        var rowHeight = fontSize * RowHeightRatio;
 
         var tableHost = new StackPanel
         {
@@ -167,11 +167,11 @@ internal static class LevelsScheduleRenderer
         var headerHeight = fontSize * 0.8 * 2.1;
         // The current row is 35% taller and has a margin of a quarter em above and below; this
         // reserve keeps it from pushing the last row out of the clipped cell.
-        var pastOverflow = currentIndex >= 0 ? columnsHeight * (CurrentScale - 1.0) + fontSize * 0.5 : 0;
+        var currentRowReserve = currentIndex >= 0 ? rowHeight * (CurrentScale - 1.0) + fontSize * 0.5 : 0;
         var statsHeight = fontSize * 0.8;
         // At least one row is always shown, even when the header and the reserve leave no room.
         var visibleRows = Math.Max(1,
-            (int)((height - headerHeight - pastOverflow - statsHeight) / columnsHeight));
+            (int)((height - headerHeight - currentRowReserve - statsHeight) / rowHeight));
 
         // Example: current index 7 gives a start of 5, so two played rounds sit above it; with no
         // current row the table starts at the top.
@@ -186,7 +186,7 @@ internal static class LevelsScheduleRenderer
         {
             var row = rows[i];
             var animate = row.State == LevelScheduleState.Current && row.Number != animatedNumber;
-            tableHost.Children.Add(Row(row, style, fontSize, columnsHeight, fr, animate));
+            tableHost.Children.Add(Row(row, style, fontSize, rowHeight, fr, animate));
         }
 
         // The current number is recorded so the next redraw (a resize or an unrelated refresh)
@@ -343,6 +343,6 @@ internal static class LevelsScheduleRenderer
             if (i == 3) levels.Add(new BlindLevel { LevelNumber = 0, IsBreak = true, DurationMinutes = 10 });
         }
         // Level 5 is current, so the sample shows played, break, current and upcoming rows.
-        return ClockDisplayViewModel.BuildLevelsSchedule(levels, currentLevel: 5);
+        return ClockDisplayViewModel.BuildLevelsSchedule(levels, currentIndex: 5);
     }
 }

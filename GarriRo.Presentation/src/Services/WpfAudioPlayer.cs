@@ -27,10 +27,10 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
         {
             // Only enabled voices whose culture starts with "fr" qualify; the first match in
             // install order wins.
-            var inFr = _tts.GetInstalledVoices().FirstOrDefault(v =>
+            var frenchVoice = _tts.GetInstalledVoices().FirstOrDefault(v =>
                 v.Enabled && v.VoiceInfo.Culture.Name.StartsWith("fr", StringComparison.OrdinalIgnoreCase));
-            if (inFr is not null)
-                _tts.SelectVoice(inFr.VoiceInfo.Name);
+            if (frenchVoice is not null)
+                _tts.SelectVoice(frenchVoice.VoiceInfo.Name);
         }
         catch
         {
@@ -133,10 +133,10 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
                 // stays if none is installed.
                 if (string.IsNullOrWhiteSpace(voiceName))
                 {
-                    var inFr = _tts.GetInstalledVoices().FirstOrDefault(v =>
+                    var frenchVoice = _tts.GetInstalledVoices().FirstOrDefault(v =>
                         v.Enabled && v.VoiceInfo.Culture.Name.StartsWith("fr", StringComparison.OrdinalIgnoreCase));
-                    if (inFr is not null)
-                        _tts.SelectVoice(inFr.VoiceInfo.Name);
+                    if (frenchVoice is not null)
+                        _tts.SelectVoice(frenchVoice.VoiceInfo.Name);
                 }
                 else
                 {

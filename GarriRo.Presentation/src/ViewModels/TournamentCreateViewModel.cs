@@ -717,24 +717,24 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
 
         // Exact-match a template whose first non-break level has the target
         // duration. Fall back to the closest duration if no exact match.
-        var exact = AvailableTemplates.FirstOrDefault(t =>
+        var match = AvailableTemplates.FirstOrDefault(t =>
             t.Levels?.FirstOrDefault(l => !l.IsBreak)?.DurationMinutes == targetMinutes.Value);
-        if (exact is null)
+        if (match is null)
         {
             // The fallback picks the closest first-level duration, considering only templates with
             // at least one non-break level. On a tie the earlier template in the catalogue wins.
-            exact = AvailableTemplates
+            match = AvailableTemplates
                 .Where(t => t.Levels?.Any(l => !l.IsBreak) == true)
                 .OrderBy(t => Math.Abs(t.Levels!.First(l => !l.IsBreak).DurationMinutes - targetMinutes.Value))
                 .FirstOrDefault();
         }
 
-        if (exact is not null)
+        if (match is not null)
         {
-            Tournament.BlindTemplateId = exact.Id;
-            var firstLevel = exact.Levels?.FirstOrDefault(l => !l.IsBreak);
+            Tournament.BlindTemplateId = match.Id;
+            var firstLevel = match.Levels?.FirstOrDefault(l => !l.IsBreak);
             int durationMin = firstLevel?.DurationMinutes ?? 0;
-            Message = $"Template aligné : « {exact.Name} » ({durationMin} min/niveau)";
+            Message = $"Template aligné : « {match.Name} » ({durationMin} min/niveau)";
         }
         else
         {

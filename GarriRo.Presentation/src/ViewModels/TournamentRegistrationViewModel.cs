@@ -234,11 +234,11 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
         if (ids.Count == 0) return 0;
         try
         {
-            var rows = await _tournaments.RegisterManyAsync(Tournament.Id, ids, acceptBlacklisted);
-            Message = $"✓ {rows} nouveau(x) joueur(s) inscrit(s).";
+            var added = await _tournaments.RegisterManyAsync(Tournament.Id, ids, acceptBlacklisted);
+            Message = $"✓ {added} nouveau(x) joueur(s) inscrit(s).";
             _notifier?.NotifyPlayersChanged(Tournament.Id, PlayerStateChangeKind.Registration);
             await LoadAsync(Tournament.Id);
-            return rows;
+            return added;
         }
         catch (Exception ex) { Message = "✗ " + ex.Message; return 0; }
     }
@@ -261,7 +261,7 @@ public class TournamentRegistrationViewModel : INotifyPropertyChanged
     }
 
     /// <summary>Marque le buy-in d'un joueur déjà inscrit comme payé.</summary>
-    public async Task ToggleBuyInAsync(int playerId)
+    public async Task MarkBuyInPaidAsync(int playerId)
     {
         if (Tournament is null) return;
         try

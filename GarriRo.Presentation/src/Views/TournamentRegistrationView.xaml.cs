@@ -72,7 +72,7 @@ public partial class TournamentRegistrationView : Window
     private async void ToggleBuyIn_Click(object sender, RoutedEventArgs e)
     {
         if (sender is FrameworkElement btn && btn.Tag is int playerId)
-            await _vm.ToggleBuyInAsync(playerId);
+            await _vm.MarkBuyInPaidAsync(playerId);
     }
 
     private void SelectAll_Checked(object sender, RoutedEventArgs e) => _vm.SelectAllAvailable(true);
