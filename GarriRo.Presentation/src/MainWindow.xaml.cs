@@ -473,10 +473,7 @@ namespace GarriRo.Presentation
 
                     row.Children.Add(mark);
                     row.Children.Add(stepText);
-                    // Each row gets its own copy of the step action, so the handler runs that
-                    // row's action and not the one from the last loop pass.
-                    var click = onClick;
-                    row.MouseLeftButtonUp += (_, _) => click();
+                    row.MouseLeftButtonUp += (_, _) => onClick();
                     panel.Children.Add(row);
                 }
 

@@ -29,8 +29,7 @@ public partial class BlindEditorControl : UserControl
         if (e.EditAction != DataGridEditAction.Commit)
             return;
 
-        object? rowItem = e.Row.Item;
-        if (rowItem is not BlindLevel editedLevel)
+        if (e.Row.Item is not BlindLevel editedLevel)
             return;
 
         // Headers are matched by exact text, so renaming a column disables its cascade.

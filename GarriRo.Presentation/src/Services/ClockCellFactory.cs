@@ -258,10 +258,8 @@ public static class ClockCellFactory
 
                 // PR11 — embed active tournament id in the URL as ?t=N so the phone client can
                 // verify the id matches before trusting anything. Required by the phone pages.
-                int tid;
-                if (ctx?.CurrentId is { } c)
+                if (ctx?.CurrentId is { } tid)
                 {
-                    tid = c;
                     url += $"?t={tid}";
                 }
                 else
@@ -1166,13 +1164,11 @@ public static class ClockCellFactory
         grid.Children.Add(barHost);
 
         // Conteneur global : background noir
-        var wrapper = new Border
+        var rootBorder = new Border
         {
             Background = new SolidColorBrush(Media.Color.FromRgb(0x05, 0x05, 0x05)),
             Child = grid,
         };
-
-        var rootBorder = wrapper;
 
         // Liste des rectangles segments pour pouvoir les updater sans recreer
         // tout l'arbre au tick

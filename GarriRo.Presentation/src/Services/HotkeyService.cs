@@ -155,10 +155,7 @@ public sealed class HotkeyService : IHotkeyService, IHotkeyDisplayTarget
 
         var fresh = _displayFactory();
         _registry.Register(tournamentId, fresh);
-        // The id is captured so that the Closed handler unregisters exactly the slot this window
-        // was registered under.
-        var tid = tournamentId;
-        fresh.Closed += (_, _) => _registry.Unregister(tid);
+        fresh.Closed += (_, _) => _registry.Unregister(tournamentId);
         fresh.Show();
     }
 

@@ -373,15 +373,14 @@ public sealed class MarkdownFlowDocument(string docsRoot)
                     };
                     // Click handlers read the anchor table when clicked, so in-page links follow
                     // the most recent parse.
-                    var capturedUrl = url;
                     link.Click += (_, _) =>
                     {
                         // "#slug" links scroll inside the document; anything else goes to the
                         // shell (browser, file, mail).
-                        if (capturedUrl.StartsWith("#")) ScrollToAnchor(capturedUrl);
+                        if (url.StartsWith("#")) ScrollToAnchor(url);
                         else
                         {
-                            try { Process.Start(new ProcessStartInfo { FileName = capturedUrl, UseShellExecute = true }); }
+                            try { Process.Start(new ProcessStartInfo { FileName = url, UseShellExecute = true }); }
                             catch { /* lien externe invalide ou navigateur absent : on ignore */ }
                         }
                     };

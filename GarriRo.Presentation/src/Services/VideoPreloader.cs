@@ -45,8 +45,7 @@ public class VideoPreloader
         // The cast limits a single file to int.MaxValue bytes; larger files overflow the capacity.
         using var ms = new MemoryStream((int)fs.Length);
         await fs.CopyToAsync(ms).ConfigureAwait(false);
-        var bytes = ms.ToArray();
-        _cache[path] = bytes;
+        _cache[path] = ms.ToArray();
         // Raised on whatever thread finished the copy, not necessarily the UI thread.
         Loaded?.Invoke(this, path);
     }

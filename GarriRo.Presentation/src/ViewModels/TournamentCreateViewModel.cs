@@ -436,8 +436,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     {
         if (_settings is null) return;
         // A missing "enabled" key defaults to true.
-        var enabled = await _settings.GetAsync(WebhookNotifier.KeyTournamentEnabled(tournamentId), true);
-        WebhookEnabled = enabled;
+        WebhookEnabled = await _settings.GetAsync(WebhookNotifier.KeyTournamentEnabled(tournamentId), true);
         var events = await _settings.GetAsync(WebhookNotifier.KeyTournamentEvents(tournamentId));
         // An empty or blank events list means all four events are enabled.
         if (string.IsNullOrWhiteSpace(events))
