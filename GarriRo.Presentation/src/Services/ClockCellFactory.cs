@@ -528,7 +528,7 @@ public static class ClockCellFactory
             // LED dots : vert allumé / rouges pendant les 5 dernieres secondes.
             for (int i = 0; i < BarLedCount; i++)
             {
-                var angle = (i / 60.0) * 2 * Math.PI - (Math.PI / 2); // 12 o'clock start
+                var angle = ((double)i / BarLedCount) * 2 * Math.PI - (Math.PI / 2); // 12 o'clock start
                 var dx = cx + orbit * Math.Cos(angle);
                 var dy = cy + orbit * Math.Sin(angle);
                 var r = (i % 5 == 0) ? dotRadius * 1.8 : dotRadius;   // marker every 5
@@ -660,7 +660,7 @@ public static class ClockCellFactory
             // 60 LED dots rainbow
             for (int i = 0; i < BarLedCount; i++)
             {
-                var angle = (i / 60.0) * 2 * Math.PI - (Math.PI / 2);
+                var angle = ((double)i / BarLedCount) * 2 * Math.PI - (Math.PI / 2);
                 var dx = cx + orbit * Math.Cos(angle);
                 var dy = cy + orbit * Math.Sin(angle);
                 var r = (i % 5 == 0) ? dotRadius * 1.6 : dotRadius;   // marker every 5
@@ -945,7 +945,7 @@ public static class ClockCellFactory
             {
                 for (int i = 0; i < BarLedCount; i++)
                 {
-                    var angle = (i / 60.0) * 2 * Math.PI - (Math.PI / 2);
+                    var angle = ((double)i / BarLedCount) * 2 * Math.PI - (Math.PI / 2);
                     var dx = cx + orbit * Math.Cos(angle);
                     var dy = cy + orbit * Math.Sin(angle);
                     // markers legerement plus gros toutes les 5 secondes
@@ -970,7 +970,7 @@ public static class ClockCellFactory
                 cachedInnerOrbit = innerOrbit;
                 for (int i = 0; i < BarLedCount; i++)
                 {
-                    var angle = (i / 60.0) * 2 * Math.PI - (Math.PI / 2);
+                    var angle = ((double)i / BarLedCount) * 2 * Math.PI - (Math.PI / 2);
                     var dx = cx + innerOrbit * Math.Cos(angle);
                     var dy = cy + innerOrbit * Math.Sin(angle);
                     var r = dotRadius * 0.6;

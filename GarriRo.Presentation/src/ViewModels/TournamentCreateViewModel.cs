@@ -47,15 +47,15 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
     public bool PaidPlacesIsCount
     {
         // Any value other than "Fixed" (case-insensitive), including null, reads as percent.
-        get => string.Equals(Tournament.PaidPlacesType, "Fixed", StringComparison.OrdinalIgnoreCase);
-        set { if (value) { Tournament.PaidPlacesType = "Fixed"; NotifyRewardChanged(); } }
+        get => string.Equals(Tournament.PaidPlacesType, GarriRo.Application.Services.PaidPlaceTypes.Absolute, StringComparison.OrdinalIgnoreCase);
+        set { if (value) { Tournament.PaidPlacesType = GarriRo.Application.Services.PaidPlaceTypes.Absolute; NotifyRewardChanged(); } }
     }
     public bool PaidPlacesIsPercent
     {
         // This is defined as the negation of PaidPlacesIsCount, so exactly one of the two radios
         // is always true.
         get => !PaidPlacesIsCount;
-        set { if (value) { Tournament.PaidPlacesType = "Percentage"; NotifyRewardChanged(); } }
+        set { if (value) { Tournament.PaidPlacesType = GarriRo.Application.Services.PaidPlaceTypes.Percentage; NotifyRewardChanged(); } }
     }
 
     /// <summary>Paid-places count OR percent, numeric-only in the view —
