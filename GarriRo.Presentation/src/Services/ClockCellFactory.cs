@@ -256,7 +256,7 @@ public static class ClockCellFactory
                     ? qrService.BuildPlayerUrl(port)
                     : qrService.BuildDealerUrl(port);
 
-                // PR11 — embed active tournament id in the URL as ?t=N so the phone client can
+                // Embed active tournament id in the URL as ?t=N so the phone client can
                 // verify the id matches before trusting anything. Required by the phone pages.
                 if (ctx?.CurrentId is { } tid)
                 {
@@ -295,7 +295,7 @@ public static class ClockCellFactory
         // Génération immédiate à la création de la cellule
         GenerateQr();
 
-        // PR11 — re-generate the QR whenever the active tournament id changes, so the embedded
+        // Re-generate the QR whenever the active tournament id changes, so the embedded
         // `?t=<id>` always matches the tournament currently displayed.
         try
         {
@@ -1437,7 +1437,7 @@ public static class ClockCellFactory
             if (w <= 0 || h <= 0) return;
 
             // Direction de la pile : horizontale si plus large que haute, sinon verticale
-            // (v1.0.17 — cellule verticale (ex. 5:9) → jetons superposes verticalement).
+            // (cellule verticale (ex. 5:9) → jetons superposes verticalement).
             bool horizontal = w >= h;
 
             var panel = new StackPanel

@@ -353,7 +353,7 @@ public class TableManagementViewModel : INotifyPropertyChanged
         return null;
     }
 
-    // ---------------- Jalon 4 : vue, recherche, detail ----------------
+    // ---------------- Vue, recherche, detail ----------------
 
     public ObservableCollection<TournamentTable> VisibleTables { get; } = new();
     public ObservableCollection<TableSummary> Summaries { get; } = new();

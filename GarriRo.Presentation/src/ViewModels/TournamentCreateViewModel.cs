@@ -111,7 +111,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
 
     /// <summary>Read-only preview of the resulting award.
     /// Uses the SAME PrizeDistributionCalculator as the tournament screen and
-    /// table bottom pane, so preview === tournament result (S4.1 unitary test).</summary>
+    /// table bottom pane, so preview === tournament result.</summary>
     public IReadOnlyList<string> RewardPreviewLines
     {
         get
@@ -588,7 +588,7 @@ public class TournamentCreateViewModel : INotifyPropertyChanged
             if (!EnforcePlayerCap()) return false;
             // Rows must be serialized onto the entity before Create or Update, or the stored JSON
             // would be stale.
-            SyncPointsToTournament();   // CARTE-5: Custom rows ship with the wizard
+            SyncPointsToTournament();   // Custom rows ship with the wizard
             bool creating = !IsEditMode;
             if (IsEditMode)
             {

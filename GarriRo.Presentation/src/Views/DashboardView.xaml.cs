@@ -18,9 +18,9 @@ namespace GarriRo.Presentation.Views;
 /// Organisation des sections :
 ///   1. Tournois en cours : un tournoi par ligne (masqué s'il n'y en a aucun)
 ///   2. Header : nom du tournoi actif + métadonnées
-///   3. Panel live (M8.c) : timer + niveau + joueurs + rebuys (masqué si pas de tournoi)
+///   3. Panel live : timer + niveau + joueurs + rebuys (masqué si pas de tournoi)
 ///   4. Actions rapides : 3 boutons qui naviguent vers les vues métier
-///   5. Checklist next-step (M8.d) : 6 étapes simples pour un Host inexpérimenté
+///   5. Checklist next-step : 6 étapes simples pour un Host inexpérimenté
 ///   6. Activité récente : dernières éliminations
 /// </summary>
 public partial class DashboardView : UserControl
@@ -255,7 +255,7 @@ public partial class DashboardView : UserControl
         LblActivity.Text = _loc.T("dash.activity");
     }
 
-    // === M8.c Live Panel : timer + niveau + joueurs + rebuys ===
+    // === Live Panel : timer + niveau + joueurs + rebuys ===
 
     private void AttachClock()
     {
@@ -428,7 +428,7 @@ public partial class DashboardView : UserControl
 
             ActivityList.ItemsSource = activities;
 
-            // === M8.d : checklist next step ===
+            // === Checklist next step ===
             await UpdateChecklistAsync(sp);
         }
         catch (Exception ex)
@@ -437,7 +437,7 @@ public partial class DashboardView : UserControl
         }
     }
 
-    // === M8.d Next Step Checklist ===
+    // === Next Step Checklist ===
 
     /// <summary>
     /// 6 étapes du flow Host : enregistrer joueurs → créer tournoi → tournoi actif

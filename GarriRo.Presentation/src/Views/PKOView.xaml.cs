@@ -128,7 +128,7 @@ public partial class PKOView : UserControl
         var isMystery = t.Format.HasFlag(TournamentFormat.Mystery);
         MysteryButton.Visibility = isMystery ? Visibility.Visible : Visibility.Collapsed;
 
-        // Critère M1 — la calculatrice ne concerne que le KO classique : on
+        // La calculatrice ne concerne que le KO classique : on
         // masque son panneau pour les tournois Mystery Bounties.
         CalculatorCard.Visibility = isMystery ? Visibility.Collapsed : Visibility.Visible;
 
