@@ -63,7 +63,7 @@ public class PayoutStructureConfiguration : IEntityTypeConfiguration<PayoutStruc
                 Description = StringTable.CO(),
                 Mode = PayoutMode.Percentage,
                 PaidPlaces = 10,
-                Values = new List<decimal> { 30, 20, 14, 10, 7, 5, 4, 3, 2, 1 },
+                Values = new List<decimal> { 30, 20, 14, 10, 8, 6, 4, 3, 3, 2 },
                 CreatedAt = new DateTime(2026, 4, 7),
                 UpdatedAt = new DateTime(2026, 4, 7)
             },
