@@ -13,7 +13,8 @@ namespace GarriRo.Presentation.Views
     ///
     /// Expose <see cref="ResultTemplateId"/> non-null si l'utilisateur a cliqué
     /// "Utiliser cette structure" : la grille est alors enregistrée comme
-    /// nouveau template.
+    /// nouveau template, sauf si elle vient d'être enregistrée (bouton ENREGISTRER)
+    /// sans changement depuis, auquel cas ce template est repris.
     /// Toute sortie sans cliquer le bouton laisse <see cref="DialogResult"/>
     /// non-true et <see cref="ResultTemplateId"/> à null.
     /// </summary>
@@ -70,8 +71,9 @@ namespace GarriRo.Presentation.Views
             commit.Padding = new Thickness(16, 10, 16, 10);
             commit.Click += async (_, _) =>
             {
-                // Saves even when the grid matches an existing template, so each commit creates a
-                // new template.
+                // Reuses the template just saved with the save button if the grid is unchanged
+                // since; otherwise saves the grid as a new template, even when it matches an
+                // existing one.
                 var tid = await _editor.CommitAsNewTemplateAsync(_defaultName);
                 // Null means an empty grid or no free name after all suffix attempts.
                 if (tid == null)
@@ -104,16 +106,21 @@ namespace GarriRo.Presentation.Views
 
         public int? SelectedTemplateId => _viewModel?.SelectedTemplate?.Id;
 
+        // Template saved with the save button, kept while the grid and selection stay as saved.
+        private int? _savedTemplateId;
+
         /// <summary>Template à pré-sélectionner au chargement (structure existante qu'on veut duper/éditer).</summary>
         public int? InitialTemplateId { get; set; }
 
         /// <summary>
         /// Sauvegarde la grille actuelle comme NOUVEAU template, avec un nom unique
         /// (suffixe auto si le nom par défaut est déjà pris). Retourne l'id, ou null
-        /// si la grille est vide / le nom invalide.
+        /// si la grille est vide / le nom invalide. Une grille tout juste enregistrée
+        /// par le bouton ENREGISTRER, sans changement depuis, renvoie ce template.
         /// </summary>
         public async System.Threading.Tasks.Task<int?> CommitAsNewTemplateAsync(string defaultName)
         {
+            if (_savedTemplateId is int savedId) return savedId;
             // An empty grid is refused before any save attempt.
             if (_viewModel.EditableLevels.Count == 0) return null;
             // A name typed in the editor takes precedence over the default.
@@ -139,6 +146,14 @@ namespace GarriRo.Presentation.Views
             _loc = provider.GetRequiredService<GarriRo.Application.Services.ILocalizationService>();
 
             DataContext = _viewModel;
+            // A rebuilt or edited grid, or another selection, no longer matches the saved template.
+            _viewModel.PropertyChanged += (_, e) =>
+            {
+                if (e.PropertyName is nameof(BlindStructureViewModel.EditableLevels)
+                    or nameof(BlindStructureViewModel.HasUnsavedChanges)
+                    or nameof(BlindStructureViewModel.SelectedTemplate))
+                    _savedTemplateId = null;
+            };
 
             Loaded += BlindStructureView_Loaded;
             Unloaded += (_, __) =>
@@ -246,6 +261,7 @@ namespace GarriRo.Presentation.Views
             var tpl = await _viewModel.SaveCurrentAsTemplateAsync(name);
             if (tpl != null)
             {
+                _savedTemplateId = tpl.Id;
                 NewTemplateNameTextBox.Text = string.Empty;
                 GarriRoDialog.ShowInfo(_loc.T("blindStructure.msg.templateCreated", tpl.Name), _loc.T("blindStructure.dlg.success.title"));
             }
