@@ -21,13 +21,16 @@ public sealed class PreTournamentEmailService(
         var tournament = await tournaments.GetByIdAsync(tournamentId, ct)
             ?? throw new InvalidOperationException($"Tournoi {tournamentId} introuvable.");
 
-        int total = tournament.TournamentPlayers.Count;
+        // Only confirmed entries are registered: pending waiting-list requests and cancelled
+        // entries get no convocation and are not counted.
+        var registered = tournament.TournamentPlayers.Where(tp => tp.RegistrationStatus == RegistrationStatus.Confirmed).ToList();
+        int total = registered.Count;
         int sent = 0;
         int noEmail = 0;
         int failed = 0;
         List<PreTournamentEmailFailure> failures = [];
 
-        foreach (var tp in tournament.TournamentPlayers)
+        foreach (var tp in registered)
         {
             // Checked once per player so a cancelled run stops between sends rather than part-way
             // through the list.
