@@ -86,7 +86,9 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
                 {
                     // Volume is clamped to 0-100, the same scale callers pass to PlayWavAsync.
                     _tts.Volume = Math.Clamp(volume, 0, 100);
-                    _tts.Speak(text);
+                    // Spoken asynchronously and waited for here, so StopAll can cancel it part-way.
+                    var prompt = _tts.SpeakAsync(text);
+                    while (!prompt.IsCompleted) Thread.Sleep(50);
                 }
             }
             catch (Exception)
@@ -109,12 +111,9 @@ public class WpfAudioPlayer : IAudioPlayer, IDisposable
         });
         try
         {
-            lock (_ttsLock)
-            {
-                // Cancels only asynchronous speech; a Speak call in progress holds _ttsLock, so
-                // this waits for it to finish.
-                _tts.SpeakAsyncCancelAll();
-            }
+            // Not taken under _ttsLock, which the speaking thread holds until its utterance ends:
+            // this cancels the utterance in progress at once.
+            _tts.SpeakAsyncCancelAll();
         }
         catch
         {
